@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public class ResultsMenuBestScorePanelScript : MonoBehaviour
+{
+	public UILabel scoreNumberLabel;
+	public UILabel bestNumberLabel;
+}

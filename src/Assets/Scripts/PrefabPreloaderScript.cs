@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class PrefabPreloaderScript : MonoBehaviour
+{
+    //
+    // Runtime
+    //
+    void Start()
+    {
+        Destroy(gameObject);
+    }
+}

@@ -1,0 +1,132 @@
+using UnityEngine;
+
+public class RotateObjectToTouchScript : MonoBehaviour
+	{
+
+		public bool IsRotationEnabled;
+		public Rect TouchArea;
+		
+		private Vector3 lastTouchPos1;
+		private Vector3 currentTouchPos1;
+		
+		private float distance;
+		private float angle;
+		
+		private bool isInitailTouchInTouchArea;
+		
+		
+		void Start()
+		{
+			lastTouchPos1 = Vector3.zero;
+			currentTouchPos1 = Vector3.zero;
+			
+			isInitailTouchInTouchArea = false;
+		}
+		
+		void Update()
+		{
+			if(!IsRotationEnabled)
+				return;
+			
+			
+			if(GetTouchCount() == 1)
+			{
+				if(GetTouchPhase(0) == TouchPhase.Began)
+				{
+					lastTouchPos1 = GetTouchPos(0);
+					currentTouchPos1 = GetTouchPos(0);
+					
+					if(TouchArea.Contains(currentTouchPos1 * (480f / Screen.height))  || TouchArea == new Rect())
+					{
+						isInitailTouchInTouchArea = true;
+					}
+				}
+				else if(GetTouchPhase(0) == TouchPhase.Ended)
+				{
+					lastTouchPos1 = GetTouchPos(0);
+					currentTouchPos1 = GetTouchPos(0);
+					
+					isInitailTouchInTouchArea = false;
+				}
+				else if(GetTouchPhase(0) == TouchPhase.Moved)
+				{
+					currentTouchPos1 = GetTouchPos(0);
+					
+					float okX = lastTouchPos1.x;
+					float okY = currentTouchPos1.x;
+					
+					float nowX = lastTouchPos1.y;
+					float nowY = currentTouchPos1.y;
+					
+					angle = Mathf.Atan2(nowY - nowX, okY - okX);
+					distance = 
+						Mathf.Sqrt((okX - okY) * (okX - okY) + (nowX - nowY) * (nowX - nowY));
+					
+					distance *= 0.75f;
+					
+					lastTouchPos1 =  GetTouchPos(0);
+				}
+			}
+			else
+			{
+				lastTouchPos1 = GetTouchPos(0);
+				
+				isInitailTouchInTouchArea = false;
+			}
+			
+			
+			if(!isInitailTouchInTouchArea)
+				return;
+			
+			float y2 = -distance * Mathf.Cos(angle);
+			float x2 = distance * Mathf.Sin(angle);
+			
+			gameObject.transform.rotation = Quaternion.Euler(x2, y2, 0) * gameObject.transform.rotation;
+			
+			distance *= 0.9f;
+		}
+		
+		private int GetTouchCount()
+		{
+			int count = 0;
+			
+			count = Input.touches.Length;
+			
+			return count;
+		}
+		
+		Vector3 GetTouchPos(int touchNum)
+		{
+			
+			if(GetTouchCount() <= touchNum)
+				return Vector3.zero;
+			
+			return Input.touches[touchNum].position;
+		}
+		
+		TouchPhase GetTouchPhase(int touchNum)
+		{	
+			TouchPhase phase = TouchPhase.Stationary;
+			
+			if(GetTouchCount() <= touchNum)
+				return phase;
+			
+			if(Input.touches.Length > 0)
+			{
+				switch(Input.touches[touchNum].phase)
+				{
+				case TouchPhase.Began:
+					phase = TouchPhase.Began;
+					break;
+				case TouchPhase.Moved:
+					phase = TouchPhase.Moved;
+					break;
+				case TouchPhase.Ended:
+					phase = TouchPhase.Ended;
+					break;
+				}
+			}
+			
+			return phase;
+		}
+	}

@@ -1,0 +1,20 @@
+using UnityEngine;
+
+public class PurchaseSuccessPopupScript : PopupBaseScript
+{
+    public float popupDuration = 2.5f;
+    protected Vector3 _titlePos = new Vector3(0, 0, -3);
+
+    protected override void Awake()
+    {
+        base.Awake();
+        SetStrings();
+    }
+
+    protected void SetStrings()
+    {
+        _popupBoxScript.SetTitle(TextDefs.TXT_POP_UP_PURCHASE_SUCCESS_TITLE);
+        _popupBoxScript.SetDescription(string.Empty);
+        _popupBoxScript.SetTitlePos(_titlePos);
+    }
+}
