@@ -40,6 +40,8 @@ public class ScoreManagerScript : MonoBehaviour
 
     protected bool _isComboChainActive;
 
+    protected List<ProjectileScript> _subscribedProjectiles = new List<ProjectileScript>();
+
     public float ComboChainTimer { get { return _comboChainTimerCount; } }
     public float MaxComboChainTimer { get { return _comboChainMaxTime; } }
 
@@ -97,6 +99,10 @@ public class ScoreManagerScript : MonoBehaviour
 
         if ((bool)_shooterMgrScript)
             _shooterMgrScript.ReloadEvent -= ShooterReloadHandler;
+
+        //Caps still loaded or flying are repooled with the handler: unsubscribe them too
+        foreach (ProjectileScript projectileScript in _subscribedProjectiles)
+            projectileScript.ProjectileFinishedEvent -= ProjectileFinishedHandler;
     }
 
     private void FixedUpdate()
@@ -325,7 +331,10 @@ public class ScoreManagerScript : MonoBehaviour
     protected void ShooterReloadHandler(ShooterReloadEventArgs eventArgs)
     {
         if ((bool)eventArgs.ProjectileObj)
+        {
             eventArgs.ProjectileObj.GetComponent<ProjectileScript>().ProjectileFinishedEvent += ProjectileFinishedHandler;
+            _subscribedProjectiles.Add(eventArgs.ProjectileObj.GetComponent<ProjectileScript>());
+        }
     }
 
     //Called when a bullet has finished - will unsubscribe from the bullet
@@ -333,6 +342,7 @@ public class ScoreManagerScript : MonoBehaviour
     {
         //first unsubscribe
         eventArgs.ProjectileObj.GetComponent<ProjectileScript>().ProjectileFinishedEvent -= ProjectileFinishedHandler;
+        _subscribedProjectiles.Remove(eventArgs.ProjectileObj.GetComponent<ProjectileScript>());
 
         if (eventArgs.ItemsHit.Count > 0)
             CheckForCombo(eventArgs.ItemsHit, eventArgs.ItemsHit[eventArgs.ItemsHit.Count - 1].Value);

@@ -56,7 +56,7 @@ public class ResultsMenuEarnedBonusPanelScript : MonoBehaviour
 	{
 		_lastBonusAdded += 1;
 			
-		if(_lastBonusAdded >= _bonusEventArgs.Count)
+		if(_lastBonusAdded >= this._bonusEventArgs.Count)
 		{
 			FinishAddingBonuses();
 			

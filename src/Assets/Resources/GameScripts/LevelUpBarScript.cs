@@ -117,7 +117,7 @@ public class LevelUpBarScript : MonoBehaviour
 		}
 		else
 		{
-			iTween.ValueTo(gameObject, iTween.Hash("onupdate", "SetXpToAmount",
+			iTween.ValueTo(gameObject, iTween.Hash("name", "ValueTo", "onupdate", "SetXpToAmount",
 				"from", _currentDisplayedXp,
 				"to", maxXpInBarToShow,
 				"time", timeToAnim,

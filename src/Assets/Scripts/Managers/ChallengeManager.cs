@@ -229,11 +229,6 @@ public class ChallengeManager : ScriptableObject
 		PlayerDefs.eCurrencyType eCurrencyType;
 		int num;
 		ChallengeManager.DailyChallengeGetRewardForConsecutiveDaysComplete(dailyChallengesConsecutivelyComplete, out eCurrencyType, out num);
-		PlayerDefs.eCurrencyType eCurrencyType2 = eCurrencyType;
-		if (eCurrencyType2 == PlayerDefs.eCurrencyType.COINS)
-		{
-			PlayerDefs.IncrementPlayerCoins(num);
-		}
 		return num;
 	}
 

@@ -257,7 +257,7 @@ public class GameSavedData : GameSavedDataBase
 		scoreYetToBeSubmitted = 0;
 		percentScoreBonus = 0;
 		shopPurchasedArray = new bool[(int)ShopDefs.SHOP_ITEM_TYPE_COUNT];
-		currentSelectedProjectile = (int)ShopDefs.eShopItemType.PROJECTILE_LEMON_REGULAR;
+		currentSelectedProjectile = (int)ShopDefs.eShopItemType.SHOP_ITEM_BOTTLE_CAP_1;
 
 		unlocksEarnedArray = new bool[(int)PlayerDefs.UNLOCK_TYPE_COUNT];
 		currentSelectedBoostsArray = new int[3];

@@ -39,7 +39,7 @@ public class BuckShopMenuScript : MonoBehaviour
 	
 	private void OnEnable()
 	{
-		if( Managers.ApplicationManager == null )
+		if( Managers.ApplicationManager.IAPManager == null )
 		{
 			return;
 		}
@@ -52,7 +52,7 @@ public class BuckShopMenuScript : MonoBehaviour
 	
 	private void OnDisable()
 	{
-		if( Managers.ApplicationManager == null )
+		if( Managers.ApplicationManager.IAPManager == null )
 		{
 			return;
 		}
@@ -160,7 +160,7 @@ public class BuckShopMenuScript : MonoBehaviour
 		{
 			ShopDefs.ePurchaseResult result = PurchaseItem( itemData.ShopItemType );
 		
-			if( result == ShopDefs.ePurchaseResult.PURCHASE_SUCCESS )
+			if( result == ShopDefs.ePurchaseResult.PURCHASE_SUCCESSFUL )
 			{
 				if( PurchaseItemSuccessEvent != null )
 				{

@@ -58,7 +58,7 @@ public class CoinShopMenuScript : MonoBehaviour
 
 	private void OnEnable()
 	{
-		if( Managers.ApplicationManager == null )
+		if( Managers.ApplicationManager.IAPManager == null )
 		{
 			return;
 		}
@@ -73,7 +73,7 @@ public class CoinShopMenuScript : MonoBehaviour
 	
 	private void OnDisable()
 	{
-		if( Managers.ApplicationManager == null )
+		if( Managers.ApplicationManager.IAPManager == null )
 		{
 			return;
 		}
@@ -213,7 +213,7 @@ public class CoinShopMenuScript : MonoBehaviour
 		{
 			ShopDefs.ePurchaseResult result = PurchaseItem( type );
 			
-			if( result == ShopDefs.ePurchaseResult.PURCHASE_SUCCESS )
+			if( result == ShopDefs.ePurchaseResult.PURCHASE_SUCCESSFUL )
 			{	
 				if( type == ShopDefs.eShopItemType.SHOP_ITEM_FREE_FACEBOOK_COIN )
 				{
@@ -275,7 +275,7 @@ public class CoinShopMenuScript : MonoBehaviour
 		{
 			ShopDefs.ePurchaseResult result = PurchaseItem( itemData.ShopItemType );
 		
-			if( result == ShopDefs.ePurchaseResult.PURCHASE_SUCCESS )
+			if( result == ShopDefs.ePurchaseResult.PURCHASE_SUCCESSFUL )
 			{
 				if( PurchaseItemSuccessEvent != null )
 				{

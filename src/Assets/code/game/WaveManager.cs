@@ -1082,7 +1082,7 @@ public class WaveManager : MonoBehaviour {
 		} else {
 			TutorialPause();
 			
-			if (_tutorialData.TutorialSectionsArray[_tutorialSectionNum-1].MoveToNextSectionType == TutorialSectionData.eMoveToNextSectionType.MOVE_TO_SECTION_ON_PAUSE) {
+			if (_tutorialData.TutorialSectionsArray[_tutorialSectionNum-1].MoveToNextSectionType == TutorialSectionData.eMoveToNextSectionType.MOVE_TO_SECTION_ON_TIME_UP) {
 				TutorialMoveToNextStage();
 			}
 		}

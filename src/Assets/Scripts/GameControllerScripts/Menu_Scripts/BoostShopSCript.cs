@@ -320,7 +320,7 @@ public class BoostShopScript : MonoBehaviour
 				"time", _shopMenuAnimationOnDuration, 
 				"delay", .0f,
 				"easetype", "easeOutSine",
-				"oncomplete", "AnimateOffTheCurrentShopMenuComplete",
+				"oncomplete", "CurrentShopMenuAnimateOffComplete",
 				"oncompletetarget", base.gameObject,
 				"oncompleteparams", _currentShopMenuObj
 			)

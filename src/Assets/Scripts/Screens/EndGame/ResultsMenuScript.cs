@@ -1224,7 +1224,7 @@ public class ResultsMenuScript : MonoBehaviour
 		_toLevelUpFrom++;
 		_amountOfLevelUps--;
 		PlayerDefs.eUnlockType unlockType = PlayerDefs.GetUnlockForLevel(_toLevelUpFrom);
-		if(unlockType != PlayerDefs.eUnlockType.UNLOCK_NONE)
+		if(unlockType != PlayerDefs.eUnlockType.NONE)
 		{
 			if(unlockType == PlayerDefs.eUnlockType.UNLOCK_BOOSTS)
 			{

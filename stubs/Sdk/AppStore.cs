@@ -1,0 +1,85 @@
+// Stand-in for the app store (StoreKit / Google billing): answers unpaid on a later frame unless a test sets it otherwise.
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+public class AppStoreProduct
+{
+	public string productIdentifier;
+	public string price;
+	public string currencySymbol;
+}
+
+public static class AppStore
+{
+	// Test hook: the store sells (loads and purchases succeed).
+	public static bool Paid;
+	// Test hook: the user cancels every purchase.
+	public static bool CancelPurchases;
+	// Every product id asked for in a purchase, in order.
+	public static List<string> Purchases = new List<string>();
+
+	private static Dictionary<string, AppStoreProduct> _products = new Dictionary<string, AppStoreProduct>();
+
+	// Test hook: the store knows this product at this price (price as shown, e.g. "$0.99").
+	public static void SetProduct(string productId, string price, string currencySymbol)
+	{
+		AppStoreProduct product = new AppStoreProduct();
+		product.productIdentifier = productId;
+		product.price = price;
+		product.currencySymbol = currencySymbol;
+		_products[productId] = product;
+	}
+
+	// Answers on a later frame: the known products among productIds (all of them at "$0.99" when Paid),
+	// or an empty list and an error when the store has no products.
+	public static void RequestProducts(string[] productIds, Action<List<AppStoreProduct>, string> done)
+	{
+		List<AppStoreProduct> products = new List<AppStoreProduct>();
+		foreach(string id in productIds)
+		{
+			AppStoreProduct product;
+			if(_products.TryGetValue(id, out product))
+			{
+				products.Add(product);
+			}
+			else if(Paid)
+			{
+				product = new AppStoreProduct();
+				product.productIdentifier = id;
+				product.price = "$0.99";
+				product.currencySymbol = "$";
+				products.Add(product);
+			}
+		}
+		string error = products.Count > 0 ? null : "store unavailable (unpaid)";
+		Engine.NextFrame(() => done(products, error));
+	}
+
+	// Answers on a later frame: cancelled(id, error) when CancelPurchases, success(id) when Paid,
+	// failed(id, "unpaid") otherwise.
+	public static void Purchase(string productId, int quantity, Action<string> success, Action<string, string> failed, Action<string, string> cancelled)
+	{
+		Purchases.Add(productId);
+		if(CancelPurchases)
+		{
+			Engine.NextFrame(() => cancelled(productId, "cancelled"));
+		}
+		else if(Paid)
+		{
+			Engine.NextFrame(() => success(productId));
+		}
+		else
+		{
+			Engine.NextFrame(() => failed(productId, "unpaid"));
+		}
+	}
+
+	public static void Reset()
+	{
+		Paid = false;
+		CancelPurchases = false;
+		Purchases.Clear();
+		_products.Clear();
+	}
+}

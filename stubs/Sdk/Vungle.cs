@@ -1,0 +1,65 @@
+// Stand-in for the Vungle video ads SDK (Prime31 Android manager and the studio's ELLERAVungle wrapper): no ad unless a test provides one.
+using System;
+
+public static class VungleAndroidManager
+{
+	// Raised when a video closes, with the seconds watched and the video's length.
+	public static event Action<double, double> onVungleViewEvent;
+
+	internal static void RaiseViewEvent(double watched, double length)
+	{
+		if(onVungleViewEvent != null)
+		{
+			onVungleViewEvent(watched, length);
+		}
+	}
+
+	public static void Reset()
+	{
+		onVungleViewEvent = null;
+	}
+}
+
+public static class ELLERAVungle
+{
+	// Test hook: whether an ad is ready to play.
+	public static bool AdAvailable;
+	// Number of ads played.
+	public static int PlayCount;
+	// True from a play until FinishVideo ends it.
+	public static bool IsPlaying;
+
+	public static bool IsAdAvailable()
+	{
+		return AdAvailable;
+	}
+
+	public static void PlayInsentivisedAd(string user, bool showCloseButton)
+	{
+		if(!AdAvailable)
+		{
+			return;
+		}
+		PlayCount++;
+		IsPlaying = true;
+	}
+
+	// Test hook: the playing video closes after `watched` of `length` seconds
+	// (watched >= length is a fully watched video, which the game rewards).
+	public static void FinishVideo(double watched, double length)
+	{
+		if(!IsPlaying)
+		{
+			return;
+		}
+		IsPlaying = false;
+		VungleAndroidManager.RaiseViewEvent(watched, length);
+	}
+
+	public static void Reset()
+	{
+		AdAvailable = false;
+		PlayCount = 0;
+		IsPlaying = false;
+	}
+}

@@ -1,0 +1,223 @@
+// Stand-in for UnityEngine's Time, Input, Debug, Application, Screen and SystemInfo on an Android phone.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace UnityEngine
+{
+	public static class Time
+	{
+		static float s_deltaTime;
+		public static float time { get; private set; }
+		public static float deltaTime { get { return s_deltaTime; } }
+		public static float smoothDeltaTime { get { return s_deltaTime; } }
+		public static float fixedDeltaTime { get; set; } = 0.02f;
+		public static float fixedTime { get; internal set; }
+		public static float timeScale { get; set; } = 1f;
+		public static float realtimeSinceStartup { get; private set; }
+		public static float timeSinceLevelLoad { get { return time; } }
+		public static int frameCount { get; private set; }
+
+		internal static void BeginFrame(float realDelta)
+		{
+			frameCount++;
+			realtimeSinceStartup += realDelta;
+			s_deltaTime = realDelta * timeScale;
+			time += s_deltaTime;
+		}
+
+		internal static void SetDelta(float d) { s_deltaTime = d; }
+
+		internal static void ResetClock()
+		{
+			time = 0f; s_deltaTime = 0f; fixedTime = 0f; realtimeSinceStartup = 0f; frameCount = 0;
+			timeScale = 1f; fixedDeltaTime = 0.02f;
+		}
+	}
+
+	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+
+	public struct Touch
+	{
+		public int fingerId { get; set; }
+		public Vector2 position { get; set; }
+		public Vector2 deltaPosition { get; set; }
+		public float deltaTime { get; set; }
+		public int tapCount { get; set; }
+		public TouchPhase phase { get; set; }
+	}
+
+	public enum KeyCode
+	{
+		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
+		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
+		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319,
+		Mouse0 = 323, Mouse1, Mouse2
+	}
+
+	/// Input as the caller of the frame loop sets it: touches, mouse and keys (stand-in setters below).
+	public static class Input
+	{
+		static readonly List<Touch> s_touches = new List<Touch>();
+		static readonly List<Touch> s_pendingTouches = new List<Touch>();
+		static readonly HashSet<KeyCode> s_down = new HashSet<KeyCode>(), s_held = new HashSet<KeyCode>(), s_up = new HashSet<KeyCode>();
+		static readonly List<KeyValuePair<KeyCode, bool>> s_pendingKeys = new List<KeyValuePair<KeyCode, bool>>();
+
+		public static Touch[] touches { get { return s_touches.ToArray(); } }
+		public static int touchCount { get { return s_touches.Count; } }
+		public static Touch GetTouch(int index) { return s_touches[index]; }
+		public static Vector3 mousePosition { get; private set; }
+		public static bool multiTouchEnabled { get; set; } = true;
+		public static Vector3 acceleration { get { return Vector3.zero; } }
+
+		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
+		public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
+		public static bool GetKeyUp(KeyCode key) { return s_up.Contains(key); }
+		public static bool GetMouseButtonDown(int button) { return button == 0 && GetKeyDown(KeyCode.Mouse0); }
+		public static bool GetMouseButton(int button) { return button == 0 && GetKey(KeyCode.Mouse0); }
+		public static bool GetMouseButtonUp(int button) { return button == 0 && GetKeyUp(KeyCode.Mouse0); }
+
+		// ---- stand-in setters: each takes effect in the next frame
+
+		/// A finger touches, moves or lifts at a screen point (pixels, origin bottom left).
+		public static void SetTouch(int fingerId, Vector2 position, TouchPhase phase)
+		{
+			s_pendingTouches.Add(new Touch { fingerId = fingerId, position = position, phase = phase, tapCount = 1 });
+		}
+
+		/// A key is pressed (down in the next frame) and released (up in the frame after).
+		public static void PressKey(KeyCode key)
+		{
+			s_pendingKeys.Add(new KeyValuePair<KeyCode, bool>(key, true));
+			s_pendingKeys.Add(new KeyValuePair<KeyCode, bool>(key, false));
+		}
+
+		internal static void Reset()
+		{
+			s_touches.Clear(); s_pendingTouches.Clear(); s_down.Clear(); s_held.Clear(); s_up.Clear(); s_pendingKeys.Clear();
+			mousePosition = Vector3.zero;
+		}
+
+		internal static void BeginFrame()
+		{
+			s_down.Clear();
+			s_up.Clear();
+			if (s_pendingKeys.Count > 0)
+			{
+				var k = s_pendingKeys[0];
+				s_pendingKeys.RemoveAt(0);
+				if (k.Value) { s_down.Add(k.Key); s_held.Add(k.Key); }
+				else { s_held.Remove(k.Key); s_up.Add(k.Key); }
+			}
+			s_touches.RemoveAll(t => t.phase == TouchPhase.Ended || t.phase == TouchPhase.Canceled);
+			for (int i = 0; i < s_touches.Count; i++)
+			{
+				var t = s_touches[i];
+				t.phase = TouchPhase.Stationary;
+				t.deltaPosition = Vector2.zero;
+				s_touches[i] = t;
+			}
+			// one change of each finger a frame, as a real touch screen reports it
+			var done = new HashSet<int>();
+			foreach (var p in s_pendingTouches.ToArray())
+			{
+				if (!done.Add(p.fingerId)) continue;
+				s_pendingTouches.Remove(p);
+				int i = s_touches.FindIndex(t => t.fingerId == p.fingerId);
+				var n = p;
+				if (i >= 0) { n.deltaPosition = p.position - s_touches[i].position; s_touches[i] = n; }
+				else s_touches.Add(n);
+				mousePosition = p.position;
+				if (p.fingerId == 0)
+				{
+					if (p.phase == TouchPhase.Began) { s_down.Add(KeyCode.Mouse0); s_held.Add(KeyCode.Mouse0); }
+					if (p.phase == TouchPhase.Ended || p.phase == TouchPhase.Canceled) { s_held.Remove(KeyCode.Mouse0); s_up.Add(KeyCode.Mouse0); }
+				}
+			}
+		}
+	}
+
+	public enum LogType { Error, Assert, Warning, Log, Exception }
+
+	public static class Debug
+	{
+		public static bool isDebugBuild { get { return true; } }
+
+		static void Write(string prefix, object message)
+		{
+			Engine.RaiseLogged(prefix + (message == null ? "Null" : message.ToString()));
+		}
+
+		public static void Log(object message) { Write("", message); }
+		public static void Log(object message, Object context) { Write("", message); }
+		public static void LogWarning(object message) { Write("Warning: ", message); }
+		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
+		public static void LogError(object message) { Write("Error: ", message); }
+		public static void LogError(object message, Object context) { Write("Error: ", message); }
+		public static void LogException(Exception exception) { Write("Exception: ", exception); }
+		public static void DrawLine(Vector3 start, Vector3 end) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
+		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
+		public static void DrawRay(Vector3 start, Vector3 dir) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
+		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
+		public static void Break() { }
+	}
+
+	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+
+	public static class Application
+	{
+		static readonly List<string> s_openedUrls = new List<string>();
+
+		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+		public static bool isEditor { get { return false; } }
+		public static bool isPlaying { get { return true; } }
+		public static int targetFrameRate { get; set; } = 30;
+		public static bool runInBackground { get; set; }
+		public static string persistentDataPath { get { return PlayerPrefs.Folder; } }
+		public static string loadedLevelName { get { return "Main"; } }
+		public static int loadedLevel { get { return 0; } }
+
+		/// Set once the game asked to quit (the host ends its loop).
+		public static bool QuitRequested { get; private set; }
+
+		/// The URLs the game asked the device to open.
+		public static IList<string> OpenedURLs { get { return s_openedUrls; } }
+
+		public static void Quit() { QuitRequested = true; Debug.Log("Application.Quit"); }
+
+		public static void OpenURL(string url) { s_openedUrls.Add(url); Debug.Log("Application.OpenURL " + url); }
+
+		internal static void Reset() { QuitRequested = false; s_openedUrls.Clear(); }
+	}
+
+	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+
+	public static class Screen
+	{
+		public static int width { get; set; } = 320;
+		public static int height { get; set; } = 480;
+		public static float dpi { get { return 160f; } }
+		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
+		public static bool autorotateToPortrait { get; set; }
+		public static bool autorotateToPortraitUpsideDown { get; set; }
+		public static bool autorotateToLandscapeLeft { get; set; }
+		public static bool autorotateToLandscapeRight { get; set; }
+		public static int sleepTimeout { get; set; }
+	}
+
+	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
+
+	public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
+
+	public static class SystemInfo
+	{
+		public static DeviceType deviceType { get { return DeviceType.Handheld; } }
+		public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
+		public static string deviceModel { get { return "Android phone"; } }
+		public static string operatingSystem { get { return "Android OS"; } }
+		public static int systemMemorySize { get { return 1024; } }
+	}
+}
