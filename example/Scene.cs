@@ -69,7 +69,7 @@ namespace BottleCapBlitz.Example
 			foreach (var entry in PooledPrefabs())
 			{
 				var prefab = (GameObject)Resources.Load("Prefabs/Game/Pooled/" + entry.Key);
-				if (IsItem(entry.Key)) prefab.tag = "Item";
+				if (IsItem(entry.Key)) MakeItem(prefab);
 				if (entry.Key == "ProjectileObject") MakeCap(prefab);
 				poolScript.Entries.Add(new ObjectPoolScript.ObjectPoolEntry { Prefab = prefab, Count = entry.Value });
 			}
@@ -88,6 +88,12 @@ namespace BottleCapBlitz.Example
 			flicker.GetComponent<Animation>();
 			((GameObject)Resources.Load(ResourceDefs.SHARED_COMPONENTS_UI + "ClockPrefab")).transform.Find("CountDownLabel").GetComponent<UILabel>().text = "0";
 			((GameObject)Resources.Load(ResourceDefs.GAME_HUD_UI + "HudPointsPrefab")).transform.Find("PointsLabel").GetComponent<UILabel>().text = "0";
+			var levelBar = ((GameObject)Resources.Load(ResourceDefs.RESULTS_MENU_UI + "LevelUpBarPrefab")).transform;
+			levelBar.Find("LevelBarTitleLabel").GetComponent<UILabel>();
+			levelBar.Find("LevelBarFillSprite").GetComponent<UIFilledSprite>();
+			levelBar.Find("LevelNumberLabel").GetComponent<UILabel>();
+			levelBar.Find("PercentLabel").GetComponent<UILabel>();
+			((GameObject)Resources.Load(ResourceDefs.COIN_SHOP_MENU_UI + "CoinShopMenuPrefab")).transform.Find("BgBox").GetComponent<UIDraggablePanel>();
 		}
 
 		/// The cap prefab: tagged Projectile; its collider, and its close-shave trigger child (wider than the cap),
@@ -95,12 +101,20 @@ namespace BottleCapBlitz.Example
 		static void MakeCap(GameObject prefab)
 		{
 			prefab.tag = "Projectile";
-			prefab.GetComponent<BoxCollider>().size = new Vector3(1f, 1f, 40f);
+			prefab.GetComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 400f);
 			var shave = prefab.transform.Find("CloseShaveCollider").gameObject;
 			shave.GetComponent<ChildTriggerScript>();
 			var box = shave.GetComponent<BoxCollider>();
 			box.isTrigger = true;
-			box.size = new Vector3(3f, 3f, 40f);
+			box.size = new Vector3(6f, 6f, 400f);
+		}
+
+		/// An item prefab: tagged Item, its collider as big as the cube or fruit.
+		static void MakeItem(GameObject prefab)
+		{
+			prefab.tag = "Item";
+			float size = prefab.name.Contains("Tiny") ? 2f : prefab.name.Contains("Small") ? 3f : prefab.name.Contains("Mega") ? 12f : 4f;
+			prefab.GetComponent<BoxCollider>().size = new Vector3(size, size, size);
 		}
 
 		static bool IsItem(string prefabName)
