@@ -59,6 +59,43 @@ namespace BottleCapBlitz.Tests
 
 		public static string Screen() { return Program.ScreenListing(); }
 
+		/// Marks the tutorial as done in the save, as after a first round (call it in Start's beforeStart).
+		public static void SkipTutorial() { PlayerPrefs.SetInt("tutorialNumberCompletedKey", 1); }
+
+		/// The items in flight, as the player sees them: screen points of the active items (pebbles last).
+		public static List<KeyValuePair<string, Vector2>> Items()
+		{
+			var list = new List<KeyValuePair<string, Vector2>>();
+			foreach (var g in GameObject.FindGameObjectsWithTag("Item"))
+			{
+				var p = Camera.main.WorldToScreenPoint(g.transform.position);
+				list.Add(new KeyValuePair<string, Vector2>(g.name, new Vector2(p.x, p.y)));
+			}
+			list.Sort((a, b) => a.Key.Contains("Pebble").CompareTo(b.Key.Contains("Pebble")));
+			return list;
+		}
+
+		/// Plays for the given seconds as a player would: every half second, taps the first item on screen above
+		/// the fire line (pebbles only when hitPebbles), else waits.
+		public static void TapItems(float seconds, bool hitPebbles = false)
+		{
+			for (float t = 0f; t < seconds; t += 0.5f)
+			{
+				var target = Items().Find(i => i.Value.x > 0 && i.Value.x < 320 && i.Value.y > 110 && i.Value.y < 480
+					&& (hitPebbles || !i.Key.Contains("Pebble")));
+				if (target.Key != null) Do("tap " + (int)target.Value.x + " " + (int)target.Value.y);
+				else Run(0.5f);
+			}
+		}
+
+		/// From the main menu through the first round's tutorial: Play, the eight sections, to the round's start.
+		public static void PlayTutorial()
+		{
+			Do("click PlayBtn", "wait 8", "tap 160 300");
+			TapItems(30f);
+			Do("tap 160 300");
+		}
+
 		public static string State { get { var s = Managers.ApplicationManager.CurrentState; return s == null ? "" : s.GetType().Name; } }
 
 		public static GameSavedData Saved { get { return Managers.ApplicationManager.SavedData; } }
