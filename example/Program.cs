@@ -14,7 +14,7 @@ namespace BottleCapBlitz.Example
 		static string s_lastState;
 
 		const string Help = @"commands:
-  click NAME        click the button (the object) of that name
+  click NAME        click the button of that name, or the one that sends that message
   touch X Y         a finger touches the screen at X Y (pixels, origin bottom left; the screen is 320x480)
   release X Y       the finger lifts at X Y
   tap X Y           touch and release
@@ -111,7 +111,7 @@ namespace BottleCapBlitz.Example
 		/// The active button of that name (an object with a button script, or any active object of that name).
 		public static GameObject FindButton(string name)
 		{
-			var matches = ActiveObjects().Where(g => ShownName(g) == name || g.name == name
+			var matches = ActiveObjects().Where(g => (ShownName(g) == name || g.name == name || Action(g) == name)
 				&& g.GetComponents<Collider>().All(c => c.enabled)).ToList();
 			return matches.FirstOrDefault(g => g.GetComponents<UIButtonMessage>().Length > 0 || g.GetComponents<UICheckbox>().Length > 0)
 				?? matches.FirstOrDefault();
@@ -123,6 +123,13 @@ namespace BottleCapBlitz.Example
 			return g.name.Replace("(Clone)", "").Replace("Prefab", "");
 		}
 
+		/// What a button does: the message it sends (two buttons of one prefab share a name, not this).
+		static string Action(GameObject g)
+		{
+			var message = g.GetComponents<UIButtonMessage>().FirstOrDefault();
+			return message == null || string.IsNullOrEmpty(message.functionName) ? null : message.functionName;
+		}
+
 		/// The screen as a player reads it: the active labels and the active buttons.
 		public static string ScreenListing()
 		{
@@ -130,7 +137,8 @@ namespace BottleCapBlitz.Example
 			var labels = objects.SelectMany(g => g.GetComponents<UILabel>()).Where(l => l.enabled && !string.IsNullOrEmpty(l.text))
 				.Select(l => "  label  " + ShownName(l.gameObject) + ": " + l.text.Replace("\n", " "));
 			var buttons = objects.Where(g => g.GetComponents<UIButtonMessage>().Length > 0 || g.GetComponents<UICheckbox>().Length > 0)
-				.Select(g => "  button " + ShownName(g) + (g.GetComponents<UICheckbox>().Length > 0 ? " [" + (g.GetComponents<UICheckbox>()[0].isChecked ? "on" : "off") + "]" : ""));
+				.Select(g => "  button " + ShownName(g) + (g.GetComponents<UICheckbox>().Length > 0 ? " [" + (g.GetComponents<UICheckbox>()[0].isChecked ? "on" : "off") + "]" : "")
+					+ (Action(g) != null ? " -> " + Action(g) : ""));
 			var items = objects.Where(g => g.CompareTag("Item") && Camera.main != null).Select(g =>
 			{
 				var p = Camera.main.WorldToScreenPoint(g.transform.position);

@@ -56,7 +56,7 @@ namespace BottleCapBlitz.Example
 			AddCamera(Root("UI3DCamera", "UI3DCamera"), false, 0f);
 
 			var uiRoot = Root("UI Root", "Untagged");
-			AddCamera(Root("NGUICamera", "NGUICamera", uiRoot.transform), true, 1f);
+			AddCamera(Root("NGUICamera", "NGUICamera", uiRoot.transform), true, 240f).nearClipPlane = -1000f;
 			Root("NGUIAnchor", "NGUIAnchor", uiRoot.transform);
 			Root("NGUIAnchorAimingPointer", "NGUIAnchorAimingPointer", uiRoot.transform);
 
@@ -94,6 +94,7 @@ namespace BottleCapBlitz.Example
 			levelBar.Find("LevelNumberLabel").GetComponent<UILabel>();
 			levelBar.Find("PercentLabel").GetComponent<UILabel>();
 			((GameObject)Resources.Load(ResourceDefs.COIN_SHOP_MENU_UI + "CoinShopMenuPrefab")).transform.Find("BgBox").GetComponent<UIDraggablePanel>();
+			((GameObject)Resources.Load(ResourceDefs.BOTTLE_CAP_SHOP_MENU_UI + "BottleCapShopMenuItemPrefab")).GetComponent<BoxCollider>().size = new Vector3(100f, 100f, 1f);
 		}
 
 		/// The cap prefab: tagged Projectile; its collider, and its close-shave trigger child (wider than the cap),

@@ -656,7 +656,7 @@ public class BoostShopScript : MonoBehaviour
 
 	private void vungleMoviePlayedEvent(float watched, float length)
 	{
-		if(_hasVungleCoinsBeenRewardedSinceVideoLaunch)
+		if(_hasVungleCoinsBeenRewardedSinceVideoLaunch || _currentShopMenuState == BoostShopState.CoinMenu)
 		{
 			return;
 		}
