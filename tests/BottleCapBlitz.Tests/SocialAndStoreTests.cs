@@ -104,6 +104,27 @@ namespace BottleCapBlitz.Tests
 		}
 
 		[Fact]
+		public void ABuckPackIsBoughtByInAppPurchaseOnlyWhenThePurchaseGoesThrough()
+		{
+			Play.Start(() => Play.SkipTutorial());
+			Play.Do("click ShopBtn", "wait 1", "click GetBucksBtn", "wait 1");
+			var pack = Object.FindObjectsOfType(typeof(BuckShopMenuItemScript)).Cast<BuckShopMenuItemScript>()
+				.First(i => i.ItemData.ShopItemType == ShopDefs.eShopItemType.SHOP_ITEM_BUCK_PACK_1).GetComponentInChildren<UIButtonMessage>();
+
+			pack.SendMessage("OnClick");
+			Play.Run(3.5f);
+			Assert.Equal(5, Play.Saved.PlayerBucks);
+
+			AppStore.Paid = true;
+			pack.SendMessage("OnClick");
+			Play.Run(0.5f);
+			Assert.Contains("Purchase Successful", Play.Screen());
+			Assert.True(PlayerPrefs.GetInt("playerBucksKey") > 5);
+			Assert.Equal(new[] { AppDefs.kIAPIdBuckPack1, AppDefs.kIAPIdBuckPack1 }, AppStore.Purchases);
+			Assert.Empty(Play.Errors);
+		}
+
+		[Fact]
 		public void FacebookAndTwitterFreeCoinsArePaidOnce()
 		{
 			Play.Start(() => Play.SkipTutorial());
