@@ -112,9 +112,16 @@ namespace BottleCapBlitz.Example
 		public static GameObject FindButton(string name)
 		{
 			var matches = ActiveObjects().Where(g => (ShownName(g) == name || g.name == name || Action(g) == name)
-				&& g.GetComponents<Collider>().All(c => c.enabled)).ToList();
+				&& g.GetComponents<Collider>().All(c => c.enabled)).OrderBy(g => !OnScreen(g)).ToList();
 			return matches.FirstOrDefault(g => g.GetComponents<UIButtonMessage>().Length > 0 || g.GetComponents<UICheckbox>().Length > 0)
 				?? matches.FirstOrDefault();
+		}
+
+		/// Whether the object lies on the screen (NGUI points from the screen's centre): only there can a finger reach it.
+		static bool OnScreen(GameObject g)
+		{
+			var p = g.transform.position;
+			return Mathf.Abs(p.x) <= Screen.width / 2f && Mathf.Abs(p.y) <= Screen.height / 2f;
 		}
 
 		/// An object's name as the example shows it: without the "Prefab(Clone)" of an instance.

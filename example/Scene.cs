@@ -102,6 +102,7 @@ namespace BottleCapBlitz.Example
 		static void MakeCap(GameObject prefab)
 		{
 			prefab.tag = "Projectile";
+			prefab.GetComponent<Rigidbody>().useGravity = false;
 			prefab.GetComponent<BoxCollider>().size = new Vector3(1.5f, 1.5f, 400f);
 			var shave = prefab.transform.Find("CloseShaveCollider").gameObject;
 			shave.GetComponent<ChildTriggerScript>();

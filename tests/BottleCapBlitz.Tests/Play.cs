@@ -48,6 +48,19 @@ namespace BottleCapBlitz.Tests
 			ELLERAAndroidAlert.Reset(); ELLERARatePrompt.Reset(); IOSPluginUtils.Reset(); AppStore.Reset();
 			LocalNotifications.Reset(); SocialStandIn.Reset();
 			AppDefs.promptNoMoreEnergyOnMainMenuCreate = false;
+			FreshChallenges.Forget();
+		}
+
+		/// The challenge manager's statics outlive a scene (the game has one); each test builds a new one.
+		class FreshChallenges : ChallengeManager
+		{
+			public static void Forget()
+			{
+				_statsData = null;
+				_areStatsUsable = false;
+				_dailyChallengeOldValue1 = _dailyChallengeOldValue2 = 0f;
+				DailyChallengeWaitingToBeRewarded = null;
+			}
 		}
 
 		public static void Run(float seconds) { Program.Run(seconds); }

@@ -1,0 +1,146 @@
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using UnityEngine;
+using Xunit;
+
+namespace BottleCapBlitz.Tests
+{
+	public class SlipTests
+	{
+		static GameStatsData Stats { get { return GameObject.FindWithTag("MainSceneManager").GetComponent<MainSceneManagerScript>().StatsData; } }
+
+		/// Plays the round, tapping the items, until the results come.
+		static void PlayToResults()
+		{
+			for (int i = 0; i < 120 && Play.State != "ResultsMenuState"; i++) Play.TapItems(1f);
+			Assert.Equal("ResultsMenuState", Play.State);
+		}
+
+		/// Presses the button of that prefab that is on screen (the results' Retry and Continue are both ContinueBtnPrefab).
+		static void Press(string prefab)
+		{
+			foreach (UIButtonMessage b in UnityEngine.Object.FindObjectsOfType(typeof(UIButtonMessage)))
+			{
+				Vector3 p = b.transform.localPosition;
+				if (b.name == prefab + "(Clone)" && Mathf.Abs(p.x) < 160f && Mathf.Abs(p.y) < 240f)
+				{
+					b.SendMessage("OnClick");
+					Play.Run(0.5f);
+					return;
+				}
+			}
+			Assert.Fail("no " + prefab + " on screen");
+		}
+
+		/// Waits (at most the given seconds) for two items about to meet where a cap shot now would meet them, and shoots there.
+		static bool ShootAPair(float seconds)
+		{
+			var shooter = new Vector2(160f, 100f);
+			const float capSpeed = 600f;
+			var last = Play.Items();
+			for (float t = 0f; t < seconds; t += 1f / 30f)
+			{
+				Play.Run(1f / 30f);
+				var now = Play.Items();
+				for (int i = 0; i < now.Count; i++)
+				{
+					for (int j = i + 1; j < now.Count; j++)
+					{
+						int a = Before(last, now[i]), b = Before(last, now[j]);
+						if (a < 0 || b < 0 || now[i].Key.Contains("Pebble") || now[j].Key.Contains("Pebble")) continue;
+						Vector2 pi = now[i].Value, pj = now[j].Value, vi = (pi - last[a].Value) * 30f, vj = (pj - last[b].Value) * 30f;
+						Vector2 dp = pi - pj, dv = vi - vj;
+						float tMeet = dv.sqrMagnitude < 1f ? 0f : Mathf.Max(0f, -(dp.x * dv.x + dp.y * dv.y) / dv.sqrMagnitude);
+						Vector2 meet = (pi + pj + (vi + vj) * tMeet) / 2f;
+						if ((dp + dv * tMeet).magnitude > 10f || meet.y < 150f || meet.y > 470f || meet.x < 10f || meet.x > 310f
+							|| Mathf.Abs((meet - shooter).magnitude / capSpeed - tMeet) > 1f / 60f) continue;
+						Play.Do("tap " + (int)meet.x + " " + (int)meet.y);
+						return true;
+					}
+				}
+				last = now;
+			}
+			return false;
+		}
+
+		/// The same item a frame before: the nearest of that name.
+		static int Before(List<KeyValuePair<string, Vector2>> last, KeyValuePair<string, Vector2> item)
+		{
+			int best = -1;
+			for (int k = 0; k < last.Count; k++)
+			{
+				float d = (last[k].Value - item.Value).magnitude;
+				if (last[k].Key == item.Key && d < 40f && (best < 0 || d < (last[best].Value - item.Value).magnitude)) best = k;
+			}
+			return best;
+		}
+
+		[Fact]
+		public void TheDailyChallengeRewardIsPaidOnce()
+		{
+			Play.Start(() =>
+			{
+				Play.SkipTutorial();
+				PlayerPrefs.SetInt("playerLevelKey", GameDefs.DAILY_CHALLENGES_AT_LEVEL_NUM);
+				// Today's challenge, set today: smash 500 ice cubes over the day, 499 already smashed.
+				PlayerPrefs.SetString("dailyChallengeResetSecondTimeStampKey",
+					(DateTime.Now - ChallengeDefs.kDailyChallengeStartDate).TotalSeconds.ToString(CultureInfo.InvariantCulture));
+				PlayerPrefs.SetInt("dailyChallengeCurrentNumberKey", 2);
+				PlayerPrefs.SetFloat("dailyChallengeValue1Key", 499f);
+			});
+			Play.Do("click PlayBtn");
+			PlayToResults();
+			Play.Run(8f);
+			Press("ContinueBtnPrefab");
+			Play.Run(4f);
+
+			Assert.Equal(1, Play.Saved.DailyChallengesConsecutivelyComplete);
+			ChallengeManager.DailyChallengeGetRewardForConsecutiveDaysComplete(1, out _, out int reward);
+			// The first 100 coins, the round's coins and the first day's reward, once.
+			Assert.Equal(100 + Stats.CoinsEarned + reward, Play.Saved.PlayerCoins);
+			Assert.Empty(Play.Errors);
+		}
+
+		[Fact]
+		public void TheBoostMenuLeftForTheCoinMenuIsSwitchedOff()
+		{
+			Play.Start(() =>
+			{
+				Play.SkipTutorial();
+				PlayerPrefs.SetString("unlocksEarnedArrayKey", "0,0,0,0,0,0,0,0,0,1");
+			});
+			Play.Do("click PlayBtn", "wait 1");
+			Assert.Equal("BoostShopState", Play.State);
+			Assert.Contains("label  TitleLabel: Boosts", Play.Screen());
+
+			Play.Do("click GetCoinsBtn", "wait 1");
+
+			Assert.Contains("label  TitleLabel: Get Coins", Play.Screen());
+			Assert.DoesNotContain("label  TitleLabel: Boosts", Play.Screen());
+			Assert.Empty(Play.Errors);
+		}
+
+		[Fact]
+		public void ACapLeftLoadedByAReplayScoresItsComboOnceInTheNextRound()
+		{
+			Play.Start(() =>
+			{
+				Play.SkipTutorial();
+				PlayerPrefs.SetInt("playerLevelKey", 3); // its waves throw cubes across each other's path
+			});
+			// Replay from the pause menu with a cap loaded: the next round loads the other cap first, then that one.
+			Play.Do("click PlayBtn", "wait 4", "click PauseBtn", "click RetryBtn", "wait 4", "tap 160 400", "wait 1");
+			Assert.Equal(1, Stats.NumProjectilesFired);
+
+			Assert.True(ShootAPair(40f));
+			Play.Run(1f);
+
+			// Two ice cubes and the combo of two, the combo counted once.
+			Assert.Equal(1, Stats.CombosCount);
+			Assert.Equal(2 * PointDefs.POINTS_ICE_CUBE + PointDefs.GetPointsForCombo(2), Stats.PointsEarned);
+			Assert.Contains("label  ScoreLabel: " + Stats.PointsEarned, Play.Screen());
+			Assert.Empty(Play.Errors);
+		}
+	}
+}
