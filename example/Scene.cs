@@ -71,6 +71,7 @@ namespace BottleCapBlitz.Example
 				var prefab = (GameObject)Resources.Load("Prefabs/Game/Pooled/" + entry.Key);
 				if (IsItem(entry.Key)) MakeItem(prefab);
 				if (entry.Key == "ProjectileObject") MakeCap(prefab);
+				if (entry.Key == "BombBlastPrefab") MakeBlast(prefab);
 				poolScript.Entries.Add(new ObjectPoolScript.ObjectPoolEntry { Prefab = prefab, Count = entry.Value });
 			}
 			pool.SetActive(true);
@@ -111,12 +112,21 @@ namespace BottleCapBlitz.Example
 			box.size = new Vector3(6f, 6f, 400f);
 		}
 
-		/// An item prefab: tagged Item, its collider as big as the cube or fruit.
+		/// The bomb blast prefab: a trigger as wide as the blast that its animation grows, through the items' depth.
+		static void MakeBlast(GameObject prefab)
+		{
+			var box = prefab.GetComponent<BoxCollider>();
+			box.isTrigger = true;
+			box.size = new Vector3(30f, 30f, 400f);
+		}
+
+		/// An item prefab: tagged Item, its collider as big as the cube or fruit; the pebble's is the capsule that ItemScript turns off when deflected.
 		static void MakeItem(GameObject prefab)
 		{
 			prefab.tag = "Item";
 			float size = prefab.name.Contains("Tiny") ? 2f : prefab.name.Contains("Small") ? 3f : prefab.name.Contains("Mega") ? 12f : 4f;
-			prefab.GetComponent<BoxCollider>().size = new Vector3(size, size, size);
+			if (prefab.name.Contains("Pebble")) { var capsule = prefab.GetComponent<CapsuleCollider>(); capsule.radius = size / 2f; capsule.height = size; }
+			else prefab.GetComponent<BoxCollider>().size = new Vector3(size, size, size);
 		}
 
 		static bool IsItem(string prefabName)

@@ -29,10 +29,12 @@ namespace UnityEngine
 
 		internal static void RaiseLogged(string line) { Logged?.Invoke(line); }
 
-		/// Clears the scene, the time and the input, ready for a fresh start.
+		/// Ends the running game as quitting it does (every object destroyed, with its OnDestroy), then clears
+		/// the time and the input, ready for a fresh start.
 		public static void Reset()
 		{
-			foreach (var g in s_objects.ToArray()) { g._destroyed = true; foreach (var c in g._components) c._destroyed = true; }
+			foreach (var g in s_objects.ToArray())
+				if (!g._destroyed && g.transform._parent == null) Guarded(() => DestroyNow(g));
 			s_objects.Clear(); s_behaviours.Clear(); s_coroutines.Clear(); s_destroyQueue.Clear(); s_nextFrame.Clear(); s_invokes.Clear();
 			s_fixedAccumulator = 0f;
 			Time.ResetClock();

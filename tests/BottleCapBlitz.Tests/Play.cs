@@ -48,6 +48,7 @@ namespace BottleCapBlitz.Tests
 			ELLERAAndroidAlert.Reset(); ELLERARatePrompt.Reset(); IOSPluginUtils.Reset(); AppStore.Reset();
 			LocalNotifications.Reset(); SocialStandIn.Reset();
 			AppDefs.promptNoMoreEnergyOnMainMenuCreate = false;
+			TutorialDefs.isGameInTutorial = false;
 			FreshChallenges.Forget();
 		}
 
