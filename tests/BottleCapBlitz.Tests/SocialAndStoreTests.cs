@@ -197,5 +197,40 @@ namespace BottleCapBlitz.Tests
 			Assert.True(Application.QuitRequested);
 			Assert.Empty(Play.Errors);
 		}
+
+		[Fact]
+		public void TheMainMenuOpensTheLeaderboardAndTheAchievementsOverlays()
+		{
+			Play.Start();
+			Play.Do("click HighscoreBtn", "click AchievementsBtn");
+
+			Assert.Equal(1, SocialStandIn.LeaderboardUIShown);
+			Assert.Equal(1, SocialStandIn.AchievementsUIShown);
+			Assert.Equal("MainMenuState", Play.State);
+		}
+
+		[Fact]
+		public void FromLevelThreeLeavingTheResultsFirstAsksToRateTheApp()
+		{
+			Play.Start(() =>
+			{
+				Play.SkipTutorial();
+				PlayerPrefs.SetInt("playerLevelKey", 3);
+			});
+			Play.Do("click PlayBtn");
+			Play.TapItems(75f);
+			Play.Run(3f);
+
+			Play.Do("click HomeBtn");
+			Assert.Equal("ResultsMenuState", Play.State);
+			ELLERARatePrompt.Answer("button1");
+			Assert.Contains("market://details?id=com.example.bottlecapblitz", Application.OpenedURLs);
+			Assert.True(Play.Saved.RateAppViewed);
+
+			Play.Do("click HomeBtn", "wait 2");
+			Assert.Equal("MainMenuState", Play.State);
+			Assert.Single(ELLERARatePrompt.Shown);
+			Assert.Empty(Play.Errors);
+		}
 	}
 }
