@@ -19,33 +19,15 @@ public static class AppStore
 	// Every product id asked for in a purchase, in order.
 	public static List<string> Purchases = new List<string>();
 
-	private static Dictionary<string, AppStoreProduct> _products = new Dictionary<string, AppStoreProduct>();
-
-	// Test hook: the store knows this product at this price (price as shown, e.g. "$0.99").
-	public static void SetProduct(string productId, string price, string currencySymbol)
-	{
-		AppStoreProduct product = new AppStoreProduct();
-		product.productIdentifier = productId;
-		product.price = price;
-		product.currencySymbol = currencySymbol;
-		_products[productId] = product;
-	}
-
-	// Answers on a later frame: the known products among productIds (all of them at "$0.99" when Paid),
-	// or an empty list and an error when the store has no products.
+	// Answers on a later frame: all the products at "$0.99" when Paid, else an empty list and an error.
 	public static void RequestProducts(string[] productIds, Action<List<AppStoreProduct>, string> done)
 	{
 		List<AppStoreProduct> products = new List<AppStoreProduct>();
 		foreach(string id in productIds)
 		{
-			AppStoreProduct product;
-			if(_products.TryGetValue(id, out product))
+			if(Paid)
 			{
-				products.Add(product);
-			}
-			else if(Paid)
-			{
-				product = new AppStoreProduct();
+				AppStoreProduct product = new AppStoreProduct();
 				product.productIdentifier = id;
 				product.price = "$0.99";
 				product.currencySymbol = "$";
@@ -80,6 +62,5 @@ public static class AppStore
 		Paid = false;
 		CancelPurchases = false;
 		Purchases.Clear();
-		_products.Clear();
 	}
 }

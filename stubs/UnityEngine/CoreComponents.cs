@@ -11,14 +11,8 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float farClipPlane { get; set; } = 1000f;
 		public float depth { get; set; }
-		public int cullingMask { get; set; } = -1;
-		public Color backgroundColor { get; set; }
-		public Rect rect { get; set; } = new Rect(0f, 0f, 1f, 1f);
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
-		public float pixelWidth { get { return Screen.width; } }
-		public float pixelHeight { get { return Screen.height; } }
 
 		public static Camera main
 		{
@@ -27,7 +21,6 @@ namespace UnityEngine
 
 		[Obsolete] public static Camera mainCamera { get { return main; } }
 
-		public static Camera[] allCameras { get { return FindObjectsOfType(typeof(Camera)).Cast<Camera>().Where(c => c.enabled).ToArray(); } }
 
 		public Vector3 WorldToViewportPoint(Vector3 world)
 		{
@@ -59,7 +52,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 ScreenToViewportPoint(Vector3 screen) { return new Vector3(screen.x / Screen.width, screen.y / Screen.height, screen.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 v) { return new Vector3(v.x * Screen.width, v.y * Screen.height, v.z); }
 
 		public Ray ViewportPointToRay(Vector3 viewport)
 		{
@@ -93,9 +85,7 @@ namespace UnityEngine
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
 		public float drag { get; set; }
-		public float angularDrag { get; set; } = 0.05f;
 		public float mass { get; set; } = 1f;
-		public bool detectCollisions { get; set; } = true;
 		public RigidbodyConstraints constraints { get; set; }
 		public Quaternion inertiaTensorRotation { get; set; } = Quaternion.identity;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
@@ -114,12 +104,7 @@ namespace UnityEngine
 			}
 		}
 
-		public void AddTorque(Vector3 torque) { angularVelocity += torque / mass * Time.fixedDeltaTime; }
-		public void MovePosition(Vector3 p) { position = p; }
-		public void MoveRotation(Quaternion r) { rotation = r; }
 		public void WakeUp() { }
-		public void Sleep() { velocity = Vector3.zero; angularVelocity = Vector3.zero; }
-		public bool IsSleeping() { return false; }
 
 		internal void Step(float dt)
 		{
@@ -142,7 +127,6 @@ namespace UnityEngine
 	{
 		public bool enabled { get; set; } = true;
 		public bool isTrigger { get; set; }
-		public PhysicMaterial material { get; set; }
 
 		public Rigidbody attachedRigidbody
 		{
@@ -172,21 +156,11 @@ namespace UnityEngine
 		}
 	}
 
-	public class PhysicMaterial : Object { }
-
 	public class BoxCollider : Collider
 	{
 		public Vector3 center { get; set; } = Vector3.zero;
 		public Vector3 size { get; set; } = Vector3.one;
 		internal override Vector3 LocalSize { get { return size; } }
-		internal override Vector3 LocalCenter { get { return center; } }
-	}
-
-	public class SphereCollider : Collider
-	{
-		public Vector3 center { get; set; } = Vector3.zero;
-		public float radius { get; set; } = 0.5f;
-		internal override Vector3 LocalSize { get { return Vector3.one * (radius * 2f); } }
 		internal override Vector3 LocalCenter { get { return center; } }
 	}
 
@@ -207,8 +181,6 @@ namespace UnityEngine
 		}
 		internal override Vector3 LocalCenter { get { return center; } }
 	}
-
-	public class MeshCollider : Collider { }
 
 	public struct ContactPoint
 	{
@@ -381,14 +353,11 @@ namespace UnityEngine
 		public int renderQueue { get; set; } = 2000;
 		public Texture mainTexture { get; set; }
 		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-		public Vector2 mainTextureOffset { get; set; }
-		public Vector2 mainTextureScale { get; set; } = Vector2.one;
 
 		public void SetFloat(string propertyName, float value) { _floats[propertyName] = value; }
 		public float GetFloat(string propertyName) { return _floats.TryGetValue(propertyName, out var v) ? v : 0f; }
 		public void SetColor(string propertyName, Color value) { _colors[propertyName] = value; }
 		public Color GetColor(string propertyName) { return _colors.TryGetValue(propertyName, out var v) ? v : Color.white; }
-		public bool HasProperty(string propertyName) { return true; }
 	}
 
 	public class Renderer : Component
@@ -396,23 +365,9 @@ namespace UnityEngine
 		Material _material;
 
 		public bool enabled { get; set; } = true;
-		public bool castShadows { get; set; }
-		public bool receiveShadows { get; set; }
-		public bool isVisible { get { return enabled && gameObject.activeInHierarchy; } }
 		public Material sharedMaterial { get { return _material ?? (_material = new Material((Shader)null) { name = "Default" }); } set { _material = value; } }
 		public Material material { get { return sharedMaterial; } set { _material = value; } }
-		public Material[] materials { get { return new[] { material }; } set { _material = value.Length > 0 ? value[0] : null; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
-	}
-
-	public class MeshRenderer : Renderer { }
-	public class TrailRenderer : Renderer { public float time { get; set; } = 1f; public float startWidth { get; set; } = 1f; public float endWidth { get; set; } }
-	public class LineRenderer : Renderer
-	{
-		public void SetVertexCount(int count) { }
-		public void SetPosition(int index, Vector3 position) { }
-		public void SetWidth(float start, float end) { }
-		public void SetColors(Color start, Color end) { }
 	}
 
 	public class Texture : Object
@@ -443,7 +398,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool mute { get; set; }
 		public bool playOnAwake { get; set; } = true;
 		public float time { get { return _playing ? Time.realtimeSinceStartup - _startedAt : 0f; } }
 
@@ -460,14 +414,6 @@ namespace UnityEngine
 		public void Play() { _playing = true; _startedAt = Time.realtimeSinceStartup; }
 		public void Stop() { _playing = false; }
 		public void Pause() { _playing = false; }
-		public void PlayOneShot(AudioClip c) { }
-		public void PlayOneShot(AudioClip c, float volumeScale) { }
-	}
-
-	public class AudioListener : Behaviour
-	{
-		public static float volume { get; set; } = 1f;
-		public static bool pause { get; set; }
 	}
 
 	// ---------------- legacy animation
@@ -487,11 +433,9 @@ namespace UnityEngine
 		public AnimationClip clip { get; internal set; }
 		public float speed { get; set; } = 1f;
 		public float time { get; set; }
-		public float weight { get; set; } = 1f;
 		public bool enabled { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public float length { get { return clip.length; } }
-		public float normalizedTime { get { return time / length; } set { time = value * length; } }
 	}
 
 	/// Legacy Animation: states keep their settings; a clip plays for its length (1 s) unless it loops.
@@ -503,7 +447,6 @@ namespace UnityEngine
 
 		public AnimationClip clip { get; set; } = new AnimationClip { name = "Default" };
 		public WrapMode wrapMode { get; set; }
-		public bool playAutomatically { get; set; } = true;
 
 		public AnimationState this[string name]
 		{
@@ -530,10 +473,8 @@ namespace UnityEngine
 		public bool IsPlaying(string name) { return isPlaying && _playing.name == name; }
 		public bool Play() { return Play(clip.name); }
 		public bool Play(string animation) { _playing = this[animation]; _playing.enabled = true; _startedAt = Time.time; return true; }
-		public void CrossFade(string animation) { Play(animation); }
 		public void Stop() { _playing = null; }
 		public void Stop(string name) { if (_playing != null && _playing.name == name) _playing = null; }
-		public void Sample() { }
 	}
 
 	// ---------------- particles (legacy and Shuriken): settings only
@@ -543,38 +484,28 @@ namespace UnityEngine
 		public bool emit { get; set; } = true;
 		public float minSize { get; set; }
 		public float maxSize { get; set; }
-		public float minEnergy { get; set; }
 		public float maxEnergy { get; set; }
 		public float minEmission { get; set; }
 		public float maxEmission { get; set; }
 		public Vector3 worldVelocity { get; set; }
-		public Vector3 localVelocity { get; set; }
 		public Vector3 rndVelocity { get; set; }
 		public int particleCount { get { return 0; } }
 		public void Emit() { }
 		public void Emit(int count) { }
-		public void ClearParticles() { }
 	}
 
 	public class ParticleAnimator : Component
 	{
 		public float sizeGrow { get; set; }
-		public bool autodestruct { get; set; }
 	}
 
 	public class ParticleSystem : Component
 	{
 		bool _playing;
 		public float startLifetime { get; set; } = 1f;
-		public float startSpeed { get; set; } = 1f;
-		public float startSize { get; set; } = 1f;
-		public Color startColor { get; set; } = Color.white;
-		public float emissionRate { get; set; } = 10f;
 		public float duration { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool enableEmission { get; set; } = true;
 		public bool isPlaying { get { return _playing; } }
-		public bool isStopped { get { return !_playing; } }
 		public int particleCount { get { return 0; } }
 		public void Play() { _playing = true; }
 		public void Play(bool withChildren) { _playing = true; }

@@ -70,7 +70,6 @@ namespace UnityEngine
 				Time.fixedTime += Time.fixedDeltaTime;
 				CallAll("FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
-				RunCoroutines(0);
 				s_inFixed = false;
 			}
 			Time.SetDelta(frameDelta);
@@ -81,12 +80,6 @@ namespace UnityEngine
 			CallAll("LateUpdate");
 			RunCoroutines(2);
 			ProcessDestroys();
-		}
-
-		/// Runs frames for the given number of seconds of real time.
-		public static void Run(float seconds, float step = 1f / 30f)
-		{
-			for (float t = 0f; t < seconds - 1e-5f; t += step) Frame(step);
 		}
 
 		/// Tells every script that the application paused or resumed (OnApplicationPause).
@@ -291,7 +284,7 @@ namespace UnityEngine
 
 		static void Finish(Coroutine co) { co._done = true; s_coroutines.Remove(co); }
 
-		// phase: 0 fixed step, 1 after Update, 2 end of frame
+		// phase: 1 after Update, 2 end of frame
 		static void RunCoroutines(int phase)
 		{
 			foreach (var co in s_coroutines.ToArray())
@@ -299,7 +292,7 @@ namespace UnityEngine
 				if (co._done) continue;
 				if (co._owner._destroyed || !co._owner.gameObject.activeInHierarchy) { Finish(co); continue; }
 				var w = co._waitFor;
-				int wp = w is WaitForFixedUpdate ? 0 : w is WaitForEndOfFrame ? 2 : 1;
+				int wp = w is WaitForEndOfFrame ? 2 : 1;
 				if (wp != phase) continue;
 				if (phase == 1 && co._lastStepFrame == Time.frameCount) continue;
 				if (w is WaitForSeconds && Time.time < co._resumeAt - 1e-5f) continue;

@@ -16,7 +16,6 @@ namespace UnityEngine
 		private readonly int _id = s_nextId++;
 
 		public virtual string name { get { return _name; } set { _name = value; } }
-		public HideFlags hideFlags { get; set; }
 
 		public int GetInstanceID() { return _id; }
 
@@ -37,8 +36,6 @@ namespace UnityEngine
 
 		public static void Destroy(Object obj) { Destroy(obj, 0f); }
 		public static void Destroy(Object obj, float t) { if (!IsNull(obj)) Engine.ScheduleDestroy(obj, t); }
-		public static void DestroyImmediate(Object obj) { if (!IsNull(obj)) Engine.DestroyNow(obj); }
-		public static void DontDestroyOnLoad(Object target) { }
 
 		public static Object Instantiate(Object original)
 		{
@@ -64,12 +61,7 @@ namespace UnityEngine
 		}
 	}
 
-	[Flags]
-	public enum HideFlags { None = 0, HideInHierarchy = 1, HideInInspector = 2, DontSave = 4, NotEditable = 8, HideAndDontSave = 13 }
-
 	public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
-
-	public enum PrimitiveType { Sphere, Capsule, Cylinder, Cube, Plane, Quad }
 
 	public sealed class GameObject : Object
 	{
@@ -83,7 +75,6 @@ namespace UnityEngine
 
 		public string tag { get; set; } = "Untagged";
 		public int layer { get; set; }
-		public bool isStatic { get; set; }
 
 		public GameObject() : this("New Game Object") { }
 
@@ -125,12 +116,6 @@ namespace UnityEngine
 		{
 			if (_activeSelf == value) return;
 			_activeSelf = value;
-			Engine.UpdateActiveState(this);
-		}
-
-		[Obsolete] public void SetActiveRecursively(bool state)
-		{
-			foreach (var t in _transform.AllDescendantsAndSelf()) t.gameObject._activeSelf = state;
 			Engine.UpdateActiveState(this);
 		}
 
@@ -282,13 +267,6 @@ namespace UnityEngine
 			return Engine.SceneObjects().Where(g => g.tag == tag && g.activeInHierarchy).ToArray();
 		}
 
-		public static GameObject CreatePrimitive(PrimitiveType type)
-		{
-			var go = new GameObject(type.ToString());
-			go.AddComponent<Renderer>();
-			if (type == PrimitiveType.Sphere) go.AddComponent<SphereCollider>(); else go.AddComponent<BoxCollider>();
-			return go;
-		}
 	}
 
 	public class Component : Object
@@ -353,7 +331,6 @@ namespace UnityEngine
 		internal bool _awoken, _started, _enabledDispatched;
 		internal int _order;
 
-		public bool useGUILayout { get; set; }
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
@@ -372,11 +349,9 @@ namespace UnityEngine
 		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
 
 		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.Invoke(this, methodName, time, repeatRate); }
 		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
 		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object
@@ -415,13 +390,7 @@ namespace UnityEngine
 	}
 
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	[AttributeUsage(AttributeTargets.Field)] public sealed class HideInInspector : Attribute { }
 	[AttributeUsage(AttributeTargets.Field)] public sealed class SerializeField : Attribute { }
-	[AttributeUsage(AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent(Type t) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class AddComponentMenu : Attribute { public AddComponentMenu(string menuName) { } }
-	[AttributeUsage(AttributeTargets.Class)] public sealed class ExecuteInEditMode : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class RangeAttribute : Attribute { public RangeAttribute(float min, float max) { } }
-	[AttributeUsage(AttributeTargets.Field)] public sealed class TooltipAttribute : Attribute { public TooltipAttribute(string tooltip) { } }
 }

@@ -10,7 +10,6 @@ namespace UnityEngine
 		static float s_deltaTime;
 		public static float time { get; private set; }
 		public static float deltaTime { get { return s_deltaTime; } }
-		public static float smoothDeltaTime { get { return s_deltaTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
 		public static float fixedTime { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
@@ -65,11 +64,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<KeyCode, bool>> s_pendingKeys = new List<KeyValuePair<KeyCode, bool>>();
 
 		public static Touch[] touches { get { return s_touches.ToArray(); } }
-		public static int touchCount { get { return s_touches.Count; } }
-		public static Touch GetTouch(int index) { return s_touches[index]; }
 		public static Vector3 mousePosition { get; private set; }
-		public static bool multiTouchEnabled { get; set; } = true;
-		public static Vector3 acceleration { get { return Vector3.zero; } }
 
 		public static bool GetKeyDown(KeyCode key) { return s_down.Contains(key); }
 		public static bool GetKey(KeyCode key) { return s_held.Contains(key); }
@@ -138,11 +133,8 @@ namespace UnityEngine
 		}
 	}
 
-	public enum LogType { Error, Assert, Warning, Log, Exception }
-
 	public static class Debug
 	{
-		public static bool isDebugBuild { get { return true; } }
 
 		static void Write(string prefix, object message)
 		{
@@ -162,7 +154,6 @@ namespace UnityEngine
 		public static void DrawRay(Vector3 start, Vector3 dir) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
-		public static void Break() { }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -172,13 +163,7 @@ namespace UnityEngine
 		static readonly List<string> s_openedUrls = new List<string>();
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isEditor { get { return false; } }
 		public static bool isPlaying { get { return true; } }
-		public static int targetFrameRate { get; set; } = 30;
-		public static bool runInBackground { get; set; }
-		public static string persistentDataPath { get { return PlayerPrefs.Folder; } }
-		public static string loadedLevelName { get { return "Main"; } }
-		public static int loadedLevel { get { return 0; } }
 
 		/// Set once the game asked to quit (the host ends its loop).
 		public static bool QuitRequested { get; private set; }
@@ -199,25 +184,13 @@ namespace UnityEngine
 	{
 		public static int width { get; set; } = 320;
 		public static int height { get; set; } = 480;
-		public static float dpi { get { return 160f; } }
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
-		public static bool autorotateToPortrait { get; set; }
-		public static bool autorotateToPortraitUpsideDown { get; set; }
-		public static bool autorotateToLandscapeLeft { get; set; }
-		public static bool autorotateToLandscapeRight { get; set; }
-		public static int sleepTimeout { get; set; }
 	}
-
-	public static class SleepTimeout { public const int NeverSleep = -1; public const int SystemSetting = -2; }
 
 	public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
 
 	public static class SystemInfo
 	{
 		public static DeviceType deviceType { get { return DeviceType.Handheld; } }
-		public static string deviceUniqueIdentifier { get { return "stand-in-device"; } }
-		public static string deviceModel { get { return "Android phone"; } }
-		public static string operatingSystem { get { return "Android OS"; } }
-		public static int systemMemorySize { get { return 1024; } }
 	}
 }

@@ -75,7 +75,6 @@ namespace UnityEngine
 
 		public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
 		public int childCount { get { return _children.Count; } }
-		public Transform GetChild(int index) { return _children[index]; }
 
 		public Vector3 TransformPoint(Vector3 p)
 		{
@@ -93,7 +92,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 
 		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
 
@@ -151,17 +149,6 @@ namespace UnityEngine
 		}
 
 		public Transform FindChild(string name) { return Find(name); }
-
-		public bool IsChildOf(Transform parent)
-		{
-			for (var t = this; t != null; t = t._parent) if (t == parent) return true;
-			return false;
-		}
-
-		public void DetachChildren()
-		{
-			foreach (var c in _children.ToArray()) c.parent = null;
-		}
 
 		public IEnumerator GetEnumerator() { return _children.ToArray().GetEnumerator(); }
 
