@@ -186,8 +186,6 @@ namespace UnityEngine
 	{
 		public Vector3 point { get; internal set; }
 		public Vector3 normal { get; internal set; }
-		public Collider thisCollider { get; internal set; }
-		public Collider otherCollider { get; internal set; }
 	}
 
 	public class Collision
@@ -196,7 +194,6 @@ namespace UnityEngine
 		public Transform transform { get { return collider.transform; } }
 		public Collider collider { get; internal set; }
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
-		public Vector3 relativeVelocity { get; internal set; }
 		public ContactPoint[] contacts { get; internal set; }
 	}
 
@@ -219,8 +216,6 @@ namespace UnityEngine
 		public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
 
 		internal static void Reset() { s_touching.Clear(); gravity = new Vector3(0f, -9.81f, 0f); }
-
-		internal static void Forget(IEnumerable<GameObject> objects) { }
 
 		static List<Collider> LiveColliders()
 		{
@@ -295,13 +290,10 @@ namespace UnityEngine
 			if (overlap.x <= overlap.y && overlap.x <= overlap.z) normal = new Vector3(Mathf.Sign(d.x), 0f, 0f);
 			else if (overlap.y <= overlap.z) normal = new Vector3(0f, Mathf.Sign(d.y), 0f);
 			else normal = new Vector3(0f, 0f, Mathf.Sign(d.z));
-			var vs = self.attachedRigidbody != null ? self.attachedRigidbody.velocity : Vector3.zero;
-			var vo = other.attachedRigidbody != null ? other.attachedRigidbody.velocity : Vector3.zero;
 			return new Collision
 			{
 				collider = other,
-				relativeVelocity = vo - vs,
-				contacts = new[] { new ContactPoint { point = point, normal = normal, thisCollider = self, otherCollider = other } }
+				contacts = new[] { new ContactPoint { point = point, normal = normal } }
 			};
 		}
 
@@ -470,7 +462,6 @@ namespace UnityEngine
 			}
 		}
 
-		public bool IsPlaying(string name) { return isPlaying && _playing.name == name; }
 		public bool Play() { return Play(clip.name); }
 		public bool Play(string animation) { _playing = this[animation]; _playing.enabled = true; _startedAt = Time.time; return true; }
 		public void Stop() { _playing = null; }

@@ -15,14 +15,10 @@ namespace UnityEngine
 		static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
 		static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
 		static readonly List<Action> s_nextFrame = new List<Action>();
-		static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
 		static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
 		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
 		static int s_order;
 		static float s_fixedAccumulator;
-		static bool s_inFixed;
-
-		class InvokeEntry { public MonoBehaviour Owner; public string Method; public float At; public float Repeat; }
 
 		/// Raised for every line the game logs (Debug.Log and friends).
 		public static event Action<string> Logged;
@@ -35,7 +31,7 @@ namespace UnityEngine
 		{
 			foreach (var g in s_objects.ToArray())
 				if (!g._destroyed && g.transform._parent == null) Guarded(() => DestroyNow(g));
-			s_objects.Clear(); s_behaviours.Clear(); s_coroutines.Clear(); s_destroyQueue.Clear(); s_nextFrame.Clear(); s_invokes.Clear();
+			s_objects.Clear(); s_behaviours.Clear(); s_coroutines.Clear(); s_destroyQueue.Clear(); s_nextFrame.Clear();
 			s_fixedAccumulator = 0f;
 			Time.ResetClock();
 			Input.Reset();
@@ -65,17 +61,13 @@ namespace UnityEngine
 			while (Time.fixedDeltaTime > 0f && s_fixedAccumulator >= Time.fixedDeltaTime - 1e-6f)
 			{
 				s_fixedAccumulator -= Time.fixedDeltaTime;
-				s_inFixed = true;
 				Time.SetDelta(Time.fixedDeltaTime);
-				Time.fixedTime += Time.fixedDeltaTime;
 				CallAll("FixedUpdate");
 				Physics.Step(Time.fixedDeltaTime);
-				s_inFixed = false;
 			}
 			Time.SetDelta(frameDelta);
 
 			CallAll("Update");
-			RunInvokes();
 			RunCoroutines(1);
 			CallAll("LateUpdate");
 			RunCoroutines(2);
@@ -237,7 +229,7 @@ namespace UnityEngine
 					else
 					{
 						if (mb._enabledDispatched) { mb._enabledDispatched = false; InvokeMessage(mb, "OnDisable", null); }
-						StopCoroutines(mb, null);
+						StopCoroutines(mb);
 					}
 				}
 			}
@@ -247,7 +239,7 @@ namespace UnityEngine
 
 		internal static Coroutine StartCoroutine(MonoBehaviour owner, IEnumerator routine)
 		{
-			var co = new Coroutine { _owner = owner, _root = routine };
+			var co = new Coroutine { _owner = owner };
 			if (routine == null) { co._done = true; return co; }
 			if (!owner.gameObject.activeInHierarchy)
 			{
@@ -301,40 +293,10 @@ namespace UnityEngine
 			}
 		}
 
-		internal static void StopCoroutine(Coroutine co) { if (co != null) Finish(co); }
-
-		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
-		{
-			foreach (var co in s_coroutines.ToArray()) if (co._owner == owner && co._root == routine) Finish(co);
-		}
-
-		internal static void StopCoroutines(MonoBehaviour owner, string methodName)
+		internal static void StopCoroutines(MonoBehaviour owner)
 		{
 			foreach (var co in s_coroutines.ToArray())
-				if (ReferenceEquals(co._owner, owner) && (methodName == null || co._root.GetType().Name.Contains("<" + methodName + ">"))) Finish(co);
-		}
-
-		// ---------------- Invoke
-
-		internal static void Invoke(MonoBehaviour owner, string method, float time, float repeat)
-		{
-			s_invokes.Add(new InvokeEntry { Owner = owner, Method = method, At = Time.time + time, Repeat = repeat });
-		}
-
-		internal static void CancelInvoke(MonoBehaviour owner, string method)
-		{
-			s_invokes.RemoveAll(e => ReferenceEquals(e.Owner, owner) && (method == null || e.Method == method));
-		}
-
-		static void RunInvokes()
-		{
-			foreach (var e in s_invokes.ToArray())
-			{
-				if (e.Owner._destroyed) { s_invokes.Remove(e); continue; }
-				if (Time.time < e.At - 1e-5f || !e.Owner.gameObject.activeInHierarchy) continue;
-				if (e.Repeat > 0f) e.At += e.Repeat; else s_invokes.Remove(e);
-				Guarded(() => InvokeMessage(e.Owner, e.Method, null));
-			}
+				if (ReferenceEquals(co._owner, owner)) Finish(co);
 		}
 
 		// ---------------- destroy
@@ -369,11 +331,10 @@ namespace UnityEngine
 				if (g.transform._parent != null) g.transform._parent._children.Remove(g.transform);
 				foreach (var go in all)
 				{
-					foreach (var c in go._components) { c._destroyed = true; if (c is MonoBehaviour mb) { s_behaviours.Remove(mb); StopCoroutines(mb, null); CancelInvoke(mb, null); } }
+					foreach (var c in go._components) { c._destroyed = true; if (c is MonoBehaviour mb) { s_behaviours.Remove(mb); StopCoroutines(mb); } }
 					go._destroyed = true;
 					s_objects.Remove(go);
 				}
-				Physics.Forget(all);
 			}
 			else if (obj is Component c)
 			{
@@ -383,8 +344,7 @@ namespace UnityEngine
 					if (mb._enabledDispatched) { mb._enabledDispatched = false; SafeMessage(mb, "OnDisable"); }
 					if (mb._awoken) SafeMessage(mb, "OnDestroy");
 					s_behaviours.Remove(mb);
-					StopCoroutines(mb, null);
-					CancelInvoke(mb, null);
+					StopCoroutines(mb);
 				}
 				c.gameObject?._components.Remove(c);
 				c._destroyed = true;

@@ -110,7 +110,6 @@ namespace UnityEngine
 			}
 		}
 
-		[Obsolete] public bool active { get { return activeInHierarchy; } set { SetActive(value); } }
 
 		public void SetActive(bool value)
 		{
@@ -202,9 +201,7 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 		public ParticleEmitter particleEmitter { get { return GetComponent<ParticleEmitter>(); } }
-		public ParticleSystem particleSystem { get { return GetComponent<ParticleSystem>(); } }
 
 		// ---- messages
 		public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -217,8 +214,6 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void SendMessageUpwards(string methodName) { SendMessageUpwards(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void SendMessageUpwards(string methodName, object value) { SendMessageUpwards(methodName, value, SendMessageOptions.RequireReceiver); }
 
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
 		{
@@ -228,30 +223,10 @@ namespace UnityEngine
 				Debug.LogError("SendMessage " + methodName + " has no receiver!");
 		}
 
-		public void BroadcastMessage(string methodName) { BroadcastMessage(methodName, null, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object value) { BroadcastMessage(methodName, value, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { BroadcastMessage(methodName, null, options); }
-
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			foreach (var t in _transform.AllDescendantsAndSelf())
-				if (t.gameObject.activeInHierarchy) any |= Engine.Send(t.gameObject, methodName, value);
-			if (!any && options == SendMessageOptions.RequireReceiver)
-				Debug.LogError("BroadcastMessage " + methodName + " has no receiver!");
-		}
 
 		// ---- finding
 		public static GameObject Find(string name)
 		{
-			if (name.Contains("/"))
-			{
-				var parts = name.Trim('/').Split('/');
-				var root = Engine.SceneObjects().FirstOrDefault(g => g.transform.parent == null && g.name == parts[0] && g.activeInHierarchy);
-				if (root == null) return null;
-				var t = root.transform.Find(string.Join("/", parts.Skip(1)));
-				return t != null && t.gameObject.activeInHierarchy ? t.gameObject : null;
-			}
 			return Engine.SceneObjects().FirstOrDefault(g => g.name == name && g.activeInHierarchy);
 		}
 
@@ -294,20 +269,13 @@ namespace UnityEngine
 		public Rigidbody rigidbody { get { return _gameObject.rigidbody; } }
 		public Camera camera { get { return _gameObject.camera; } }
 		public Animation animation { get { return _gameObject.animation; } }
-		public AudioSource audio { get { return _gameObject.audio; } }
 		public ParticleEmitter particleEmitter { get { return _gameObject.particleEmitter; } }
-		public ParticleSystem particleSystem { get { return _gameObject.particleSystem; } }
 
 		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
 		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessage(methodName, value, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { _gameObject.SendMessage(methodName, options); }
-		public void SendMessageUpwards(string methodName) { _gameObject.SendMessageUpwards(methodName); }
-		public void SendMessageUpwards(string methodName, object value) { _gameObject.SendMessageUpwards(methodName, value); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessageUpwards(methodName, value, options); }
-		public void BroadcastMessage(string methodName) { _gameObject.BroadcastMessage(methodName); }
-		public void BroadcastMessage(string methodName, object value) { _gameObject.BroadcastMessage(methodName, value); }
-		public void BroadcastMessage(string methodName, object value, SendMessageOptions options) { _gameObject.BroadcastMessage(methodName, value, options); }
 	}
 
 	public class Behaviour : Component
@@ -334,23 +302,9 @@ namespace UnityEngine
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
 
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			var m = Engine.FindMethod(GetType(), methodName);
-			var args = m.GetParameters().Length == 1 ? new[] { value } : new object[0];
-			return StartCoroutine((IEnumerator)m.Invoke(this, args));
-		}
+		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
-		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
-		public void StopCoroutine(Coroutine routine) { Engine.StopCoroutine(routine); }
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
-		public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
-
-		public void Invoke(string methodName, float time) { Engine.Invoke(this, methodName, time, -1f); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 
 	}
 
@@ -376,7 +330,6 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour _owner;
 		internal readonly Stack<IEnumerator> _stack = new Stack<IEnumerator>();
-		internal IEnumerator _root;
 		internal object _waitFor;
 		internal float _resumeAt;
 		internal int _lastStepFrame;

@@ -37,7 +37,6 @@ namespace UnityEngine
 			return asset;
 		}
 
-		public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T)); }
 
 		static Type GuessType(string path)
 		{

@@ -11,7 +11,6 @@ namespace UnityEngine
 		public static float time { get; private set; }
 		public static float deltaTime { get { return s_deltaTime; } }
 		public static float fixedDeltaTime { get; set; } = 0.02f;
-		public static float fixedTime { get; internal set; }
 		public static float timeScale { get; set; } = 1f;
 		public static float realtimeSinceStartup { get; private set; }
 		public static float timeSinceLevelLoad { get { return time; } }
@@ -29,7 +28,7 @@ namespace UnityEngine
 
 		internal static void ResetClock()
 		{
-			time = 0f; s_deltaTime = 0f; fixedTime = 0f; realtimeSinceStartup = 0f; frameCount = 0;
+			time = 0f; s_deltaTime = 0f; realtimeSinceStartup = 0f; frameCount = 0;
 			timeScale = 1f; fixedDeltaTime = 0.02f;
 		}
 	}

@@ -71,9 +71,7 @@ namespace UnityEngine
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
 		public Vector3 up { get { return rotation * Vector3.up; } }
-		public Vector3 right { get { return rotation * Vector3.right; } }
 
-		public Transform root { get { var t = this; while (t._parent != null) t = t._parent; return t; } }
 		public int childCount { get { return _children.Count; } }
 
 		public Vector3 TransformPoint(Vector3 p)

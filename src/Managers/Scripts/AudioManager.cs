@@ -106,11 +106,11 @@ namespace Managers
 
 		public static void PlaySoundtrack(AudioClip clip, float volume, float fadeInTime)
 		{
-			AudioSource source = Instance ? _soundtrackSource : null;
 			if (!IsSoundTrack || TestDefs.TESTING_TURN_OFF_SOUND)
 			{
 				return;
 			}
+			AudioSource source = Instance.GetComponent<AudioSource>(); // the first source is the soundtrack's
 			if (source.isPlaying && source.clip == clip)
 			{
 				return;
