@@ -42,6 +42,8 @@ namespace BottleCapBlitz.Example
 		public static void Build()
 		{
 			foreach (var t in s_addedByCode) Resources.NotOnPrefabs.Add(t);
+			// The project's gravity (its settings aren't in src): above the items' upward push of up to 35 units/s² (WaveManager), so throws peak inside the screen and fall back.
+			Physics.gravity = new Vector3(0f, -40f, 0f);
 
 			var rig = Root("MainCamera3DRig", "Untagged");
 			var cam3D = Root("MainCamera3D", "MainCamera3D", rig.transform);

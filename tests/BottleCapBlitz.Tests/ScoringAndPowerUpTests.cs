@@ -97,21 +97,21 @@ namespace BottleCapBlitz.Tests
 			return items => items.Where(i => i.name.Contains(name)).Select(i => (Vector2?)Aim(i)).FirstOrDefault();
 		}
 
-		/// A throw through two cubes that passes wide of every pebble.
+		/// A throw through two cubes that passes wide of every other item.
 		static Vector2? Pair(List<GameObject> items)
 		{
 			foreach (var a in items.Where(i => i.name.Contains("Cube")))
 				foreach (var b in items.Where(i => i != a && i.name.Contains("Cube")))
-					if (Passes(b, Aim(a)) < 8f && items.All(p => !p.name.Contains("Pebble") || Passes(p, Aim(a)) > 40f))
+					if (Passes(b, Aim(a)) < 8f && items.All(o => o == a || o == b || Passes(o, Aim(a)) > 40f))
 						return Aim(a);
 			return null;
 		}
 
-		/// A throw at a cube that passes a pebble a little wider than the cap.
+		/// A throw at a cube that passes a pebble a little wider than the cap, and every other item wider still.
 		static Vector2? NearMiss(List<GameObject> items)
 		{
-			return items.Where(c => c.name.Contains("Cube") && items.Any(p => p.name.Contains("Pebble")
-				&& Passes(p, Aim(c)) > 21f && Passes(p, Aim(c)) < 27f)).Select(c => (Vector2?)Aim(c)).FirstOrDefault();
+			return items.Where(c => c.name.Contains("Cube") && items.All(o => o == c || Passes(o, Aim(c)) > 21f) && items.Any(p => p.name.Contains("Pebble")
+				&& Passes(p, Aim(c)) < 27f)).Select(c => (Vector2?)Aim(c)).FirstOrDefault();
 		}
 
 		[Fact]
