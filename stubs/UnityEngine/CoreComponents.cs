@@ -11,7 +11,6 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 		public float fieldOfView { get; set; } = 60f;
 		public float nearClipPlane { get; set; } = 0.3f;
-		public float depth { get; set; }
 		public float aspect { get { return (float)Screen.width / Screen.height; } }
 
 		public static Camera main
@@ -69,13 +68,13 @@ namespace UnityEngine
 
 	// ---------------- physics
 
-	public enum ForceMode { Force = 0, Impulse = 1, VelocityChange = 2, Acceleration = 5 }
+	public enum ForceMode { VelocityChange = 2 }
 
 	[Flags]
 	public enum RigidbodyConstraints
 	{
-		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8, FreezePosition = 14,
-		FreezeRotationX = 16, FreezeRotationY = 32, FreezeRotationZ = 64, FreezeRotation = 112, FreezeAll = 126
+		None = 0, FreezePositionX = 2, FreezePositionY = 4, FreezePositionZ = 8,
+		FreezeRotation = 112, FreezeAll = 126
 	}
 
 	public class Rigidbody : Component
@@ -85,23 +84,13 @@ namespace UnityEngine
 		public bool isKinematic { get; set; }
 		public bool useGravity { get; set; } = true;
 		public float drag { get; set; }
-		public float mass { get; set; } = 1f;
 		public RigidbodyConstraints constraints { get; set; }
 		public Quaternion inertiaTensorRotation { get; set; } = Quaternion.identity;
 		public Vector3 position { get { return transform.position; } set { transform.position = value; } }
-		public Quaternion rotation { get { return transform.rotation; } set { transform.rotation = value; } }
-
-		public void AddForce(Vector3 force) { AddForce(force, ForceMode.Force); }
 
 		public void AddForce(Vector3 force, ForceMode mode)
 		{
-			switch (mode)
-			{
-				case ForceMode.Force: velocity += force / mass * Time.fixedDeltaTime; break;
-				case ForceMode.Acceleration: velocity += force * Time.fixedDeltaTime; break;
-				case ForceMode.Impulse: velocity += force / mass; break;
-				default: velocity += force; break;
-			}
+			velocity += force;
 		}
 
 		public void WakeUp() { }
@@ -191,20 +180,15 @@ namespace UnityEngine
 	public class Collision
 	{
 		public GameObject gameObject { get { return collider.gameObject; } }
-		public Transform transform { get { return collider.transform; } }
 		public Collider collider { get; internal set; }
-		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		public ContactPoint[] contacts { get; internal set; }
 	}
 
 	public struct RaycastHit
 	{
-		public Vector3 point { get; internal set; }
-		public Vector3 normal { get; internal set; }
 		public float distance { get; internal set; }
 		public Collider collider { get; internal set; }
 		public Transform transform { get { return collider == null ? null : collider.transform; } }
-		public Rigidbody rigidbody { get { return collider == null ? null : collider.attachedRigidbody; } }
 	}
 
 	/// Physics in its plainest form: bodies move by velocity and gravity each fixed step;
@@ -310,14 +294,9 @@ namespace UnityEngine
 				if (!c.bounds.IntersectRay(ray, out d) || d > distance) continue;
 				if (found && d >= hitInfo.distance) continue;
 				found = true;
-				hitInfo = new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d), normal = -ray.direction };
+				hitInfo = new RaycastHit { collider = c, distance = d };
 			}
 			return found;
-		}
-
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance)
-		{
-			return Raycast(new Ray(origin, direction), out hitInfo, distance);
 		}
 	}
 
@@ -334,29 +313,20 @@ namespace UnityEngine
 		readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
 
 		public Material(Shader shader) { this.shader = shader; }
-		public Material(Material source)
-		{
-			shader = source.shader; renderQueue = source.renderQueue; mainTexture = source.mainTexture; name = source.name;
-			foreach (var p in source._floats) _floats[p.Key] = p.Value;
-			foreach (var p in source._colors) _colors[p.Key] = p.Value;
-		}
 
 		public Shader shader { get; set; }
 		public int renderQueue { get; set; } = 2000;
 		public Texture mainTexture { get; set; }
-		public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
 
 		public void SetFloat(string propertyName, float value) { _floats[propertyName] = value; }
 		public float GetFloat(string propertyName) { return _floats.TryGetValue(propertyName, out var v) ? v : 0f; }
 		public void SetColor(string propertyName, Color value) { _colors[propertyName] = value; }
-		public Color GetColor(string propertyName) { return _colors.TryGetValue(propertyName, out var v) ? v : Color.white; }
 	}
 
 	public class Renderer : Component
 	{
 		Material _material;
 
-		public bool enabled { get; set; } = true;
 		public Material sharedMaterial { get { return _material ?? (_material = new Material((Shader)null) { name = "Default" }); } set { _material = value; } }
 		public Material material { get { return sharedMaterial; } set { _material = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
@@ -390,8 +360,6 @@ namespace UnityEngine
 		public float volume { get; set; } = 1f;
 		public float pitch { get; set; } = 1f;
 		public bool loop { get; set; }
-		public bool playOnAwake { get; set; } = true;
-		public float time { get { return _playing ? Time.realtimeSinceStartup - _startedAt : 0f; } }
 
 		public bool isPlaying
 		{
@@ -405,17 +373,15 @@ namespace UnityEngine
 
 		public void Play() { _playing = true; _startedAt = Time.realtimeSinceStartup; }
 		public void Stop() { _playing = false; }
-		public void Pause() { _playing = false; }
 	}
 
 	// ---------------- legacy animation
 
-	public enum WrapMode { Default = 0, Once = 1, Clamp = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
+	public enum WrapMode { Default = 0, Once = 1, Loop = 2, PingPong = 4, ClampForever = 8 }
 
 	public class AnimationClip : Object
 	{
 		public float length { get; set; } = 1f;
-		public WrapMode wrapMode { get; set; }
 	}
 
 	public class AnimationState
@@ -424,8 +390,6 @@ namespace UnityEngine
 		public string name { get; internal set; }
 		public AnimationClip clip { get; internal set; }
 		public float speed { get; set; } = 1f;
-		public float time { get; set; }
-		public bool enabled { get; set; }
 		public WrapMode wrapMode { get; set; }
 		public float length { get { return clip.length; } }
 	}
@@ -463,16 +427,14 @@ namespace UnityEngine
 		}
 
 		public bool Play() { return Play(clip.name); }
-		public bool Play(string animation) { _playing = this[animation]; _playing.enabled = true; _startedAt = Time.time; return true; }
+		public bool Play(string animation) { _playing = this[animation]; _startedAt = Time.time; return true; }
 		public void Stop() { _playing = null; }
-		public void Stop(string name) { if (_playing != null && _playing.name == name) _playing = null; }
 	}
 
 	// ---------------- particles (legacy and Shuriken): settings only
 
 	public class ParticleEmitter : Component
 	{
-		public bool emit { get; set; } = true;
 		public float minSize { get; set; }
 		public float maxSize { get; set; }
 		public float maxEnergy { get; set; }
@@ -480,9 +442,7 @@ namespace UnityEngine
 		public float maxEmission { get; set; }
 		public Vector3 worldVelocity { get; set; }
 		public Vector3 rndVelocity { get; set; }
-		public int particleCount { get { return 0; } }
 		public void Emit() { }
-		public void Emit(int count) { }
 	}
 
 	public class ParticleAnimator : Component
@@ -492,19 +452,7 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		bool _playing;
 		public float startLifetime { get; set; } = 1f;
-		public float duration { get; set; } = 1f;
-		public bool loop { get; set; }
-		public bool isPlaying { get { return _playing; } }
-		public int particleCount { get { return 0; } }
-		public void Play() { _playing = true; }
-		public void Play(bool withChildren) { _playing = true; }
-		public void Stop() { _playing = false; }
-		public void Stop(bool withChildren) { _playing = false; }
-		public void Pause() { _playing = false; }
-		public void Clear() { }
-		public void Clear(bool withChildren) { }
-		public void Emit(int count) { }
+		public void Play(bool withChildren) { }
 	}
 }

@@ -17,7 +17,6 @@ namespace UnityEngine
 		static readonly List<Action> s_nextFrame = new List<Action>();
 		static readonly Dictionary<string, MethodInfo> s_methods = new Dictionary<string, MethodInfo>();
 		static readonly Dictionary<string, Type> s_types = new Dictionary<string, Type>();
-		static int s_order;
 		static float s_fixedAccumulator;
 
 		/// Raised for every line the game logs (Debug.Log and friends).
@@ -83,8 +82,8 @@ namespace UnityEngine
 
 		// ---------------- registry
 
-		internal static void Register(GameObject g) { g._order = ++s_order; s_objects.Add(g); }
-		internal static void RegisterBehaviour(MonoBehaviour mb) { mb._order = ++s_order; if (!mb.gameObject._isAsset) s_behaviours.Add(mb); }
+		internal static void Register(GameObject g) { s_objects.Add(g); }
+		internal static void RegisterBehaviour(MonoBehaviour mb) { if (!mb.gameObject._isAsset) s_behaviours.Add(mb); }
 
 		internal static IEnumerable<GameObject> SceneObjects()
 		{
@@ -303,7 +302,6 @@ namespace UnityEngine
 
 		internal static void ScheduleDestroy(Object obj, float delay)
 		{
-			if (delay <= 0f) obj._destroyPending = true;
 			s_destroyQueue.Add(new KeyValuePair<Object, float>(obj, Time.time + delay));
 		}
 
@@ -419,7 +417,6 @@ namespace UnityEngine
 		{
 			var g = new GameObject(src.name, true);
 			g.tag = src.tag;
-			g.layer = src.layer;
 			g._activeSelf = src._activeSelf;
 			g._isPlaceholder = src._isPlaceholder;
 			map[src] = g;
@@ -436,7 +433,7 @@ namespace UnityEngine
 				nc._gameObject = g;
 				g._components.Add(nc);
 				if (nc is Behaviour b) b._enabled = ((Behaviour)c)._enabled;
-				if (nc is MonoBehaviour mb) { mb._order = ++s_order; s_behaviours.Add(mb); }
+				if (nc is MonoBehaviour mb) s_behaviours.Add(mb);
 				map[c] = nc;
 			}
 			foreach (var child in src.transform._children) CopyTree(child.gameObject, t, map);

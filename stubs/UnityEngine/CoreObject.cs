@@ -10,7 +10,6 @@ namespace UnityEngine
 	public class Object
 	{
 		internal bool _destroyed;
-		internal bool _destroyPending;
 		private string _name = "";
 		private static int s_nextId = 1;
 		private readonly int _id = s_nextId++;
@@ -70,20 +69,11 @@ namespace UnityEngine
 		internal bool _isAsset;        // a prefab asset: outside the scene
 		internal bool _isPlaceholder;  // made from a missing prefab: grows what code asks of it
 		internal bool _wasActive;      // activeInHierarchy as last dispatched
-		internal int _order;
 		private Transform _transform;
 
 		public string tag { get; set; } = "Untagged";
-		public int layer { get; set; }
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name) : this(name, true) { }
-
-		public GameObject(string name, params Type[] components) : this(name, true)
-		{
-			foreach (var t in components) AddComponent(t);
-		}
 
 		internal GameObject(string name, bool register)
 		{
@@ -96,7 +86,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return _transform; } }
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeSelf { get { return _activeSelf; } }
 
@@ -133,12 +122,6 @@ namespace UnityEngine
 			if (c is MonoBehaviour mb) Engine.RegisterBehaviour(mb);
 			Engine.OnComponentAdded(c);
 			return c;
-		}
-
-		public Component AddComponent(string className)
-		{
-			var t = Engine.FindType(className);
-			return t == null ? null : AddComponent(t);
 		}
 
 		internal Component FindComponent(Type type)
@@ -253,16 +236,11 @@ namespace UnityEngine
 
 		public override string name { get { return _gameObject != null ? _gameObject.name : base.name; } set { if (_gameObject != null) _gameObject.name = value; else base.name = value; } }
 
-		public string tag { get { return _gameObject.tag; } set { _gameObject.tag = value; } }
-		public bool CompareTag(string t) { return _gameObject.tag == t; }
-
 		public T GetComponent<T>() where T : class { return _gameObject.GetComponent<T>(); }
 		public Component GetComponent(Type type) { return _gameObject.GetComponent(type); }
-		public Component GetComponent(string type) { return _gameObject.GetComponent(type); }
 		public T[] GetComponents<T>() where T : class { return _gameObject.GetComponents<T>(); }
 		public T GetComponentInChildren<T>() where T : class { return _gameObject.GetComponentInChildren<T>(); }
 		public T[] GetComponentsInChildren<T>() where T : class { return _gameObject.GetComponentsInChildren<T>(); }
-		public T[] GetComponentsInChildren<T>(bool includeInactive) where T : class { return _gameObject.GetComponentsInChildren<T>(includeInactive); }
 
 		public Renderer renderer { get { return _gameObject.renderer; } }
 		public Collider collider { get { return _gameObject.collider; } }
@@ -272,8 +250,6 @@ namespace UnityEngine
 		public ParticleEmitter particleEmitter { get { return _gameObject.particleEmitter; } }
 
 		public void SendMessage(string methodName) { _gameObject.SendMessage(methodName); }
-		public void SendMessage(string methodName, object value) { _gameObject.SendMessage(methodName, value); }
-		public void SendMessage(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessage(methodName, value, options); }
 		public void SendMessage(string methodName, SendMessageOptions options) { _gameObject.SendMessage(methodName, options); }
 		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options) { _gameObject.SendMessageUpwards(methodName, value, options); }
 	}
@@ -297,7 +273,6 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool _awoken, _started, _enabledDispatched;
-		internal int _order;
 
 
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
@@ -320,8 +295,6 @@ namespace UnityEngine
 			Engine.InvokeMessage(so, "OnEnable", null);
 			return so;
 		}
-
-		public static ScriptableObject CreateInstance(string className) { return CreateInstance(Engine.FindType(className)); }
 	}
 
 	public class YieldInstruction { }

@@ -39,19 +39,13 @@ namespace UnityEngine
 	{
 		public int fingerId { get; set; }
 		public Vector2 position { get; set; }
-		public Vector2 deltaPosition { get; set; }
-		public float deltaTime { get; set; }
-		public int tapCount { get; set; }
 		public TouchPhase phase { get; set; }
 	}
 
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-		UpArrow = 273, DownArrow, RightArrow, LeftArrow, Menu = 319,
-		Mouse0 = 323, Mouse1, Mouse2
+		Escape = 27,
+		Mouse0 = 323
 	}
 
 	/// Input as the caller of the frame loop sets it: touches, mouse and keys (stand-in setters below).
@@ -77,7 +71,7 @@ namespace UnityEngine
 		/// A finger touches, moves or lifts at a screen point (pixels, origin bottom left).
 		public static void SetTouch(int fingerId, Vector2 position, TouchPhase phase)
 		{
-			s_pendingTouches.Add(new Touch { fingerId = fingerId, position = position, phase = phase, tapCount = 1 });
+			s_pendingTouches.Add(new Touch { fingerId = fingerId, position = position, phase = phase });
 		}
 
 		/// A key is pressed (down in the next frame) and released (up in the frame after).
@@ -109,7 +103,6 @@ namespace UnityEngine
 			{
 				var t = s_touches[i];
 				t.phase = TouchPhase.Stationary;
-				t.deltaPosition = Vector2.zero;
 				s_touches[i] = t;
 			}
 			// one change of each finger a frame, as a real touch screen reports it
@@ -120,7 +113,7 @@ namespace UnityEngine
 				s_pendingTouches.Remove(p);
 				int i = s_touches.FindIndex(t => t.fingerId == p.fingerId);
 				var n = p;
-				if (i >= 0) { n.deltaPosition = p.position - s_touches[i].position; s_touches[i] = n; }
+				if (i >= 0) s_touches[i] = n;
 				else s_touches.Add(n);
 				mousePosition = p.position;
 				if (p.fingerId == 0)
@@ -141,28 +134,17 @@ namespace UnityEngine
 		}
 
 		public static void Log(object message) { Write("", message); }
-		public static void Log(object message, Object context) { Write("", message); }
-		public static void LogWarning(object message) { Write("Warning: ", message); }
-		public static void LogWarning(object message, Object context) { Write("Warning: ", message); }
 		public static void LogError(object message) { Write("Error: ", message); }
-		public static void LogError(object message, Object context) { Write("Error: ", message); }
 		public static void LogException(Exception exception) { Write("Exception: ", exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color, float duration) { }
 	}
 
-	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+	public enum RuntimePlatform { IPhonePlayer = 8, Android = 11 }
 
 	public static class Application
 	{
 		static readonly List<string> s_openedUrls = new List<string>();
 
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
-		public static bool isPlaying { get { return true; } }
 
 		/// Set once the game asked to quit (the host ends its loop).
 		public static bool QuitRequested { get; private set; }
@@ -177,7 +159,7 @@ namespace UnityEngine
 		internal static void Reset() { QuitRequested = false; s_openedUrls.Clear(); }
 	}
 
-	public enum ScreenOrientation { Unknown = 0, Portrait = 1, PortraitUpsideDown = 2, LandscapeLeft = 3, LandscapeRight = 4, AutoRotation = 5, Landscape = 3 }
+	public enum ScreenOrientation { Portrait = 1, LandscapeLeft = 3, LandscapeRight = 4 }
 
 	public static class Screen
 	{
@@ -186,7 +168,7 @@ namespace UnityEngine
 		public static ScreenOrientation orientation { get; set; } = ScreenOrientation.Portrait;
 	}
 
-	public enum DeviceType { Unknown = 0, Handheld = 1, Console = 2, Desktop = 3 }
+	public enum DeviceType { Handheld = 1, Desktop = 3 }
 
 	public static class SystemInfo
 	{

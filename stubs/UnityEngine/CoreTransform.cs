@@ -70,7 +70,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get { return _localRotation.eulerAngles; } set { _localRotation = Quaternion.Euler(value); } }
 
 		public Vector3 forward { get { return rotation * Vector3.forward; } }
-		public Vector3 up { get { return rotation * Vector3.up; } }
 
 		public int childCount { get { return _children.Count; } }
 
@@ -91,15 +90,10 @@ namespace UnityEngine
 
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
 
-		public void Translate(Vector3 translation) { Translate(translation, Space.Self); }
-
 		public void Translate(Vector3 translation, Space relativeTo)
 		{
 			position = position + (relativeTo == Space.World ? translation : TransformDirection(translation));
 		}
-
-		public void Translate(float x, float y, float z) { Translate(new Vector3(x, y, z)); }
-		public void Translate(float x, float y, float z, Space relativeTo) { Translate(new Vector3(x, y, z), relativeTo); }
 
 		public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles, Space.Self); }
 
@@ -111,7 +105,6 @@ namespace UnityEngine
 		}
 
 		public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
-		public void Rotate(float x, float y, float z, Space relativeTo) { Rotate(new Vector3(x, y, z), relativeTo); }
 
 		public void RotateAround(Vector3 point, Vector3 axis, float angle)
 		{
@@ -125,8 +118,6 @@ namespace UnityEngine
 			var dir = worldPosition - position;
 			if (dir.sqrMagnitude > 0f) rotation = Quaternion.LookRotation(dir);
 		}
-
-		public void LookAt(Transform target) { LookAt(target.position); }
 
 		public Transform Find(string name)
 		{

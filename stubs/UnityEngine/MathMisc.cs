@@ -19,43 +19,8 @@ namespace UnityEngine
 			this.a = a;
 		}
 
-		public Color(float r, float g, float b)
-		{
-			this.r = r;
-			this.g = g;
-			this.b = b;
-			this.a = 1f;
-		}
-
 		public static Color white { get { return new Color(1f, 1f, 1f, 1f); } }
-		public static Color black { get { return new Color(0f, 0f, 0f, 1f); } }
 		public static Color red { get { return new Color(1f, 0f, 0f, 1f); } }
-
-		public static Color Lerp(Color a, Color b, float t)
-		{
-			t = Mathf.Clamp01(t);
-			return new Color(a.r + (b.r - a.r) * t, a.g + (b.g - a.g) * t, a.b + (b.b - a.b) * t, a.a + (b.a - a.a) * t);
-		}
-
-		public static bool operator ==(Color lhs, Color rhs)
-		{
-			return lhs.r == rhs.r && lhs.g == rhs.g && lhs.b == rhs.b && lhs.a == rhs.a;
-		}
-
-		public static bool operator !=(Color lhs, Color rhs)
-		{
-			return !(lhs == rhs);
-		}
-
-		public override bool Equals(object other)
-		{
-			return other is Color && this == (Color)other;
-		}
-
-		public override int GetHashCode()
-		{
-			return r.GetHashCode() ^ (g.GetHashCode() << 2) ^ (b.GetHashCode() >> 2) ^ (a.GetHashCode() >> 1);
-		}
 
 		public override string ToString()
 		{
@@ -118,16 +83,6 @@ namespace UnityEngine
 			return !(lhs == rhs);
 		}
 
-		public override bool Equals(object other)
-		{
-			return other is Rect && this == (Rect)other;
-		}
-
-		public override int GetHashCode()
-		{
-			return m_X.GetHashCode() ^ (m_Width.GetHashCode() << 2) ^ (m_Y.GetHashCode() >> 2) ^ (m_Height.GetHashCode() >> 1);
-		}
-
 		public override string ToString()
 		{
 			return string.Format(CultureInfo.InvariantCulture, "(x:{0:F2}, y:{1:F2}, width:{2:F2}, height:{3:F2})", m_X, m_Y, m_Width, m_Height);
@@ -171,7 +126,6 @@ namespace UnityEngine
 		}
 
 		public Vector3 center { get { return m_Center; } set { m_Center = value; } }
-		public Vector3 size { get { return m_Extents * 2f; } set { m_Extents = value * 0.5f; } }
 		public Vector3 min { get { return m_Center - m_Extents; } }
 		public Vector3 max { get { return m_Center + m_Extents; } }
 
@@ -190,19 +144,6 @@ namespace UnityEngine
 				new Vector3(Math.Max(hi.x, point.x), Math.Max(hi.y, point.y), Math.Max(hi.z, point.z)));
 		}
 
-		public void Encapsulate(Bounds bounds)
-		{
-			Encapsulate(bounds.min);
-			Encapsulate(bounds.max);
-		}
-
-		public bool Contains(Vector3 point)
-		{
-			Vector3 lo = min;
-			Vector3 hi = max;
-			return point.x >= lo.x && point.x <= hi.x && point.y >= lo.y && point.y <= hi.y && point.z >= lo.z && point.z <= hi.z;
-		}
-
 		public bool Intersects(Bounds bounds)
 		{
 			Vector3 lo = min;
@@ -210,12 +151,6 @@ namespace UnityEngine
 			Vector3 otherLo = bounds.min;
 			Vector3 otherHi = bounds.max;
 			return lo.x <= otherHi.x && hi.x >= otherLo.x && lo.y <= otherHi.y && hi.y >= otherLo.y && lo.z <= otherHi.z && hi.z >= otherLo.z;
-		}
-
-		public bool IntersectRay(Ray ray)
-		{
-			float distance;
-			return IntersectRay(ray, out distance);
 		}
 
 		// Slab test; distance is where the ray enters the box (0 when it starts inside).
@@ -264,26 +199,6 @@ namespace UnityEngine
 			return true;
 		}
 
-		public static bool operator ==(Bounds lhs, Bounds rhs)
-		{
-			return lhs.m_Center == rhs.m_Center && lhs.m_Extents == rhs.m_Extents;
-		}
-
-		public static bool operator !=(Bounds lhs, Bounds rhs)
-		{
-			return !(lhs == rhs);
-		}
-
-		public override bool Equals(object other)
-		{
-			return other is Bounds && this == (Bounds)other;
-		}
-
-		public override int GetHashCode()
-		{
-			return m_Center.GetHashCode() ^ (m_Extents.GetHashCode() << 2);
-		}
-
 		public override string ToString()
 		{
 			return string.Format("Center: {0}, Extents: {1}", m_Center, m_Extents);
@@ -318,19 +233,6 @@ namespace UnityEngine
 			return value;
 		}
 
-		public static int Clamp(int value, int min, int max)
-		{
-			if (value < min)
-			{
-				value = min;
-			}
-			else if (value > max)
-			{
-				value = max;
-			}
-			return value;
-		}
-
 		public static float Clamp01(float value)
 		{
 			return Clamp(value, 0f, 1f);
@@ -344,10 +246,8 @@ namespace UnityEngine
 		public static float Sin(float f) { return (float)Math.Sin(f); }
 		public static float Cos(float f) { return (float)Math.Cos(f); }
 		public static float Tan(float f) { return (float)Math.Tan(f); }
-		public static float Atan(float f) { return (float)Math.Atan(f); }
 		public static float Atan2(float y, float x) { return (float)Math.Atan2(y, x); }
 		public static float Sqrt(float f) { return (float)Math.Sqrt(f); }
-		public static float Pow(float f, float p) { return (float)Math.Pow(f, p); }
 
 		public static float Floor(float f) { return (float)Math.Floor(f); }
 		public static float Ceil(float f) { return (float)Math.Ceiling(f); }
@@ -380,19 +280,11 @@ namespace UnityEngine
 	public static class Random
 	{
 		private const int DefaultSeed = 12345;
-		private static int _seed = DefaultSeed;
 		private static System.Random _random = new System.Random(DefaultSeed);
 
 		public static void InitState(int seed)
 		{
-			_seed = seed;
 			_random = new System.Random(seed);
-		}
-
-		public static int seed
-		{
-			get { return _seed; }
-			set { InitState(value); }
 		}
 
 		// 0..1 inclusive, like Unity.

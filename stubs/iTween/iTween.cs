@@ -24,8 +24,7 @@ public class iTween : MonoBehaviour
 	public enum LoopType
 	{
 		none,
-		loop,
-		pingPong
+		loop
 	}
 
 	// What this tween does: type "move", "scale", "rotate", "value", "shake"; method "to", "from", "by", "add", "position".
@@ -44,7 +43,6 @@ public class iTween : MonoBehaviour
 	bool _looping;
 	bool _tweenStopped;
 	bool _tweenPaused;
-	bool _reverse;
 	float _delayElapsed;
 	float _elapsed;
 	float _lastRealTime;
@@ -279,10 +277,6 @@ public class iTween : MonoBehaviour
 		if (_elapsed < _time)
 		{
 			float percentage = _elapsed / _time;
-			if (_reverse)
-			{
-				percentage = 1f - percentage;
-			}
 			Apply(_type == "shake" ? percentage : Ease(_easeType, percentage));
 			CallBack("onupdate");
 			return;
@@ -474,7 +468,7 @@ public class iTween : MonoBehaviour
 
 	void TweenComplete()
 	{
-		Apply(_reverse ? 0f : 1f);
+		Apply(1f);
 		if (_type == "value")
 		{
 			CallBack("onupdate");
@@ -485,14 +479,7 @@ public class iTween : MonoBehaviour
 		}
 		else
 		{
-			if (_loopType == LoopType.loop)
-			{
-				Apply(0f);
-			}
-			else
-			{
-				_reverse = !_reverse;
-			}
+			Apply(0f);
 			_looping = true;
 			_tweenStarted = false;
 			_delayElapsed = 0f;
