@@ -1,6 +1,7 @@
 // Plays Unity's part: builds the first scene's root objects, which the game looks up by tag or name, and puts the start on its object.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using UnityEngine;
 
 namespace BottleCapBlitz.Example
@@ -41,6 +42,8 @@ namespace BottleCapBlitz.Example
 		/// Builds the scene and starts the game: Managers.ApplicationManager wakes on its object.
 		public static void Build()
 		{
+			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
+			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 			foreach (var t in s_addedByCode) Resources.NotOnPrefabs.Add(t);
 			// The project's gravity (its settings aren't in src): above the items' upward push of up to 35 units/s² (WaveManager), so throws peak inside the screen and fall back.
 			Physics.gravity = new Vector3(0f, -40f, 0f);

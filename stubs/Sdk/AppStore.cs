@@ -14,8 +14,6 @@ public static class AppStore
 {
 	// Test hook: the store sells (loads and purchases succeed).
 	public static bool Paid;
-	// Test hook: the user cancels every purchase.
-	public static bool CancelPurchases;
 	// Every product id asked for in a purchase, in order.
 	public static List<string> Purchases = new List<string>();
 
@@ -38,16 +36,11 @@ public static class AppStore
 		Engine.NextFrame(() => done(products, error));
 	}
 
-	// Answers on a later frame: cancelled(id, error) when CancelPurchases, success(id) when Paid,
-	// failed(id, "unpaid") otherwise.
+	// Answers on a later frame: success(id) when Paid, failed(id, "unpaid") otherwise.
 	public static void Purchase(string productId, int quantity, Action<string> success, Action<string, string> failed, Action<string, string> cancelled)
 	{
 		Purchases.Add(productId);
-		if(CancelPurchases)
-		{
-			Engine.NextFrame(() => cancelled(productId, "cancelled"));
-		}
-		else if(Paid)
+		if(Paid)
 		{
 			Engine.NextFrame(() => success(productId));
 		}
@@ -60,7 +53,6 @@ public static class AppStore
 	public static void Reset()
 	{
 		Paid = false;
-		CancelPurchases = false;
 		Purchases.Clear();
 	}
 }

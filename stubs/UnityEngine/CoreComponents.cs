@@ -310,7 +310,6 @@ namespace UnityEngine
 	public class Material : Object
 	{
 		readonly Dictionary<string, float> _floats = new Dictionary<string, float>();
-		readonly Dictionary<string, Color> _colors = new Dictionary<string, Color>();
 
 		public Material(Shader shader) { this.shader = shader; }
 
@@ -320,7 +319,7 @@ namespace UnityEngine
 
 		public void SetFloat(string propertyName, float value) { _floats[propertyName] = value; }
 		public float GetFloat(string propertyName) { return _floats.TryGetValue(propertyName, out var v) ? v : 0f; }
-		public void SetColor(string propertyName, Color value) { _colors[propertyName] = value; }
+		public void SetColor(string propertyName, Color value) { }
 	}
 
 	public class Renderer : Component

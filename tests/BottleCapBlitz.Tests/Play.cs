@@ -44,7 +44,7 @@ namespace BottleCapBlitz.Tests
 		{
 			Engine.Reset();
 			Log.Clear();
-			Chartboost.Reset(); ELLERAVungle.Reset(); VungleAndroidManager.Reset(); ELLERAFlurry.Reset();
+			Chartboost.Reset(); ELLERAVungle.Reset(); VungleAndroidManager.Reset();
 			ELLERAAndroidAlert.Reset(); ELLERARatePrompt.Reset(); IOSPluginUtils.Reset(); AppStore.Reset();
 			LocalNotifications.Reset(); SocialStandIn.Reset();
 			AppDefs.promptNoMoreEnergyOnMainMenuCreate = false;

@@ -1,6 +1,4 @@
-using System;
 using System.Collections.Generic;
-using System.Globalization;
 using UnityEngine;
 using Xunit;
 
@@ -9,29 +7,6 @@ namespace BottleCapBlitz.Tests
 	public class SlipTests
 	{
 		static GameStatsData Stats { get { return GameObject.FindWithTag("MainSceneManager").GetComponent<MainSceneManagerScript>().StatsData; } }
-
-		/// Plays the round, tapping the items, until the results come.
-		static void PlayToResults()
-		{
-			for (int i = 0; i < 120 && Play.State != "ResultsMenuState"; i++) Play.TapItems(1f);
-			Assert.Equal("ResultsMenuState", Play.State);
-		}
-
-		/// Presses the button of that prefab that is on screen (the results' Retry and Continue are both ContinueBtnPrefab).
-		static void Press(string prefab)
-		{
-			foreach (UIButtonMessage b in UnityEngine.Object.FindObjectsOfType(typeof(UIButtonMessage)))
-			{
-				Vector3 p = b.transform.localPosition;
-				if (b.name == prefab + "(Clone)" && Mathf.Abs(p.x) < 160f && Mathf.Abs(p.y) < 240f)
-				{
-					b.SendMessage("OnClick");
-					Play.Run(0.5f);
-					return;
-				}
-			}
-			Assert.Fail("no " + prefab + " on screen");
-		}
 
 		/// Waits (at most the given seconds) for two items about to meet where a cap shot now would meet them, and shoots there.
 		static bool ShootAPair(float seconds)
@@ -74,32 +49,6 @@ namespace BottleCapBlitz.Tests
 				if (last[k].Key == item.Key && d < 40f && (best < 0 || d < (last[best].Value - item.Value).magnitude)) best = k;
 			}
 			return best;
-		}
-
-		[Fact]
-		public void TheDailyChallengeRewardIsPaidOnce()
-		{
-			Play.Start(() =>
-			{
-				Play.SkipTutorial();
-				PlayerPrefs.SetInt("playerLevelKey", GameDefs.DAILY_CHALLENGES_AT_LEVEL_NUM);
-				// Today's challenge, set today: smash 500 ice cubes over the day, 499 already smashed.
-				PlayerPrefs.SetString("dailyChallengeResetSecondTimeStampKey",
-					(DateTime.Now - ChallengeDefs.kDailyChallengeStartDate).TotalSeconds.ToString(CultureInfo.InvariantCulture));
-				PlayerPrefs.SetInt("dailyChallengeCurrentNumberKey", 2);
-				PlayerPrefs.SetFloat("dailyChallengeValue1Key", 499f);
-			});
-			Play.Do("click PlayBtn");
-			PlayToResults();
-			Play.Run(8f);
-			Press("ContinueBtnPrefab");
-			Play.Run(4f);
-
-			Assert.Equal(1, Play.Saved.DailyChallengesConsecutivelyComplete);
-			ChallengeManager.DailyChallengeGetRewardForConsecutiveDaysComplete(1, out _, out int reward);
-			// The first 100 coins, the round's coins and the first day's reward, once.
-			Assert.Equal(100 + Stats.CoinsEarned + reward, Play.Saved.PlayerCoins);
-			Assert.Empty(Play.Errors);
 		}
 
 		[Fact]

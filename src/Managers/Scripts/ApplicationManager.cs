@@ -1,5 +1,4 @@
 using System;
-using System.Globalization;
 using UnityEngine;
 
 namespace Managers
@@ -25,8 +24,6 @@ namespace Managers
 		private void Awake()
 		{
 			_instance = this;
-			CultureInfo.DefaultThreadCurrentCulture = CultureInfo.InvariantCulture;
-			CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
 
 			SavedData = new GameSavedData();
 			if (TestDefs.TESTING_WIPE_SAVE_DATA_ON_LOAD)
