@@ -14,13 +14,14 @@ namespace BottleCapBlitz.Example
 		static string s_lastState;
 
 		const string Help = @"commands:
-  click NAME        click the button of that name, or the one that sends that message
+  click NAME        click the button of that name as screen shows it, or the one that sends that message
+  answer TITLE      press the button of that title on the alert or rate prompt on screen
   touch X Y         a finger touches the screen at X Y (pixels, origin bottom left; the screen is 320x480)
   release X Y       the finger lifts at X Y
   tap X Y           touch and release
   key NAME          press a key (escape is the Android back key)
   wait SECONDS      let the game run
-  screen            list the active labels and buttons
+  screen            list the active labels, buttons, items in flight and shop caps
   pause / resume    the app goes to the background / comes back
   quit";
 
@@ -70,6 +71,10 @@ namespace BottleCapBlitz.Example
 					Input.SetTouch(0, new Vector2(F(1), F(2)), TouchPhase.Ended);
 					Run(0.5f);
 					break;
+				case "answer":
+					if (!Answer(string.Join(" ", parts.Skip(1)))) Console.WriteLine("  no alert or prompt with that button on screen");
+					Run(0.5f);
+					break;
 				case "key":
 					Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), parts[1], true));
 					Run(0.5f);
@@ -108,11 +113,26 @@ namespace BottleCapBlitz.Example
 			return UnityEngine.Object.FindObjectsOfType(typeof(Transform)).Cast<Transform>().Select(t => t.gameObject);
 		}
 
+		/// The user presses the button of that title on the alert or the rate prompt on screen.
+		static bool Answer(string title)
+		{
+			var alert = ELLERAAndroidAlert.Pending;
+			var prompt = ELLERARatePrompt.Pending;
+			if (alert != null && (title == alert.Button1Title || title == alert.Button2Title))
+				ELLERAAndroidAlert.Answer(title == alert.Button1Title ? "button1" : "button2");
+			else if (prompt != null && (title == prompt.Button1Title || title == prompt.Button2Title))
+				ELLERARatePrompt.Answer(title == prompt.Button1Title ? "button1" : "button2");
+			else return false;
+			return true;
+		}
+
 		/// The active button of that name (an object with a button script, or any active object of that name).
 		public static GameObject FindButton(string name)
 		{
-			var matches = ActiveObjects().Where(g => (ShownName(g) == name || g.name == name || Action(g) == name)
-				&& g.GetComponents<Collider>().All(c => c.enabled)).OrderBy(g => !OnScreen(g)).ToList();
+			var buttons = Buttons(ActiveObjects().ToList());
+			var matches = ActiveObjects().Where(g => (ShownName(g) == name || g.name == name || Action(g) == name
+				|| (buttons.TryGetValue(g, out var shown) && shown == name)) && g.GetComponents<Collider>().All(c => c.enabled))
+				.OrderBy(g => !(buttons.TryGetValue(g, out var shown) && shown == name)).ThenBy(g => !OnScreen(g)).ToList();
 			return matches.FirstOrDefault(g => g.GetComponents<UIButtonMessage>().Length > 0 || g.GetComponents<UICheckbox>().Length > 0)
 				?? matches.FirstOrDefault();
 		}
@@ -137,21 +157,42 @@ namespace BottleCapBlitz.Example
 			return message == null || string.IsNullOrEmpty(message.functionName) ? null : message.functionName;
 		}
 
-		/// The screen as a player reads it: the active labels and the active buttons.
+		/// The active buttons with the names the screen shows: buttons that share a name and a message are told
+		/// apart by the texts of their item's labels and their icons' sprite names, e.g. "CoinShopMenuItemBtn (2000 Coins, Buy)".
+		static Dictionary<GameObject, string> Buttons(List<GameObject> objects)
+		{
+			var buttons = objects.Where(g => g.GetComponents<UIButtonMessage>().Length > 0 || g.GetComponents<UICheckbox>().Length > 0).ToList();
+			return buttons.ToDictionary(g => g, g =>
+			{
+				if (buttons.Count(o => ShownName(o) == ShownName(g) && Action(o) == Action(g)) < 2 || g.transform.parent == null) return ShownName(g);
+				var texts = g.transform.parent.gameObject.GetComponentsInChildren<UILabel>().Where(l => l.enabled && l.gameObject.activeInHierarchy)
+					.Select(l => l.text).Concat(g.GetComponentsInChildren<UISprite>().Where(s => s.gameObject.activeInHierarchy).Select(s => s.spriteName))
+					.Where(t => !string.IsNullOrEmpty(t)).Distinct();
+				return ShownName(g) + " (" + string.Join(", ", texts).Replace("\n", " ") + ")";
+			});
+		}
+
+		/// The screen as a player reads it: the active labels, the items in flight and the shop's caps with the
+		/// screen points where a tap reaches them, and the active buttons.
 		public static string ScreenListing()
 		{
 			var objects = ActiveObjects().ToList();
 			var labels = objects.SelectMany(g => g.GetComponents<UILabel>()).Where(l => l.enabled && !string.IsNullOrEmpty(l.text))
 				.Select(l => "  label  " + ShownName(l.gameObject) + ": " + l.text.Replace("\n", " "));
-			var buttons = objects.Where(g => g.GetComponents<UIButtonMessage>().Length > 0 || g.GetComponents<UICheckbox>().Length > 0)
-				.Select(g => "  button " + ShownName(g) + (g.GetComponents<UICheckbox>().Length > 0 ? " [" + (g.GetComponents<UICheckbox>()[0].isChecked ? "on" : "off") + "]" : "")
-					+ (Action(g) != null ? " -> " + Action(g) : ""));
+			var buttons = Buttons(objects).Select(b => "  button " + b.Value
+				+ (b.Key.GetComponents<UICheckbox>().Length > 0 ? " [" + (b.Key.GetComponents<UICheckbox>()[0].isChecked ? "on" : "off") + "]" : "")
+				+ (Action(b.Key) != null ? " -> " + Action(b.Key) : ""));
 			var items = objects.Where(g => g.CompareTag("Item") && Camera.main != null).Select(g =>
 			{
 				var p = Camera.main.WorldToScreenPoint(g.transform.position);
 				return "  item   " + ShownName(g) + " at " + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y);
 			});
-			labels = labels.Concat(items);
+			var caps = objects.SelectMany(g => g.GetComponents<BottleCapShopMenuItemScript>()).Select(c =>
+			{
+				var p = GameObject.FindWithTag("NGUICamera").camera.WorldToScreenPoint(c.transform.position);
+				return "  cap    " + c.ItemData.ItemName + " (" + c.ItemData.ItemCoinPrice + " coins) at " + Mathf.RoundToInt(p.x) + " " + Mathf.RoundToInt(p.y);
+			});
+			labels = labels.Concat(items).Concat(caps);
 			return "[screen] " + (Managers.ApplicationManager.CurrentState == null ? "" : Managers.ApplicationManager.CurrentState.GetType().Name) + "\n"
 				+ string.Join("\n", labels.Concat(buttons.Distinct()));
 		}

@@ -28,6 +28,7 @@ public static class ELLERAAndroidAlert
 		alert.CallbackMethod = callbackMethod;
 		Shown.Add(alert);
 		Pending = alert;
+		Debug.Log("Alert: " + title + " [" + button1Title + "] [" + button2Title + "]");
 	}
 
 	// The user presses a button of the pending alert: "button1" or "button2".

@@ -33,6 +33,7 @@ public static class AppStore
 			}
 		}
 		string error = products.Count > 0 ? null : "store unavailable (unpaid)";
+		Debug.Log("AppStore: request products " + string.Join(", ", productIds) + ": " + (error ?? products.Count + " loaded"));
 		Engine.NextFrame(() => done(products, error));
 	}
 
@@ -40,6 +41,7 @@ public static class AppStore
 	public static void Purchase(string productId, int quantity, Action<string> success, Action<string, string> failed, Action<string, string> cancelled)
 	{
 		Purchases.Add(productId);
+		Debug.Log("AppStore: purchase " + productId + ": " + (Paid ? "paid" : "failed, unpaid"));
 		if(Paid)
 		{
 			Engine.NextFrame(() => success(productId));

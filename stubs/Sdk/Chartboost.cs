@@ -1,5 +1,6 @@
 // Stand-in for the Chartboost ads SDK: no interstitial is cached unless a test caches one.
 using System.Collections.Generic;
+using UnityEngine;
 
 public static class Chartboost
 {
@@ -13,19 +14,24 @@ public static class Chartboost
 	public static void cacheInterstitial(string location)
 	{
 		CacheRequests.Add(location);
+		Debug.Log("Chartboost: cache interstitial " + location + ": none arrives");
 	}
 
 	public static bool hasCachedInterstitial(string location)
 	{
-		return _cached.Contains(location);
+		bool cached = _cached.Contains(location);
+		Debug.Log("Chartboost: has cached interstitial " + location + ": " + (cached ? "yes" : "no"));
+		return cached;
 	}
 
 	public static void showInterstitial(string location)
 	{
-		if(_cached.Remove(location))
+		bool shown = _cached.Remove(location);
+		if(shown)
 		{
 			Shown.Add(location);
 		}
+		Debug.Log("Chartboost: show interstitial " + location + ": " + (shown ? "shown" : "none cached"));
 	}
 
 	// Test hook: an interstitial arrives (or goes) for this location.

@@ -1,5 +1,6 @@
 // Stand-in for the studio's URL plugin (IOSPluginUtils): web URLs can be opened, app schemes can't; opened URLs are recorded.
 using System.Collections.Generic;
+using UnityEngine;
 
 public static class IOSPluginUtils
 {
@@ -8,12 +9,15 @@ public static class IOSPluginUtils
 
 	public static bool CanOpenURL(string url)
 	{
-		return url.StartsWith("http://") || url.StartsWith("https://");
+		bool can = url.StartsWith("http://") || url.StartsWith("https://");
+		Debug.Log("IOSPluginUtils: can open " + url + ": " + (can ? "yes" : "no"));
+		return can;
 	}
 
 	public static void OpenURL(string url)
 	{
 		OpenedURLs.Add(url);
+		Debug.Log("IOSPluginUtils: opened " + url);
 	}
 
 	public static void Reset()

@@ -1,6 +1,7 @@
 // Stand-in for the device's local notifications: records what is scheduled, nothing is delivered.
 using System;
 using System.Collections.Generic;
+using UnityEngine;
 
 public static class LocalNotifications
 {
@@ -22,10 +23,12 @@ public static class LocalNotifications
 		notification.Message = message;
 		notification.Key = key;
 		Scheduled.Add(notification);
+		Debug.Log("LocalNotifications: scheduled " + key + " at " + when.ToString("yyyy-MM-dd HH:mm") + ": " + message);
 	}
 
 	public static void CancelAll()
 	{
+		Debug.Log("LocalNotifications: cancelled all " + Scheduled.Count);
 		Scheduled.Clear();
 	}
 

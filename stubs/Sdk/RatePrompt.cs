@@ -46,6 +46,7 @@ public static class ELLERARatePrompt
 		prompt.CallbackMethod = callbackMethod;
 		Shown.Add(prompt);
 		Pending = prompt;
+		Debug.Log("Rate prompt: " + title + ": " + message + " [" + button1Title + "] [" + button2Title + "]");
 		return true;
 	}
 

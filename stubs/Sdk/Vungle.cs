@@ -1,5 +1,6 @@
 // Stand-in for the Vungle video ads SDK (Prime31 Android manager and the studio's ELLERAVungle wrapper): no ad unless a test provides one.
 using System;
+using UnityEngine;
 
 public static class VungleAndroidManager
 {
@@ -31,11 +32,13 @@ public static class ELLERAVungle
 
 	public static bool IsAdAvailable()
 	{
+		Debug.Log("Vungle: ad available: " + (AdAvailable ? "yes" : "no"));
 		return AdAvailable;
 	}
 
 	public static void PlayInsentivisedAd(string user, bool showCloseButton)
 	{
+		Debug.Log("Vungle: play incentivised ad: " + (AdAvailable ? "playing" : "none available"));
 		if(!AdAvailable)
 		{
 			return;

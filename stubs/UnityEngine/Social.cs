@@ -98,14 +98,29 @@ namespace UnityEngine
 			SocialStandIn.Answer(callback, ok);
 		}
 
+		// Shows (prints) each board: rank, name, score.
 		public static void ShowLeaderboardUI()
 		{
 			SocialStandIn.LeaderboardUIShown++;
+			Debug.Log("Social: leaderboard" + (SocialStandIn.Boards.Count == 0 ? ": no scores" : ""));
+			foreach(string board in SocialStandIn.Boards)
+			{
+				foreach(IScore score in SocialStandIn.GetScores(board))
+				{
+					Debug.Log("  " + board + " #" + score.rank + " " + SocialStandIn.GetUser(score.userID).userName + " " + score.formattedValue);
+				}
+			}
 		}
 
+		// Shows (prints) each achievement with its progress.
 		public static void ShowAchievementsUI()
 		{
 			SocialStandIn.AchievementsUIShown++;
+			Debug.Log("Social: achievements" + (SocialStandIn.Achievements.Count == 0 ? ": none reported" : ""));
+			foreach(KeyValuePair<string, double> achievement in SocialStandIn.Achievements)
+			{
+				Debug.Log("  " + achievement.Key + " " + achievement.Value + "%");
+			}
 		}
 	}
 
@@ -162,6 +177,11 @@ namespace UnityEngine
 		internal static ILocalUser LocalUser
 		{
 			get { return _localUser; }
+		}
+
+		internal static ICollection<string> Boards
+		{
+			get { return _boards.Keys; }
 		}
 
 		// Test hook: a player's score on a board (each player keeps their best).
