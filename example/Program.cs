@@ -132,7 +132,7 @@ namespace BottleCapBlitz.Example
 			var buttons = Buttons(ActiveObjects().ToList());
 			var matches = ActiveObjects().Where(g => (ShownName(g) == name || g.name == name || Action(g) == name
 				|| (buttons.TryGetValue(g, out var shown) && shown == name)) && g.GetComponents<Collider>().All(c => c.enabled))
-				.OrderBy(g => !(buttons.TryGetValue(g, out var shown) && shown == name)).ThenBy(g => !OnScreen(g)).ToList();
+				.OrderBy(g => !OnScreen(g)).ToList();
 			return matches.FirstOrDefault(g => g.GetComponents<UIButtonMessage>().Length > 0 || g.GetComponents<UICheckbox>().Length > 0)
 				?? matches.FirstOrDefault();
 		}
@@ -164,7 +164,7 @@ namespace BottleCapBlitz.Example
 			var buttons = objects.Where(g => g.GetComponents<UIButtonMessage>().Length > 0 || g.GetComponents<UICheckbox>().Length > 0).ToList();
 			return buttons.ToDictionary(g => g, g =>
 			{
-				if (buttons.Count(o => ShownName(o) == ShownName(g) && Action(o) == Action(g)) < 2 || g.transform.parent == null) return ShownName(g);
+				if (buttons.Count(o => ShownName(o) == ShownName(g) && Action(o) == Action(g)) < 2) return ShownName(g);
 				var texts = g.transform.parent.gameObject.GetComponentsInChildren<UILabel>().Where(l => l.enabled && l.gameObject.activeInHierarchy)
 					.Select(l => l.text).Concat(g.GetComponentsInChildren<UISprite>().Where(s => s.gameObject.activeInHierarchy).Select(s => s.spriteName))
 					.Where(t => !string.IsNullOrEmpty(t)).Distinct();
