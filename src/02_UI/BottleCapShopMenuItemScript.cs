@@ -115,7 +115,7 @@ public class BottleCapShopMenuItemScript : MonoBehaviour
 
             if (AutoRotationObject.transform.rotation.eulerAngles.y > _startRotation.y)
             {
-                rotationDif += (AutoRotationObject.transform.rotation.eulerAngles.y - _startRotation.y);
+                rotationDif += 360;
             }
             if (rotationDif < 100)
             {

@@ -1,5 +1,6 @@
-// Stand-in for the Vungle video ads SDK (Prime31 Android manager and the studio's ELLERAVungle wrapper): no ad unless a test provides one.
+// Stand-in for the Vungle video ads SDK (Prime31 Android and iOS managers and the studio's ELLERAVungle wrapper): no ad unless a test provides one.
 using System;
+using System.Collections.Generic;
 using UnityEngine;
 
 public static class VungleAndroidManager
@@ -18,6 +19,20 @@ public static class VungleAndroidManager
 	public static void Reset()
 	{
 		onVungleViewEvent = null;
+	}
+}
+
+public static class VungleManager
+{
+	// iOS: raised when a video closes, with its "videoViewed" and "videoLength" seconds.
+	public static event Action<Dictionary<string, object>> onVungleViewEvent;
+
+	internal static void RaiseViewEvent(double watched, double length)
+	{
+		if(onVungleViewEvent != null)
+		{
+			onVungleViewEvent(new Dictionary<string, object> { { "videoViewed", watched }, { "videoLength", length } });
+		}
 	}
 }
 
@@ -56,7 +71,14 @@ public static class ELLERAVungle
 			return;
 		}
 		IsPlaying = false;
-		VungleAndroidManager.RaiseViewEvent(watched, length);
+		if(Application.platform == RuntimePlatform.IPhonePlayer)
+		{
+			VungleManager.RaiseViewEvent(watched, length);
+		}
+		else
+		{
+			VungleAndroidManager.RaiseViewEvent(watched, length);
+		}
 	}
 
 	public static void Reset()

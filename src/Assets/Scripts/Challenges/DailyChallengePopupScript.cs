@@ -68,7 +68,7 @@ public class DailyChallengePopupScript : MonoBehaviour {
     }
     
     public void Update() {
-        if (Input.GetKeyDown(KeyCode.Escape)) {
+        if (Input.GetKeyDown(KeyCode.Escape) && _popupBackBtnObj.collider.enabled) {
             PopupBackButtonPressed();
         }   
     }

@@ -40,10 +40,10 @@ public class GameLogoScript : MonoBehaviour
 	protected void MoveSparkleToRandomPosition()
 	{
 		// Fetch the new spark position and make sure it doesn't repeat the last position
-		int newPosIndx = Mathf.FloorToInt(Random.value * SparkPositionArray.Length);
+		int newPosIndx = Random.Range(0, SparkPositionArray.Length);
 		while(newPosIndx == _lastPositionIndx)
 		{
-			newPosIndx = Mathf.FloorToInt(Random.value * SparkPositionArray.Length); 
+			newPosIndx = Random.Range(0, SparkPositionArray.Length); 
 		}
 		Vector3 newPos = SparkPositionArray[newPosIndx];
 

@@ -200,6 +200,7 @@ public class GameHudScript : MonoBehaviour
         _scoreOffScreenPos = _scoreOnScreenPos + new Vector3(0f, _HUD_ITEM_OFF_SCREEN_OFFSET_Y, 0f);
         _clockOffScreenPos = _clockOnScreenPos + new Vector3(0f, _HUD_ITEM_OFF_SCREEN_OFFSET_Y, 0f);
         _comboChainOffScreenPos = _comboChainOnScreenPos + new Vector3(0f, _COMBO_CHAIN_OFF_SCREEN_OFFSET_Y, 0f);
+        _comboChainStartY = _comboChainOnScreenPos.y;
     }
 
     private void CreatePauseButton()
@@ -400,15 +401,15 @@ public class GameHudScript : MonoBehaviour
     public void AnimateOff()
     {
         //pause button out
-        iTween.MoveTo(_pauseButton, iTween.Hash("position", _pauseBtnOffScreenPos, "time", _HUD_ITEM_ANIM_ON_TIME, "easeType", _HUD_ITEM_ANIM_ON_EASE_TYPE,
+        iTween.MoveTo(_pauseButton, iTween.Hash("position", _pauseBtnOffScreenPos, "time", _HUD_ITEM_ANIM_OFF_TIME, "easeType", _HUD_ITEM_ANIM_OFF_EASE_TYPE,
                                                 "isLocal", true, "ignoretimescale", true));
 
         //score object out
-        iTween.MoveTo(_hudScoreObj, iTween.Hash("position", _scoreOffScreenPos, "time", _HUD_ITEM_ANIM_ON_TIME, "easeType", _HUD_ITEM_ANIM_ON_EASE_TYPE,
+        iTween.MoveTo(_hudScoreObj, iTween.Hash("position", _scoreOffScreenPos, "time", _HUD_ITEM_ANIM_OFF_TIME, "easeType", _HUD_ITEM_ANIM_OFF_EASE_TYPE,
                                                 "isLocal", true, "ignoretimescale", true));
 
         //clock out
-        iTween.MoveTo(_clockObj, iTween.Hash("position", _clockOffScreenPos, "time", _HUD_ITEM_ANIM_ON_TIME, "easeType", _HUD_ITEM_ANIM_ON_EASE_TYPE,
+        iTween.MoveTo(_clockObj, iTween.Hash("position", _clockOffScreenPos, "time", _HUD_ITEM_ANIM_OFF_TIME, "easeType", _HUD_ITEM_ANIM_OFF_EASE_TYPE,
                                              "isLocal", true, "ignoretimescale", true,
                                              "oncomplete", "AnimOffComplete", "oncompletetarget", this.gameObject));
 
@@ -591,11 +592,12 @@ public class GameHudScript : MonoBehaviour
         }
         else
         {
-            if (_megaCubeCountLabel.enabled == false)
+            if (_megaCubeCountLabel.enabled == false || _megaCubeTitleLabel.alpha == 0f)
             {
                 _megaCubeCountLabel.enabled = true;
                 _megaCubeCountLabel.color = new Color(1f, 0.08f, 0.08f, 1f);
                 _megaCubeTitleLabel.enabled = true;
+                _megaCubeTitleLabel.alpha = 1f;
             }
 
             if (eventArgs.Points == GameDefs.SPECIAL_MEGA_CUBE_HITS)

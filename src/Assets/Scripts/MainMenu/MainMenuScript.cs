@@ -68,9 +68,9 @@ public class MainMenuScript : MonoBehaviour
     protected static float _animOffTime = 0.25f;
 
     [HideInInspector]
-    public static float ANIM_OFF_TIME   = _animOnTime;
+    public static float ANIM_OFF_TIME   = _animOffTime;
     [HideInInspector]
-    public static float ANIM_ON_TIME    = _animOffTime;
+    public static float ANIM_ON_TIME    = _animOnTime;
 
 
     //##############################################################################################

@@ -69,6 +69,7 @@ public class CoinShopMenuScript : MonoBehaviour
 		Managers.ApplicationManager.IAPManager.PurchaseCancelledEventHandler += IAPManagerPurchaseCancelled;
 		
 		VungleAndroidManager.onVungleViewEvent += vungleMoviePlayedOnAndroidEvent;
+		VungleManager.onVungleViewEvent += vungleMoviePlayedOnIOSEvent;
 	}
 	
 	private void OnDisable()
@@ -84,6 +85,7 @@ public class CoinShopMenuScript : MonoBehaviour
 		Managers.ApplicationManager.IAPManager.PurchaseCancelledEventHandler -= IAPManagerPurchaseCancelled;
 		
         VungleAndroidManager.onVungleViewEvent -= vungleMoviePlayedOnAndroidEvent;
+        VungleManager.onVungleViewEvent -= vungleMoviePlayedOnIOSEvent;
 	}
 	#endregion
 	

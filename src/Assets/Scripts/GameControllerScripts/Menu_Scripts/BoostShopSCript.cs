@@ -105,11 +105,13 @@ public class BoostShopScript : MonoBehaviour
 	void OnEnable()
 	{
 		VungleAndroidManager.onVungleViewEvent += vungleMoviePlayedOnAndroidEvent;
+		VungleManager.onVungleViewEvent += vungleMoviePlayedOnIOSEvent;
 	}
 
 	void OnDisable()
 	{
 		VungleAndroidManager.onVungleViewEvent -= vungleMoviePlayedOnAndroidEvent;
+		VungleManager.onVungleViewEvent -= vungleMoviePlayedOnIOSEvent;
 	}
 
 	void OnDestroy()
@@ -317,7 +319,7 @@ public class BoostShopScript : MonoBehaviour
 			iTween.Hash(
 				"islocal", true, 
 				"position", _menuOffScreenEndPosition, 
-				"time", _shopMenuAnimationOnDuration, 
+				"time", _shopMenuAnimationOffDuration, 
 				"delay", .0f,
 				"easetype", "easeOutSine",
 				"oncomplete", "CurrentShopMenuAnimateOffComplete",
@@ -341,7 +343,7 @@ public class BoostShopScript : MonoBehaviour
 			iTween.Hash(
 				"islocal", true, 
 				"position", _menuOnScreenPosition, 
-				"time", _shopMenuAnimationOffDuration, 
+				"time", _shopMenuAnimationOnDuration, 
 				"delay", delay, 
 				"easetype", "easeOutSine", 
 				"oncomplete", "CurrentShopMenuAnimateOnComplete",
