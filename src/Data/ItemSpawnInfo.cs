@@ -106,11 +106,11 @@ public class ItemSpawnInfo : ScriptableObject
         var isInfo = ScriptableObject.CreateInstance<ItemSpawnInfo>();
 
         isInfo.Position = Position;
-        isInfo.Velocity = Velocity;
+        isInfo.Velocity = _velocity;
         isInfo.RandVelocityRange = RandVelocityRange;
-        isInfo.AngleDeg = AngleDeg;
+        isInfo.AngleDeg = _angleDeg;
         isInfo.RandAngleDegRange = RandAngleDegRange;
-        isInfo.Delay = Delay;
+        isInfo.Delay = _delay;
         isInfo.RandDelayRange = RandDelayRange;
         isInfo.ItemType = ItemType;
         return isInfo;

@@ -198,13 +198,20 @@ namespace BottleCapBlitz.Tests
 			finally { TestDefs.TESTING_SPECIAL_TYPE_FLAG = flag; TestDefs.TESTING_SPECIAL_TYPE = type; }
 		}
 
-		/// Hits the fruit, as often as it comes, until its special starts; the specials said so far.
-		static List<string> HitFruit(GameDefs.eItemType fruit, GameDefs.eSpecialType special)
+		/// Hits the fruit (where the pick says), as often as it comes, until its special starts; the specials said so far.
+		static List<string> HitFruit(GameDefs.eItemType fruit, GameDefs.eSpecialType special, Func<List<GameObject>, Vector2?> pick = null)
 		{
 			StartRound(AllFruit);
 			var said = Specials();
-			while (!said.Contains("start " + special)) Assert.True(TapWhen(Named(GameDefs.GetItemPrefabName(fruit))));
+			while (!said.Contains("start " + special)) Assert.True(TapWhen(pick ?? Named(GameDefs.GetItemPrefabName(fruit))));
 			return said;
+		}
+
+		/// A throw at the fruit while an ice cube flies inside its blast (the blast's box reaches 90 points each way).
+		static Func<List<GameObject>, Vector2?> AmidCubes(GameDefs.eItemType fruit)
+		{
+			return items => items.Where(f => f.name.Contains(GameDefs.GetItemPrefabName(fruit)) && items.Any(c => c.name.Contains("IceCube")
+				&& Mathf.Abs(Aim(c).x - Aim(f).x) < 80f && Mathf.Abs(Aim(c).y - Aim(f).y) < 80f)).Select(f => (Vector2?)Aim(f)).FirstOrDefault();
 		}
 
 		[Theory]
@@ -236,7 +243,7 @@ namespace BottleCapBlitz.Tests
 		{
 			EveryFruitIs(GameDefs.eItemType.SPECIAL_CHERRY, () =>
 			{
-				HitFruit(GameDefs.eItemType.SPECIAL_CHERRY, GameDefs.eSpecialType.SPECIAL_BOMB);
+				HitFruit(GameDefs.eItemType.SPECIAL_CHERRY, GameDefs.eSpecialType.SPECIAL_BOMB, AmidCubes(GameDefs.eItemType.SPECIAL_CHERRY));
 				Play.Run(2f);
 				int smashed = Stats.IceCubesHitByBomb;
 				Assert.True(smashed > 0);

@@ -64,7 +64,7 @@ public class MegaCubeScript : ItemScript
 
         GetComponent<ItemScript>().IceExplodeEmitter.AddIceBurst(
             GameDefs.eItemType.ICECUBE_PLAIN_SMALL, collision.contacts[0].point, true,
-            angle * Mathf.Deg2Rad - 90);
+            angle * Mathf.Rad2Deg - 90);
 
         renderer.material.SetFloat(
             "_OverlayTexTwoOpacity",

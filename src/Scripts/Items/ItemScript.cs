@@ -343,6 +343,7 @@ public class ItemScript : MonoBehaviour
             ItemDroppedEvent(new ItemEventArgs(gameObject));
         }
 
+        Unfreeze(false);
         Repool();
     }
 

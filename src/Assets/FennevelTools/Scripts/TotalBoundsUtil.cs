@@ -3,11 +3,13 @@ using UnityEngine;
 public class TotalBoundsUtil
 {
 	private static Bounds _totalBounds;
+	private static bool _hasBounds;
 	
 	public static Bounds GetTotalBounds(GameObject obj)
 	{
 	    var rendObj = obj.renderer;
 		_totalBounds = rendObj != null ? rendObj.bounds : new Bounds();
+		_hasBounds = rendObj != null;
 		AddChildrenToBounds(obj.transform);
 		return _totalBounds;
 	}
@@ -19,6 +21,11 @@ public class TotalBoundsUtil
 		    var rendObj = subChild.gameObject.renderer;
 		    if (rendObj != null)
 		    {
+		        if (!_hasBounds)
+		        {
+		            _totalBounds = rendObj.bounds;
+		            _hasBounds = true;
+		        }
 		        _totalBounds.Encapsulate(rendObj.bounds.min);
 		        _totalBounds.Encapsulate(rendObj.bounds.max);
 		    }

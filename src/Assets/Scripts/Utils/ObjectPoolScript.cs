@@ -62,6 +62,7 @@ public class ObjectPoolScript : MonoBehaviour
 			else if (!onlyPooled)
 			{
 				obj = Instantiate(Entries[i].Prefab) as GameObject;
+				obj.name = Entries[i].Prefab.name;
 			}
 
 			if (obj != null)

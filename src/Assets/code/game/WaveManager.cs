@@ -558,7 +558,7 @@ public class WaveManager : MonoBehaviour {
 	
 	protected void SpawnBadWave() {
 		// spawn bad wave
-		int randomBadWaveIndx = (int)(Mathf.Floor(UnityEngine.Random.value*WaveDefs.Instance.BadWaves.Count));
+		int randomBadWaveIndx = UnityEngine.Random.Range(0, WaveDefs.Instance.BadWaves.Count);
 		
 		float tmpDelay = SpawnItems(WaveDefs.Instance.BadWaves[randomBadWaveIndx].Items);
 		
@@ -570,7 +570,7 @@ public class WaveManager : MonoBehaviour {
 
 	protected void SpawnTinyWave() {
 		// spawn wave
-		int randomWaveIndx = (int)(Mathf.Floor(UnityEngine.Random.value*WaveDefs.Instance.TinyWaves.Count));
+		int randomWaveIndx = UnityEngine.Random.Range(0, WaveDefs.Instance.TinyWaves.Count);
 		
 		float tmpDelay = SpawnItems(WaveDefs.Instance.TinyWaves[randomWaveIndx].Items);
 		
@@ -588,7 +588,7 @@ public class WaveManager : MonoBehaviour {
 
 		var specialType = TestDefs.TESTING_SPECIAL_TYPE_FLAG
 			? TestDefs.TESTING_SPECIAL_TYPE
-			: _availableSpecials[(int)Mathf.Floor(UnityEngine.Random.value * _availableSpecials.Count)];
+			: _availableSpecials[UnityEngine.Random.Range(0, _availableSpecials.Count)];
 	
 		SpawnSpecial(specialType);
 	}
@@ -635,7 +635,7 @@ public class WaveManager : MonoBehaviour {
 			GameObject itemObj = _objectPoolScript.GetObjectForType(GameDefs.GetItemPrefabName(info.ItemType), false);
 			
 			itemObj.transform.position = info.Position + new Vector3(0,0,_minItemZ);
-			itemObj.transform.rotation = new Quaternion(0,0,0,0);
+			itemObj.transform.rotation = Quaternion.identity;
 			
 			ItemScript itemScript = itemObj.GetComponent<ItemScript>();
 			itemScript.ObjectPool = _objectPoolScript;
@@ -811,8 +811,8 @@ public class WaveManager : MonoBehaviour {
 		while (!isListSorted) {
 			isListSorted = true;
 			for (int i = _itemsAdded.Count-1; i > 0; i--) {
-				if ((_itemsAdded[i].GetComponent<ItemScript>().ItemType == GameDefs.eItemType.BLACK_PEBBLE) 
-					&& (_itemsAdded[i-1].GetComponent<ItemScript>().ItemType != GameDefs.eItemType.BLACK_PEBBLE)) {
+				if ((_itemsAdded[i].GetComponent<ItemScript>().ItemType != GameDefs.eItemType.BLACK_PEBBLE) 
+					&& (_itemsAdded[i-1].GetComponent<ItemScript>().ItemType == GameDefs.eItemType.BLACK_PEBBLE)) {
 					GameObject tmpItemObj = _itemsAdded[i-1];
 					_itemsAdded[i-1] = _itemsAdded[i];
 					_itemsAdded[i] = tmpItemObj;

@@ -155,6 +155,7 @@ public class ShooterScript : MonoBehaviour
 
 	void FixedUpdate()
 	{
+		UpdateSwipeCheck();
 		UpdateReloadCounter();
 		UpdateFlickerRotation();
 		UpdateFiring();

@@ -86,14 +86,14 @@ public class WaveDefs : ScriptableObject
 			break;
 		}
 		
-		return indexes[(int)Mathf.Floor(Random.value * indexes.Count)];
+		return indexes[Random.Range(0, indexes.Count)];
 	}
 	
 	public WaveInfo GetGoodWaveForXPLevel(int xpLevel)
 	{
 		int diff = GetDifficultyLevelForXPLevel(xpLevel);
 		List<WaveInfo> list = _goodWavesByDifficulty[diff];
-		WaveInfo w = list[(int)Mathf.Floor(Random.value * list.Count)];
+		WaveInfo w = list[Random.Range(0, list.Count)];
 		return w.Copy();
 	}
 	
@@ -102,7 +102,7 @@ public class WaveDefs : ScriptableObject
 		if (itemType == GameDefs.eItemType.SPECIAL_CHERRY) {
 			return GetBombWave();
 		} else {
-			int index = (int)Mathf.Floor(Random.value * SpecialWaves.Count);
+			int index = Random.Range(0, SpecialWaves.Count);
 			WaveInfo w = SpecialWaves[index];
 			w.Items[0].ItemType = itemType;
 			return w;
@@ -126,7 +126,7 @@ public class WaveDefs : ScriptableObject
 	
 	protected WaveInfo GetBombWave()
 	{
-		int index = (int)Mathf.Floor(Random.value * BombWaves.Count);
+		int index = Random.Range(0, BombWaves.Count);
 		return BombWaves[index];
 	}
 	

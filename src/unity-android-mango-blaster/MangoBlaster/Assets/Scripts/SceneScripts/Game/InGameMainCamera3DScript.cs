@@ -71,6 +71,11 @@ public class InGameMainCamera3DScript: MonoBehaviour
         {
             _scoreMgrScript.HitBadItemEvent -= new ScoreManagerScript.HitItemEventHandler(HitBadItemEventHandler);
         }
+
+        foreach (ItemScript itemScript in FindObjectsOfType(typeof(ItemScript)))
+        {
+            UnsubscribeFromItem(itemScript.gameObject);
+        }
 	}
 	
 	void Update ()
@@ -94,6 +99,7 @@ public class InGameMainCamera3DScript: MonoBehaviour
         yield return new WaitForEndOfFrame();
 
         transform.parent.gameObject.transform.position = _parentStartPosition;
+        transform.parent.gameObject.transform.rotation = _parentStartQuarternion;
         SetFieldOfView(_startFOV);
 
         Destroy(this);
