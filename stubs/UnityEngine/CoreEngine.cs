@@ -298,6 +298,12 @@ namespace UnityEngine
 				if (ReferenceEquals(co._owner, owner)) Finish(co);
 		}
 
+		internal static void StopCoroutine(MonoBehaviour owner, IEnumerator routine)
+		{
+			foreach (var co in s_coroutines.ToArray())
+				if (ReferenceEquals(co._owner, owner) && ReferenceEquals(co._stack.Last(), routine)) Finish(co);
+		}
+
 		// ---------------- destroy
 
 		internal static void ScheduleDestroy(Object obj, float delay)

@@ -278,6 +278,9 @@ namespace UnityEngine
 		public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
 
 
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
+
+
 		public void StopAllCoroutines() { Engine.StopCoroutines(this); }
 
 

@@ -55,7 +55,7 @@ public class InputManagerScript : MonoBehaviour
 			{
 				TouchMoved(touch.fingerId, touch.position);
 			}
-			else if (touch.phase == TouchPhase.Ended)
+			else if (touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled)
 			{
 				TouchEnded(touch.fingerId, touch.position);
 			}

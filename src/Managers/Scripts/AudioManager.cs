@@ -11,6 +11,7 @@ namespace Managers
 	{
 		protected static AudioManager _instance;
 		protected static AudioSource _soundtrackSource;
+		protected static IEnumerator _soundtrackFade;
 		protected static List<AudioSource> _sfxSources = new List<AudioSource>();
 		protected static string[] _audioStringsToIgnorPitch;
 
@@ -59,7 +60,7 @@ namespace Managers
 			AudioSource source = null;
 			foreach (AudioSource sfx in _sfxSources)
 			{
-				if (!sfx.isPlaying) { source = sfx; break; }
+				if (sfx && !sfx.isPlaying) { source = sfx; break; }
 			}
 			if (source == null)
 			{
@@ -111,8 +112,10 @@ namespace Managers
 				return;
 			}
 			AudioSource source = Instance.GetComponent<AudioSource>(); // the first source is the soundtrack's
+			if (_soundtrackFade != null) Instance.StopCoroutine(_soundtrackFade); // a fade still running would lower or stop this track
 			if (source.isPlaying && source.clip == clip)
 			{
+				source.volume = volume;
 				return;
 			}
 
@@ -121,7 +124,7 @@ namespace Managers
 			source.Play();
 			if (fadeInTime > 0f)
 			{
-				Instance.StartCoroutine(Fade(source, volume, fadeInTime, false));
+				Instance.StartCoroutine(_soundtrackFade = Fade(source, volume, fadeInTime, false));
 			}
 		}
 
@@ -134,7 +137,8 @@ namespace Managers
 
 			if (fadeOutTime > 0f)
 			{
-				Instance.StartCoroutine(Fade(_soundtrackSource, 0f, fadeOutTime, true));
+				if (_soundtrackFade != null) Instance.StopCoroutine(_soundtrackFade);
+				Instance.StartCoroutine(_soundtrackFade = Fade(_soundtrackSource, 0f, fadeOutTime, true));
 			}
 			else
 			{

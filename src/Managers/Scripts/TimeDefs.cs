@@ -39,6 +39,6 @@ public class TimeDefs : ScriptableObject
 
 	public static TimeSpan FloorTimeSpanToNearestDay(TimeSpan timeSpan)
 	{
-		return TimeSpan.FromDays( Mathf.Floor( (float)timeSpan.TotalDays ) );
+		return TimeSpan.FromDays( Math.Floor( timeSpan.TotalDays ) );
 	}
 }

@@ -210,8 +210,8 @@ public class ChallengeManager : ScriptableObject
 		{
 			dateTime2 = dateTime2.AddDays(1.0);
 		}
-		DateTime when = dateTime.AddDays(2.0);
-		DateTime when2 = dateTime.AddDays(3.0);
+		DateTime when = dateTime.AddDays(1.0);
+		DateTime when2 = dateTime.AddDays(2.0);
 		NotificationDefs.ScheduleLocalNotification(dateTime, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay1NotifKey");
 		NotificationDefs.ScheduleLocalNotification(when, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay2NotifKey");
 		NotificationDefs.ScheduleLocalNotification(when2, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay3NotifKey");

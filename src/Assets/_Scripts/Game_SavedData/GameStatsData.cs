@@ -217,8 +217,8 @@ public class GameStatsData : ScriptableObject
 		}
 		ApplicationManager.SavedData.PebblesHitInRapidFireCount += PebblesHitInRapidFire;
 		
-		ApplicationManager.SavedData.HighestCombo = HighestCombo;
-		ApplicationManager.SavedData.HighestComboChain = HighestComboChain;
+		ApplicationManager.SavedData.HighestCombo = Mathf.Max(ApplicationManager.SavedData.HighestCombo, HighestCombo);
+		ApplicationManager.SavedData.HighestComboChain = Mathf.Max(ApplicationManager.SavedData.HighestComboChain, HighestComboChain);
 		
 		ApplicationManager.SavedData.SaveData();
 	}
