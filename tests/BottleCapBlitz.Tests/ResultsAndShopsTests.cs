@@ -62,7 +62,12 @@ namespace BottleCapBlitz.Tests
 		[Fact]
 		public void ResultsAddBonusesXpLevelUpRewardUnlockCoinsAndBestScoreAllSaved()
 		{
-			Play.Start(Play.SkipTutorial);
+			Play.Start(() =>
+			{
+				Play.SkipTutorial();
+				PlayerPrefs.SetInt("highestComboKey", 40);	// best combos of earlier rounds
+				PlayerPrefs.SetInt("highestComboChainKey", 40);
+			});
 			PlayARound();
 			var stats = GameObject.FindWithTag("MainSceneManager").GetComponent<MainSceneManagerScript>().StatsData;
 
@@ -83,6 +88,7 @@ namespace BottleCapBlitz.Tests
 				Assert.True(Play.Saved.UnlocksEarnedArray[(int)PlayerDefs.eUnlockType.UNLOCK_CHERRY]);
 				Assert.Equal(100 + stats.CoinsEarned + 25, Play.Saved.PlayerCoins);
 				Assert.Equal(stats.PointsEarned, Play.Saved.BestScore);
+				Assert.Equal(new[] { 40, 40 }, new[] { Play.Saved.HighestCombo, Play.Saved.HighestComboChain });
 			}
 			Assert.Empty(Play.Errors);
 		}

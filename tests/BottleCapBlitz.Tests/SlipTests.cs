@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
@@ -49,6 +50,59 @@ namespace BottleCapBlitz.Tests
 				if (last[k].Key == item.Key && d < 40f && (best < 0 || d < (last[best].Value - item.Value).magnitude)) best = k;
 			}
 			return best;
+		}
+
+		[Fact]
+		public void ACopiedSpawnInfoKeepsTheBaseValuesThatEachReadVaries()
+		{
+			var info = ItemSpawnInfo.GetNew(ISI.X, 0f, ISI.Y, 0f, ISI.V, 60f, ISI.rV, 10f, ISI.A, 90f, ISI.rA, 20f, ISI.D, 1f, ISI.rD, 0.5f,
+				ISI.T, GameDefs.eItemType.ICECUBE_PLAIN_SMALL);
+			var copy = info.Copy();
+			copy.RandVelocityRange = copy.RandAngleDegRange = copy.RandDelayRange = 0f;
+
+			Assert.Equal(new[] { 60f, 90f, 1f }, new[] { copy.Velocity, copy.AngleDeg, copy.Delay });
+		}
+
+		[Fact]
+		public void TheTotalBoundsOfAnObjectWithoutARendererAreItsChildrens()
+		{
+			Engine.Reset();
+			var root = new GameObject("Root");
+			foreach (var x in new[] { 10f, 14f })
+			{
+				var child = new GameObject("Child");
+				child.transform.parent = root.transform;
+				child.transform.position = new Vector3(x, 20f, 0f);
+				child.AddComponent<Renderer>();
+			}
+
+			var bounds = TotalBoundsUtil.GetTotalBounds(root);
+			Assert.Equal(new Vector3(12f, 20f, 0f), bounds.center);
+			Assert.Equal(new Vector3(9.5f, 19.5f, -0.5f), bounds.min);
+		}
+
+		[Fact]
+		public void AMomentLateInTheDayFloorsToThatDay()
+		{
+			var lateToday = DateTime.Today.AddHours(23.5);
+			var span = TimeDefs.GetTimeSpanSinceStartOfTimeToDate(lateToday);
+
+			Assert.Equal(DateTime.Today, new DateTime(0).Add(TimeDefs.FloorTimeSpanToNearestDay(span)));
+		}
+
+		[Fact]
+		public void ANewSoundtrackOutlivesTheFadeOfTheLast()
+		{
+			Play.Start();
+			var soundtrack = GameObject.Find("AudioManager").GetComponent<AudioSource>();
+			Managers.AudioManager.StopSoundtrack(1f);
+			Play.Run(0.5f);
+			var gameTrack = new AudioClip { name = "InGameSoundtrack" };
+			Managers.AudioManager.PlaySoundtrack(gameTrack, 1f, 0f);
+			Play.Run(1f);
+			Assert.True(soundtrack.isPlaying);
+			Assert.Equal(1f, soundtrack.volume);
+			Assert.Same(gameTrack, soundtrack.clip);
 		}
 
 		[Fact]
