@@ -73,10 +73,11 @@ namespace BottleCapBlitz.Tests
 
 			Assert.Contains("itemTitleLabel: Accuracy", Play.Screen());
 			Assert.Contains("ScoreNumberLabel: " + stats.PointsEarned, Play.Screen());
-			Play.Do("click ContinueBtn", "wait 3");
+			Play.Do("click ContinueBtn", "wait 1");
 			Assert.Contains("LevelUpNumberLabel: 2", Play.Screen());
-			Play.Do("click ContinueBtn", "wait 3");
+			Play.Do("click ContinueBtn", "wait 3");	// while the soundtrack fades out for the level-up: it comes back
 			Assert.Contains("UnlockPanelTitleLabel: Cherry Unlocked!", Play.Screen());
+			Assert.True(GameObject.Find("AudioManager").GetComponent<AudioSource>().isPlaying);
 			Play.Do("click ContinueBtn", "wait 3");
 			Assert.Contains("bestNumberLabel: " + stats.PointsEarned, Play.Screen());
 

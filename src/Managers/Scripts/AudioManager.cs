@@ -115,7 +115,7 @@ namespace Managers
 			if (_soundtrackFade != null) Instance.StopCoroutine(_soundtrackFade); // a fade still running would lower or stop this track
 			if (source.isPlaying && source.clip == clip)
 			{
-				source.volume = volume;
+				Instance.StartCoroutine(_soundtrackFade = Fade(source, volume, fadeInTime, false));
 				return;
 			}
 
