@@ -401,7 +401,7 @@ public class WaveManager : MonoBehaviour {
 
 		_tutorialWaveDelayCounter -= Time.fixedDeltaTime / Time.timeScale;
 		if (_tutorialWaveDelayCounter <= 0) {
-			_tutorialWaveDelayCounter = 1.5f;
+			_tutorialWaveDelayCounter = TutorialDefs.TutorialWaveDelay;
 			SpawnTutorialWave();
 		}
 	}
@@ -1005,7 +1005,7 @@ public class WaveManager : MonoBehaviour {
 
 		_tutorialData = TutorialDefs.GetTutorialDataFor(tutorialNumber);
 		if(_tutorialData != null) {
-			_tutorialWaveDelayCounter = 1.5f;
+			_tutorialWaveDelayCounter = TutorialDefs.TutorialWaveDelay;
 	
 			_pauseTutorialCounter = _tutorialData.TutorialSectionsArray[0].TutorialTimeUntilPause;
 		}
