@@ -17,8 +17,8 @@ public class CoinShopMenuScript : MonoBehaviour
 	
 	protected CoinShopMenuItemScript[] _coinItemsArray;
 	
-	protected Vector3 _cointItemObjectPos = new Vector3( 1f, 95f, 0f);
-	protected Vector3 _cointItemObjectPosOffset = new Vector3( 0f, -54f, 0f);
+	protected Vector3 _coinItemObjectPos = new Vector3( 1f, 95f, 0f);
+	protected Vector3 _coinItemObjectPosOffset = new Vector3( 0f, -54f, 0f);
 	
 	protected GameObject _clippingPanel;
 	protected UILabel _titleLabelScript;
@@ -32,8 +32,8 @@ public class CoinShopMenuScript : MonoBehaviour
 	{
 		if( AppDefs.kFreeCoinsForVideoAdsEnabled == false )
 		{
-			_cointItemObjectPos = new Vector3( 1f, 70f, 0f);
-			_cointItemObjectPosOffset = new Vector3( 0f, -60f, 0f);
+			_coinItemObjectPos = new Vector3( 1f, 70f, 0f);
+			_coinItemObjectPosOffset = new Vector3( 0f, -60f, 0f);
 		}
 		
 		_clippingPanel = transform.Find( "ClippingPanel" ).gameObject;
@@ -110,7 +110,7 @@ public class CoinShopMenuScript : MonoBehaviour
 		_coinItemsArray = new CoinShopMenuItemScript[ itemsArray.Length ];
 		for( int i = 0; i < itemsArray.Length; ++i )
 		{
-			GameObject itemObject = NGUICustomTools.LoadResourceToAnchor( ResourceDefs.COIN_SHOP_MENU_UI + "CoinShopMenuItemPrefab",_clippingPanel, (_cointItemObjectPos + ( _cointItemObjectPosOffset*i )) );
+			GameObject itemObject = NGUICustomTools.LoadResourceToAnchor( ResourceDefs.COIN_SHOP_MENU_UI + "CoinShopMenuItemPrefab",_clippingPanel, (_coinItemObjectPos + ( _coinItemObjectPosOffset*i )) );
 			CoinShopMenuItemScript itemScript = (CoinShopMenuItemScript)itemObject.GetComponent( "CoinShopMenuItemScript" );
 			itemScript.CoinPressedEvent += CoinItemPressedHandler;
 			
