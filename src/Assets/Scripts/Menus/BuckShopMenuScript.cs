@@ -70,7 +70,7 @@ public class BuckShopMenuScript : MonoBehaviour
 	{
 		for( int i = 0; i<_buckItemsArray.Length; ++i )
 		{
-			BuckShopMenuItemScript itemScript = (BuckShopMenuItemScript)_buckItemsArray[i];
+			BuckShopMenuItemScript itemScript = _buckItemsArray[i];
 			itemScript.SetMenuItemPaused( pause );
 		}
 	}
@@ -96,7 +96,7 @@ public class BuckShopMenuScript : MonoBehaviour
 		
 		for( int i = 0; i < _buckItemsArray.Length; ++i )
 		{
-			BuckShopMenuItemScript itemScript = (BuckShopMenuItemScript)_buckItemsArray[i];
+			BuckShopMenuItemScript itemScript = _buckItemsArray[i];
 			itemScript.SetTheItemForShopData( itemsArray[i] );
 		}	
 	}

@@ -97,7 +97,7 @@ public class CoinShopMenuScript : MonoBehaviour
 		{
 			for( int i = 0; i<_coinItemsArray.Length; ++i )
 			{
-				CoinShopMenuItemScript itemScript = (CoinShopMenuItemScript)_coinItemsArray[i];
+				CoinShopMenuItemScript itemScript = _coinItemsArray[i];
 				itemScript.SetMenuItemPaused( pause );
 			}
 		}
@@ -122,7 +122,7 @@ public class CoinShopMenuScript : MonoBehaviour
 	{
 		for( int i = 0; i < _coinItemsArray.Length; ++i )
 		{
-			CoinShopMenuItemScript itemScript = (CoinShopMenuItemScript)_coinItemsArray[i];
+			CoinShopMenuItemScript itemScript = _coinItemsArray[i];
 			Destroy( itemScript.gameObject );
 		}
 		
@@ -139,7 +139,7 @@ public class CoinShopMenuScript : MonoBehaviour
 		
 		for( int i = 0; i < _coinItemsArray.Length; ++i )
 		{
-			CoinShopMenuItemScript itemScript = (CoinShopMenuItemScript)_coinItemsArray[i];
+			CoinShopMenuItemScript itemScript = _coinItemsArray[i];
 			itemScript.SetTheItemForShopData( itemsArray[i] );
 		}	
 	}
