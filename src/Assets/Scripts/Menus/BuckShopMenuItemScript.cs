@@ -57,16 +57,16 @@ public class BuckShopMenuItemScript : MonoBehaviour
 	
 	public void SetTheItemForShopData( ShopItemData itemData )
 	{
-		int coinCount = 0;
+		int buckCount = 0;
 		ItemData = itemData;
 		
-		coinCount = -ItemData.ItemBuckPrice;
+		buckCount = -ItemData.ItemBuckPrice;
 		SetButtonTitle( TextDefs.TXT_BTN_BUY );
 		
 		_buckIconScript.spriteName = ItemData.ItemAssetName;
 		_buckIconScript.MakePixelPerfect();
 		
-		_titleLabel.text = coinCount.ToString() + ItemData.ItemName;	
+		_titleLabel.text = buckCount.ToString() + ItemData.ItemName;	
 	}
 	
 	public void SetTheItemForStoreKitData( BPSIAPInfo product )
