@@ -269,7 +269,7 @@ public class GameHudScript : MonoBehaviour
 
     private void CreateAimingLineScript()
     {
-        GameObject anchorObj = GameObject.FindGameObjectWithTag("NGUIAnchorAimingPointer") as GameObject;
+        GameObject anchorObj = GameObject.FindGameObjectWithTag("NGUIAnchorAimingPointer");
         _aimingLineObj = NGUICustomTools.LoadResourceToAnchor(ResourceDefs.GAME_HUD_UI + "AimingLinePrefab", anchorObj, Vector3.zero);
         _aimingLineScript = _aimingLineObj.GetComponent<AimingLineScript>();
         _aimingLineScript.SetLineStartPosition(kAimingLineStartPos);
