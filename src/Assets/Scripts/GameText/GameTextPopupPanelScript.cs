@@ -14,7 +14,7 @@ public class GameTextPopupPanelScript : MonoBehaviour
 		
 	private void Awake()
 	{
-		_gameTextPopupManagerPanel = gameObject.GetComponent<UIPanel>() as UIPanel;	
+		_gameTextPopupManagerPanel = gameObject.GetComponent<UIPanel>();	
 	}
 	
 	
@@ -99,7 +99,7 @@ public class GameTextPopupPanelScript : MonoBehaviour
 		GameObject popupObj = CreatePopup("StartPopupPrefab", Vector3.zero);
 		
 		// Start the animation
-		StartTextPopupScript startPopup = popupObj.GetComponent<StartTextPopupScript>() as StartTextPopupScript;
+		StartTextPopupScript startPopup = popupObj.GetComponent<StartTextPopupScript>();
 		startPopup.StartAnim();
 
 		return popupObj;
@@ -111,7 +111,7 @@ public class GameTextPopupPanelScript : MonoBehaviour
 		GameObject popupObj = CreatePopup("ComboPopupPrefab", eventArgs.ComboPosition);
 		
 		// Set the values
-		TextPopupScript popup = popupObj.GetComponent<TextPopupScript>() as TextPopupScript;
+		TextPopupScript popup = popupObj.GetComponent<TextPopupScript>();
 		popup.SetTitle(TextDefs.TXT_COMBO_POPUP_LABEL + " x" + eventArgs.ComboCount);
 		popup.SetPoints(eventArgs.ComboPoints);
 		
@@ -126,7 +126,7 @@ public class GameTextPopupPanelScript : MonoBehaviour
 		GameObject popupObj = CreatePopup("CloseShavePopupPrefab", eventArgs.Position);
 		
 		// Set the values
-		TextPopupScript popup = popupObj.GetComponent<TextPopupScript>() as TextPopupScript;
+		TextPopupScript popup = popupObj.GetComponent<TextPopupScript>();
 		popup.SetTitle(TextDefs.TXT_CLOSE_SHAVE_POPUP_LABEL);
 		popup.SetPoints(eventArgs.Points);
 		
