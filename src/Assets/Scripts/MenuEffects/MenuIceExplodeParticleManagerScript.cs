@@ -16,11 +16,11 @@ public class MenuIceExplodeParticleManagerScript : MonoBehaviour
     private void Start()
     {
         _bitsObj = transform.Find("IceExplodeBitsEmitter").gameObject;
-        _bitsEmitter = transform.Find("IceExplodeBitsEmitter").GetComponent<ParticleEmitter>() as ParticleEmitter;
-        _bitsAnimator = transform.Find("IceExplodeBitsEmitter").GetComponent<ParticleAnimator>() as ParticleAnimator;
+        _bitsEmitter = transform.Find("IceExplodeBitsEmitter").GetComponent<ParticleEmitter>();
+        _bitsAnimator = transform.Find("IceExplodeBitsEmitter").GetComponent<ParticleAnimator>();
 
         _smokeObj = transform.Find("IceExplodeSmokeEmitter").gameObject;
-        _smokeEmitter = transform.Find("IceExplodeSmokeEmitter").GetComponent<ParticleEmitter>() as ParticleEmitter;
+        _smokeEmitter = transform.Find("IceExplodeSmokeEmitter").GetComponent<ParticleEmitter>();
     }
 
     //##############################################################################################
