@@ -667,7 +667,7 @@ public class BoostShopScript : MonoBehaviour
 			return;
 		}
 		
-		int amount = 50;
+		int amount = ShopDefs.kVideoAddValue;
 		PlayerDefs.IncrementPlayerCoins(amount);
 		ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_SHOP_VIDEO_AD_COINS_AWARDED);
 		FreeCoinsRewardedHandler(amount);

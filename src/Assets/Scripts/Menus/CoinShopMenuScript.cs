@@ -372,7 +372,7 @@ public class CoinShopMenuScript : MonoBehaviour
 			return;
 		}
 		
-		int coinCount = 50;
+		int coinCount = ShopDefs.kVideoAddValue;
 		
 		PlayerDefs.IncrementPlayerCoins( coinCount );
 		
