@@ -73,11 +73,11 @@ public class BoostDefs : ScriptableObject
 	/// </summary>
 	public static bool SetSelectedBoostInNextAvailableSlot(eBoostType type)
 	{
-		int indexOfNextAvailablesSlot = GetNextAvailableSlotIndex();
+		int indexOfNextAvailableSlot = GetNextAvailableSlotIndex();
 		
-		if ( indexOfNextAvailablesSlot >= 0 )
+		if ( indexOfNextAvailableSlot >= 0 )
 		{
-			SetSelectedBoostInSlot(indexOfNextAvailablesSlot, type);
+			SetSelectedBoostInSlot(indexOfNextAvailableSlot, type);
 			
 			return true;
 		}
