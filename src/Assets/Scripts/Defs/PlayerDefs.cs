@@ -57,7 +57,7 @@ public class PlayerDefs : ScriptableObject
 
 	private static int GetCappedXPEarnedForEarlyLevels(int actualXpEarned)
 	{
-		int originalActual = actualXpEarned;
+		int cappedXpEarned = actualXpEarned;
 		int currentLevel = ApplicationManager.SavedData.PlayerLevel;
 
 		if (currentLevel == 1 || currentLevel == 2)
@@ -74,16 +74,16 @@ public class PlayerDefs : ScriptableObject
 			// if less than the required amount, cap him at that amount
 			if (actualXpEarned < lowerCap)
 			{
-				originalActual = lowerCap;
+				cappedXpEarned = lowerCap;
 			}
 			else if (actualXpEarned > upperCap) // max bonus awarded
 			{
-				originalActual = upperCap;
+				cappedXpEarned = upperCap;
 			}
 		}
 		
 
-		return originalActual;
+		return cappedXpEarned;
 	}
 
 	public static int GetRequiredXpForLevel(int levelVal)
