@@ -351,8 +351,7 @@ public class PlayerDefs : ScriptableObject
 		int result = 0;
 		int i = currLevel + 1;
 		while(result == 0) {
-			Reward t = GetRewardForLevel(i);
-			if (t.type == eRewardType.REWARD_SCORE_BONUS) {
+			if (GetRewardForLevel(i).type == eRewardType.REWARD_SCORE_BONUS) {
 				result = i - currLevel;
 			} else {
 				i++;
@@ -478,8 +477,7 @@ public class PlayerDefs : ScriptableObject
 	// returns true if that unlock has been unlocked
 	public static bool IsUnlockTypeUnlocked(PlayerDefs.eUnlockType type)
 	{
-		bool b = ApplicationManager.SavedData.UnlocksEarnedArray[(int)type];
-		if (b)
+		if (ApplicationManager.SavedData.UnlocksEarnedArray[(int)type])
 			return true;
 		return false;
 	}
