@@ -89,7 +89,7 @@ public class StdDefs
 	
 	public static Vector2 GetMainGameViewSize()
 	{
-		Vector2 gameViewSize = new Vector2((float)Screen.width, (float)Screen.height);
+		Vector2 gameViewSize = new Vector2(Screen.width, Screen.height);
 		return gameViewSize;		
 	}
 	
