@@ -259,10 +259,10 @@ public class GameSavedData : GameSavedDataBase
 		shopPurchasedArray = new bool[(int)ShopDefs.SHOP_ITEM_TYPE_COUNT];
 		currentSelectedProjectile = (int)ShopDefs.eShopItemType.SHOP_ITEM_BOTTLE_CAP_1;
 
-		unlocksEarnedArray = new bool[(int)PlayerDefs.UNLOCK_TYPE_COUNT];
+		unlocksEarnedArray = new bool[PlayerDefs.UNLOCK_TYPE_COUNT];
 		currentSelectedBoostsArray = new int[3];
 		haveBoostsBeenRepurchased = false;
-		itemsSmashedArray = new int[(int)GameDefs.ITEM_TYPE_COUNT];
+		itemsSmashedArray = new int[GameDefs.ITEM_TYPE_COUNT];
 		pebblesHitInRapidFireCount = 0;
 		highestCombo = 0;
 		highestComboChain = 0;
