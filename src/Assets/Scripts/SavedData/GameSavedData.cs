@@ -260,13 +260,13 @@ public class GameSavedData : GameSavedDataBase
 		currentSelectedProjectile = (int)ShopDefs.eShopItemType.SHOP_ITEM_BOTTLE_CAP_1;
 
 		unlocksEarnedArray = new bool[PlayerDefs.UNLOCK_TYPE_COUNT];
-		currentSelectedBoostsArray = new int[3];
+		currentSelectedBoostsArray = new int[BoostDefs.kMaxBoostsSeletedAtOnce];
 		haveBoostsBeenRepurchased = false;
 		itemsSmashedArray = new int[GameDefs.ITEM_TYPE_COUNT];
 		pebblesHitInRapidFireCount = 0;
 		highestCombo = 0;
 		highestComboChain = 0;
-		currentEnergyCount = 3;
+		currentEnergyCount = EnergyDefs.kStartingEnergy;
 		appLastEnergyRegenTimeInSeconds = -1.0;
 		dailyChallengeValue1 = 0.0f;
 		dailyChallengeValue2 = 0.0f;
@@ -292,7 +292,7 @@ public class GameSavedData : GameSavedDataBase
 	
 	protected void UpdateToCurrentVersion()
 	{
-		while (saveDataVersionNumber < 2)
+		while (saveDataVersionNumber < kCurrentSaveDataVersionNumber)
 		{
 			UpdateToNextVersion();
 		}
