@@ -58,10 +58,10 @@ public class ChallengeManager : ScriptableObject
 	public static bool DailyChallengeHasTodaysBeenCompleted()
 	{
 		double dailyChallengeCompleteSecondTimeStamp = Managers.ApplicationManager.SavedData.DailyChallengeCompleteSecondTimeStamp;
-		DateTime dailyChallengesEndDay = ChallengeDefs.kDailyChallengeStartDate.AddSeconds(dailyChallengeCompleteSecondTimeStamp);
-		int num = ChallengeManager.DailyChallengeGetDayFromDate(dailyChallengesEndDay);
-		int num2 = ChallengeManager.DailyChallengeGetDayFromDate(DateTime.Now);
-		return num == num2;
+		DateTime completeDate = ChallengeDefs.kDailyChallengeStartDate.AddSeconds(dailyChallengeCompleteSecondTimeStamp);
+		int completeDay = ChallengeManager.DailyChallengeGetDayFromDate(completeDate);
+		int today = ChallengeManager.DailyChallengeGetDayFromDate(DateTime.Now);
+		return completeDay == today;
 	}
 
 	public static void DailyChallengeUpdate()
@@ -77,18 +77,18 @@ public class ChallengeManager : ScriptableObject
 			if (ChallengeManager._areStatsUsable)
 			{
 				ChallengeInfo challengeInfo = ChallengeManager.DailyChallengeGetTodaysInfo();
-				float num;
-				float num2;
-				ChallengeManager.GetCurrentStatValuesForChallenge(challengeInfo.Number, out num, out num2);
+				float value1;
+				float value2;
+				ChallengeManager.GetCurrentStatValuesForChallenge(challengeInfo.Number, out value1, out value2);
 				if (!challengeInfo.IsSingleSession)
 				{
-					num += Managers.ApplicationManager.SavedData.DailyChallengeValue1;
-					num2 += Managers.ApplicationManager.SavedData.DailyChallengeValue2;
-					num -= ChallengeManager._dailyChallengeOldValue1;
-					num2 -= ChallengeManager._dailyChallengeOldValue2;
+					value1 += Managers.ApplicationManager.SavedData.DailyChallengeValue1;
+					value2 += Managers.ApplicationManager.SavedData.DailyChallengeValue2;
+					value1 -= ChallengeManager._dailyChallengeOldValue1;
+					value2 -= ChallengeManager._dailyChallengeOldValue2;
 				}
-				bool flag = num >= challengeInfo.TargetValue1 && num2 >= challengeInfo.TargetValue2;
-				if (flag)
+				bool isComplete = value1 >= challengeInfo.TargetValue1 && value2 >= challengeInfo.TargetValue2;
+				if (isComplete)
 				{
 					Managers.ApplicationManager.SavedData.DailyChallengesConsecutivelyComplete++;
 					TimeSpan timeSpanSinceDateToNow = TimeDefs.GetTimeSpanSinceDateToNow(ChallengeDefs.kDailyChallengeStartDate);
@@ -103,8 +103,8 @@ public class ChallengeManager : ScriptableObject
 				}
 				else
 				{
-					Managers.ApplicationManager.SavedData.DailyChallengeValue1 = num;
-					Managers.ApplicationManager.SavedData.DailyChallengeValue2 = num2;
+					Managers.ApplicationManager.SavedData.DailyChallengeValue1 = value1;
+					Managers.ApplicationManager.SavedData.DailyChallengeValue2 = value2;
 				}
 				ChallengeManager.GetCurrentStatValuesForChallenge(challengeInfo.Number, out ChallengeManager._dailyChallengeOldValue1, out ChallengeManager._dailyChallengeOldValue2);
 			}
@@ -113,9 +113,9 @@ public class ChallengeManager : ScriptableObject
 
 	public static void DisplayCompleteDropIn(ChallengeInfo info)
 	{
-		GameObject gameObject = GameObject.FindWithTag("NGUIAnchor");
-		GameObject gameObject2 = NGUICustomTools.LoadResourceToAnchor(ResourceDefs.CHALLENGES_UI + "ChallengeCompleteDropInPrefab", gameObject, Vector3.zero);
-		ChallengeCompleteDropInScript component = gameObject2.GetComponent<ChallengeCompleteDropInScript>();
+		GameObject anchorObj = GameObject.FindWithTag("NGUIAnchor");
+		GameObject dropInObj = NGUICustomTools.LoadResourceToAnchor(ResourceDefs.CHALLENGES_UI + "ChallengeCompleteDropInPrefab", anchorObj, Vector3.zero);
+		ChallengeCompleteDropInScript component = dropInObj.GetComponent<ChallengeCompleteDropInScript>();
 		component.SetChallengeDescriptionText(info.Description);
 		component.AnimateOnAndOffFromBottom();
 	}
@@ -130,8 +130,8 @@ public class ChallengeManager : ScriptableObject
 	protected static DateTime DailyChallengeGetTodaysEndDate()
 	{
 		TimeSpan timeSpanSinceDateToNow = TimeDefs.GetTimeSpanSinceDateToNow(ChallengeDefs.kDailyChallengeStartDate);
-		int num = Mathf.FloorToInt((float)(int)timeSpanSinceDateToNow.TotalDays);
-		DateTime result = ChallengeDefs.kDailyChallengeStartDate.AddDays((double)num + 1.0);
+		int daysSinceStart = Mathf.FloorToInt((float)(int)timeSpanSinceDateToNow.TotalDays);
+		DateTime result = ChallengeDefs.kDailyChallengeStartDate.AddDays((double)daysSinceStart + 1.0);
 		return result;
 	}
 
@@ -144,21 +144,20 @@ public class ChallengeManager : ScriptableObject
 
 	protected static ChallengeInfo DailyChallengeGetInfoForDay(int dailyChallengeDay)
 	{
-		int[] array = new int[0];
-		int num = 0;
+		int[] challengeNumbers = new int[0];
+		int challengeCount = 0;
 		if (Managers.ApplicationManager.SavedData.PlayerLevel >= GameDefs.DAILY_CHALLENGES_LARGE_ARRAY_AT_LEVEL_NUM)
 		{
-			array = ChallengeDefs.DailyChallengeLargeNumberArray;
-			num = array.Length;
+			challengeNumbers = ChallengeDefs.DailyChallengeLargeNumberArray;
+			challengeCount = challengeNumbers.Length;
 		}
 		else
 		{
-			array = ChallengeDefs.DailyChallengeSmallNumberArray;
-			num = array.Length;
+			challengeNumbers = ChallengeDefs.DailyChallengeSmallNumberArray;
+			challengeCount = challengeNumbers.Length;
 		}
-		int num2 = Math.Abs(dailyChallengeDay % num);
-		int num3 = array[num2];
-		return ChallengeDefs.GetChallengeInfoForNumber(num3);
+		int index = Math.Abs(dailyChallengeDay % challengeCount);
+		return ChallengeDefs.GetChallengeInfoForNumber(challengeNumbers[index]);
 	}
 
 	protected static void DailyChallengeResetSaveData()
@@ -170,8 +169,8 @@ public class ChallengeManager : ScriptableObject
 		Managers.ApplicationManager.SavedData.DailyChallengeValue1 = 0f;
 		Managers.ApplicationManager.SavedData.DailyChallengeValue2 = 0f;
 		double dailyChallengeCompleteSecondTimeStamp = Managers.ApplicationManager.SavedData.DailyChallengeCompleteSecondTimeStamp;
-		DateTime t = ChallengeDefs.kDailyChallengeStartDate.AddSeconds(dailyChallengeCompleteSecondTimeStamp);
-		if (t > ChallengeManager.DailyChallengeGetTodaysEndDate().AddDays(-1.0) || t < ChallengeManager.DailyChallengeGetTodaysEndDate().AddDays(-2.0))
+		DateTime completeDate = ChallengeDefs.kDailyChallengeStartDate.AddSeconds(dailyChallengeCompleteSecondTimeStamp);
+		if (completeDate > ChallengeManager.DailyChallengeGetTodaysEndDate().AddDays(-1.0) || completeDate < ChallengeManager.DailyChallengeGetTodaysEndDate().AddDays(-2.0))
 		{
 			Managers.ApplicationManager.SavedData.DailyChallengesConsecutivelyComplete = 0;
 		}
@@ -194,28 +193,28 @@ public class ChallengeManager : ScriptableObject
 
 	public static void DailyChallengeAddLocalNotifications()
 	{
-		DateTime dateTime = ChallengeManager.DailyChallengeGetTodaysEndDate();
-		DateTime dateTime2 = dateTime;
+		DateTime startDay1NotifDate = ChallengeManager.DailyChallengeGetTodaysEndDate();
+		DateTime endNotifDate = startDay1NotifDate;
 		if (ChallengeManager.DailyChallengeHasTodaysBeenCompleted())
 		{
-			dateTime2 = dateTime2.AddDays(1.0);
+			endNotifDate = endNotifDate.AddDays(1.0);
 		}
-		dateTime = dateTime.AddHours(2.0);
-		dateTime2 = dateTime2.AddHours(-2.0);
-		if (dateTime < DateTime.Now)
+		startDay1NotifDate = startDay1NotifDate.AddHours(2.0);
+		endNotifDate = endNotifDate.AddHours(-2.0);
+		if (startDay1NotifDate < DateTime.Now)
 		{
-			dateTime = dateTime.AddDays(1.0);
+			startDay1NotifDate = startDay1NotifDate.AddDays(1.0);
 		}
-		if (dateTime2 < DateTime.Now)
+		if (endNotifDate < DateTime.Now)
 		{
-			dateTime2 = dateTime2.AddDays(1.0);
+			endNotifDate = endNotifDate.AddDays(1.0);
 		}
-		DateTime when = dateTime.AddDays(1.0);
-		DateTime when2 = dateTime.AddDays(2.0);
-		NotificationDefs.ScheduleLocalNotification(dateTime, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay1NotifKey");
-		NotificationDefs.ScheduleLocalNotification(when, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay2NotifKey");
-		NotificationDefs.ScheduleLocalNotification(when2, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay3NotifKey");
-		NotificationDefs.ScheduleLocalNotification(dateTime2, string.Format(TextDefs.TXT_CHALLENGE_END_NOTIFICATION_DESC, 2), "DailyChallengeEndNotifKey");
+		DateTime startDay2NotifDate = startDay1NotifDate.AddDays(1.0);
+		DateTime startDay3NotifDate = startDay1NotifDate.AddDays(2.0);
+		NotificationDefs.ScheduleLocalNotification(startDay1NotifDate, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay1NotifKey");
+		NotificationDefs.ScheduleLocalNotification(startDay2NotifDate, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay2NotifKey");
+		NotificationDefs.ScheduleLocalNotification(startDay3NotifDate, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay3NotifKey");
+		NotificationDefs.ScheduleLocalNotification(endNotifDate, string.Format(TextDefs.TXT_CHALLENGE_END_NOTIFICATION_DESC, 2), "DailyChallengeEndNotifKey");
 	}
 
 	public static void DailyChallengeRemoveLocalNotifications()
@@ -226,10 +225,10 @@ public class ChallengeManager : ScriptableObject
 	public static int DailyChallengeGetTodaysRewardValue()
 	{
 		int dailyChallengesConsecutivelyComplete = Managers.ApplicationManager.SavedData.DailyChallengesConsecutivelyComplete;
-		PlayerDefs.eCurrencyType eCurrencyType;
-		int num;
-		ChallengeManager.DailyChallengeGetRewardForConsecutiveDaysComplete(dailyChallengesConsecutivelyComplete, out eCurrencyType, out num);
-		return num;
+		PlayerDefs.eCurrencyType currencyType;
+		int currencyCount;
+		ChallengeManager.DailyChallengeGetRewardForConsecutiveDaysComplete(dailyChallengesConsecutivelyComplete, out currencyType, out currencyCount);
+		return currencyCount;
 	}
 
 	public static void DailyChallengeGetRewardForConsecutiveDaysComplete(int daysCount, out PlayerDefs.eCurrencyType currencyType, out int currencyCount)
