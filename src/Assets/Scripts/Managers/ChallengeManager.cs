@@ -199,8 +199,8 @@ public class ChallengeManager : ScriptableObject
 		{
 			endNotifDate = endNotifDate.AddDays(1.0);
 		}
-		startDay1NotifDate = startDay1NotifDate.AddHours(2.0);
-		endNotifDate = endNotifDate.AddHours(-2.0);
+		startDay1NotifDate = startDay1NotifDate.AddHours(kDailyChallengeStartNotifValue);
+		endNotifDate = endNotifDate.AddHours(-kDailyChallengeEndNotifValue);
 		if (startDay1NotifDate < DateTime.Now)
 		{
 			startDay1NotifDate = startDay1NotifDate.AddDays(1.0);
@@ -211,10 +211,10 @@ public class ChallengeManager : ScriptableObject
 		}
 		DateTime startDay2NotifDate = startDay1NotifDate.AddDays(1.0);
 		DateTime startDay3NotifDate = startDay1NotifDate.AddDays(2.0);
-		NotificationDefs.ScheduleLocalNotification(startDay1NotifDate, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay1NotifKey");
-		NotificationDefs.ScheduleLocalNotification(startDay2NotifDate, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay2NotifKey");
-		NotificationDefs.ScheduleLocalNotification(startDay3NotifDate, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, "DailyChallengeStartDay3NotifKey");
-		NotificationDefs.ScheduleLocalNotification(endNotifDate, string.Format(TextDefs.TXT_CHALLENGE_END_NOTIFICATION_DESC, 2), "DailyChallengeEndNotifKey");
+		NotificationDefs.ScheduleLocalNotification(startDay1NotifDate, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, kDailyChallengeStartDay1NotifKey);
+		NotificationDefs.ScheduleLocalNotification(startDay2NotifDate, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, kDailyChallengeStartDay2NotifKey);
+		NotificationDefs.ScheduleLocalNotification(startDay3NotifDate, TextDefs.TXT_CHALLENGE_START_NOTIFICATION_DESC, kDailyChallengeStartDay3NotifKey);
+		NotificationDefs.ScheduleLocalNotification(endNotifDate, string.Format(TextDefs.TXT_CHALLENGE_END_NOTIFICATION_DESC, kDailyChallengeEndNotifValue), kDailyChallengeEndNotifKey);
 	}
 
 	public static void DailyChallengeRemoveLocalNotifications()
