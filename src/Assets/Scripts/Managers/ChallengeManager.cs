@@ -51,8 +51,7 @@ public class ChallengeManager : ScriptableObject
 	{
 		DateTime dateTime = DateTime.Now.AddDays(1.0);
 		int dayFromDate = ChallengeManager.DailyChallengeGetDayFromDate(dateTime);
-		ChallengeInfo result = ChallengeManager.DailyChallengeGetInfoForDay(dayFromDate);
-		return result;
+		return ChallengeManager.DailyChallengeGetInfoForDay(dayFromDate);
 	}
 
 	public static bool DailyChallengeHasTodaysBeenCompleted()
@@ -122,24 +121,20 @@ public class ChallengeManager : ScriptableObject
 
 	public static TimeSpan DailyChallengeGetTimeRemainingForToday()
 	{
-		DateTime t = ChallengeManager.DailyChallengeGetTodaysEndDate();
-		TimeSpan result = t - DateTime.Now;
-		return result;
+		return ChallengeManager.DailyChallengeGetTodaysEndDate() - DateTime.Now;
 	}
 
 	protected static DateTime DailyChallengeGetTodaysEndDate()
 	{
 		TimeSpan timeSpanSinceDateToNow = TimeDefs.GetTimeSpanSinceDateToNow(ChallengeDefs.kDailyChallengeStartDate);
 		int daysSinceStart = Mathf.FloorToInt((float)(int)timeSpanSinceDateToNow.TotalDays);
-		DateTime result = ChallengeDefs.kDailyChallengeStartDate.AddDays((double)daysSinceStart + 1.0);
-		return result;
+		return ChallengeDefs.kDailyChallengeStartDate.AddDays((double)daysSinceStart + 1.0);
 	}
 
 	protected static int DailyChallengeGetDayFromDate(DateTime dateForChallenge)
 	{
 		TimeSpan timeSpanSinceDateToDate = TimeDefs.GetTimeSpanSinceDateToDate(ChallengeDefs.kDailyChallengeStartDate, dateForChallenge);
-		int result = Mathf.FloorToInt((float)timeSpanSinceDateToDate.TotalDays);
-		return result;
+		return Mathf.FloorToInt((float)timeSpanSinceDateToDate.TotalDays);
 	}
 
 	protected static ChallengeInfo DailyChallengeGetInfoForDay(int dailyChallengeDay)
@@ -392,8 +387,7 @@ public class ChallengeManager : ScriptableObject
 		{
 			ChallengeManager._statsData = GameObject.FindWithTag("MainSceneManager").GetComponent<MainSceneManagerScript>().StatsData;
 		}
-		GameStatsData statsData = ChallengeManager._statsData;
-		return statsData;
+		return ChallengeManager._statsData;
 	}
 
 	public delegate void ChallengeHandler(ChallengeInfo info);
