@@ -113,31 +113,31 @@ public class AchievementDefs
 	public static void CheckForPlayerLevelAchievements()
 	{
 		int playerLevel = Managers.ApplicationManager.SavedData.PlayerLevel;
-		if (playerLevel >= 3)
+		if (playerLevel >= kReachLevel3Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kReachLevel3Id, 100f);
 		}
-		if (playerLevel >= 5)
+		if (playerLevel >= kReachLevel5Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kReachLevel5Id, 100f);
 		}
-		if (playerLevel >= 10)
+		if (playerLevel >= kReachLevel10Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kReachLevel10Id, 100f);
 		}
-		if (playerLevel >= 15)
+		if (playerLevel >= kReachLevel15Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kReachLevel15Id, 100f);
 		}
-		if (playerLevel >= 25)
+		if (playerLevel >= kReachLevel25Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kReachLevel25Id, 100f);
 		}
-		if (playerLevel >= 35)
+		if (playerLevel >= kReachLevel35Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kReachLevel35Id, 100f);
 		}
-		if (playerLevel >= 50)
+		if (playerLevel >= kReachLevel50Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kReachLevel50Id, 100f);
 		}
@@ -176,44 +176,44 @@ public class AchievementDefs
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kPlayGameWth3BoostsId, 100f);
 		}
 		int pebblesHitInRapidFireCount = Managers.ApplicationManager.SavedData.PebblesHitInRapidFireCount;
-		Managers.ApplicationManager.SocialManager.SubmitAchievement(kHit25PebblesInRapidFireId, AchievementDefs.GetPercentage((float)pebblesHitInRapidFireCount, 25f));
-		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash1000IceCubesId, AchievementDefs.GetPercentage((float)num, 1000f));
-		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash25CherriesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[5], 25f));
-		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash50WatermelonsId, AchievementDefs.GetPercentage((float)itemsSmashedArray[7], 50f));
-		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash75BlueberriesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[8], 75f));
-		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash100OrangesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[9], 100f));
-		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash150StrawberriesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[6], 150f));
-		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash200LimesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[11], 200f));
-		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash300ApplesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[10], 300f));
-		if (Managers.ApplicationManager.SavedData.HighestCombo >= 4)
+		Managers.ApplicationManager.SocialManager.SubmitAchievement(kHit25PebblesInRapidFireId, AchievementDefs.GetPercentage((float)pebblesHitInRapidFireCount, kHit25PebblesInRapidFireValue));
+		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash1000IceCubesId, AchievementDefs.GetPercentage((float)num, kSmash1000IceCubesValue));
+		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash25CherriesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[5], kSmash25CherriesValue));
+		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash50WatermelonsId, AchievementDefs.GetPercentage((float)itemsSmashedArray[7], kSmash50WatermelonsValue));
+		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash75BlueberriesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[8], kSmash75BlueberriesValue));
+		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash100OrangesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[9], kSmash100OrangesValue));
+		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash150StrawberriesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[6], kSmash150StrawberriesValue));
+		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash200LimesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[11], kSmash200LimesValue));
+		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash300ApplesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[10], kSmash300ApplesValue));
+		if (Managers.ApplicationManager.SavedData.HighestCombo >= kGetACombox4Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kGetACombox4Id, 100f);
 		}
-		if (Managers.ApplicationManager.SavedData.HighestCombo >= 6)
+		if (Managers.ApplicationManager.SavedData.HighestCombo >= kGetACombox6Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kGetACombox6Id, 100f);
 		}
-		if (Managers.ApplicationManager.SavedData.HighestCombo >= 8)
+		if (Managers.ApplicationManager.SavedData.HighestCombo >= kGetACombox8Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kGetACombox8Id, 100f);
 		}
-		if (Managers.ApplicationManager.SavedData.HighestCombo >= 10)
+		if (Managers.ApplicationManager.SavedData.HighestCombo >= kGetACombox10Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kGetACombox10Id, 100f);
 		}
-		if (Managers.ApplicationManager.SavedData.HighestComboChain >= 8)
+		if (Managers.ApplicationManager.SavedData.HighestComboChain >= kGetAComboChainx8Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kGetAComboChainx8Id, 100f);
 		}
-		if (Managers.ApplicationManager.SavedData.HighestComboChain >= 12)
+		if (Managers.ApplicationManager.SavedData.HighestComboChain >= kGetAComboChainx12Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kGetAComboChainx12Id, 100f);
 		}
-		if (Managers.ApplicationManager.SavedData.HighestComboChain >= 14)
+		if (Managers.ApplicationManager.SavedData.HighestComboChain >= kGetAComboChainx14Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kGetAComboChainx14Id, 100f);
 		}
-		if (Managers.ApplicationManager.SavedData.HighestComboChain >= 16)
+		if (Managers.ApplicationManager.SavedData.HighestComboChain >= kGetAComboChainx16Value)
 		{
 			Managers.ApplicationManager.SocialManager.SubmitAchievement(kGetAComboChainx16Id, 100f);
 		}
