@@ -26,7 +26,7 @@ public class AchievementDefs
 
 	protected const string kUnlockMcGuireStoutCapId = "ACHIEVEMENT_ID_UNLOCK_CAP_5";
 
-	protected const string kPlayGameWth3BoostsId = "ACHIEVEMENT_ID_PLAY_WITH_3_BOOSTS";
+	protected const string kPlayGameWith3BoostsId = "ACHIEVEMENT_ID_PLAY_WITH_3_BOOSTS";
 
 	protected const string kHit25PebblesInRapidFireId = "ACHIEVEMENT_ID_HIT_25_PEBBLES_RAPID_FIRE";
 
@@ -170,14 +170,14 @@ public class AchievementDefs
 	public static void CheckForEndOfGameAchievements()
 	{
 		int[] itemsSmashedArray = Managers.ApplicationManager.SavedData.ItemsSmashedArray;
-		int num = itemsSmashedArray[2] + itemsSmashedArray[1] + itemsSmashedArray[0] + itemsSmashedArray[3];
+		int iceCubesSmashedCount = itemsSmashedArray[2] + itemsSmashedArray[1] + itemsSmashedArray[0] + itemsSmashedArray[3];
 		if (BoostDefs.GetNextAvailableSlotIndex() == -1)
 		{
-			Managers.ApplicationManager.SocialManager.SubmitAchievement(kPlayGameWth3BoostsId, 100f);
+			Managers.ApplicationManager.SocialManager.SubmitAchievement(kPlayGameWith3BoostsId, 100f);
 		}
 		int pebblesHitInRapidFireCount = Managers.ApplicationManager.SavedData.PebblesHitInRapidFireCount;
 		Managers.ApplicationManager.SocialManager.SubmitAchievement(kHit25PebblesInRapidFireId, AchievementDefs.GetPercentage((float)pebblesHitInRapidFireCount, kHit25PebblesInRapidFireValue));
-		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash1000IceCubesId, AchievementDefs.GetPercentage((float)num, kSmash1000IceCubesValue));
+		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash1000IceCubesId, AchievementDefs.GetPercentage((float)iceCubesSmashedCount, kSmash1000IceCubesValue));
 		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash25CherriesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[5], kSmash25CherriesValue));
 		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash50WatermelonsId, AchievementDefs.GetPercentage((float)itemsSmashedArray[7], kSmash50WatermelonsValue));
 		Managers.ApplicationManager.SocialManager.SubmitAchievement(kSmash75BlueberriesId, AchievementDefs.GetPercentage((float)itemsSmashedArray[8], kSmash75BlueberriesValue));
@@ -219,9 +219,8 @@ public class AchievementDefs
 		}
 	}
 
-	protected static float GetPercentage(float amount, float outOff)
+	protected static float GetPercentage(float amount, float outOf)
 	{
-		float result = amount / outOff * 100f;
-		return result;
+		return amount / outOf * 100f;
 	}
 }
