@@ -359,7 +359,7 @@ public class ScoreManagerScript : MonoBehaviour
         if (ComboEvent != null)
             ComboEvent(new ComboEventArgs(0, 0, _comboChainCount, Vector3.zero));
 
-        blastObj.GetComponent<BombBlastScript>().BombBlastFinsihedEvent += BombBlastFinsihedHandler;
+        blastObj.GetComponent<BombBlastScript>().BombBlastFinsihedEvent += BombBlastFinishedHandler;
         blastObj.GetComponent<BombBlastScript>().ItemHitEvent += BombHitItemHandler;
     }
 
@@ -378,16 +378,16 @@ public class ScoreManagerScript : MonoBehaviour
     /// were destroyed and calculates the score.
     /// </summary>
     /// <param name="eventArgs">Event arguments.</param>
-    protected void BombBlastFinsihedHandler(BombBlastEventArgs eventArgs)
+    protected void BombBlastFinishedHandler(BombBlastEventArgs eventArgs)
     {
         //Unsubscribe
-        eventArgs.BlastObj.GetComponent<BombBlastScript>().BombBlastFinsihedEvent -= BombBlastFinsihedHandler;
+        eventArgs.BlastObj.GetComponent<BombBlastScript>().BombBlastFinsihedEvent -= BombBlastFinishedHandler;
         eventArgs.BlastObj.GetComponent<BombBlastScript>().ItemHitEvent -= BombHitItemHandler;
 
         int pointsEarned = PointDefs.GetPointsForBombCombo(eventArgs.ItemsHit.Count);
 
         //set stats
-        int plainIcuecubeCount = 0, pebbleCount = 0;
+        int plainIceCubeCount = 0, pebbleCount = 0;
 
         foreach (KeyValuePair<GameDefs.eItemType, Vector3> item in eventArgs.ItemsHit)
         {
@@ -396,7 +396,7 @@ public class ScoreManagerScript : MonoBehaviour
                 || item.Key == GameDefs.eItemType.ICECUBE_PLAIN_MEDIUM
                 || item.Key == GameDefs.eItemType.ICECUBE_PLAIN_LARGE)
             {
-                plainIcuecubeCount++;
+                plainIceCubeCount++;
             }
             else if (item.Key == GameDefs.eItemType.BLACK_PEBBLE)
             {
@@ -404,7 +404,7 @@ public class ScoreManagerScript : MonoBehaviour
             }
         }
 
-        _mainSceneMgrScript.StatsData.IceCubesHitByBomb += plainIcuecubeCount;
+        _mainSceneMgrScript.StatsData.IceCubesHitByBomb += plainIceCubeCount;
         _mainSceneMgrScript.StatsData.PebblesHitByBomb += pebbleCount;
 
         AddToScore(pointsEarned);
@@ -532,9 +532,9 @@ public class ScoreManagerScript : MonoBehaviour
         if (CloseShaveEvent != null)
             CloseShaveEvent(new ScoreEventArgs(PointDefs.POINTS_CLOSE_SHAVE, position));
 
-        AudioClip comboSFX =
+        AudioClip closeShaveSFX =
             (AudioClip)Resources.Load(AudioDefs.SFX_CLOSE_SHAVE);
-        Managers.AudioManager.PlaySFX(comboSFX, false, AudioDefs.SFX_V_CLOSE_SHAVE);
+        Managers.AudioManager.PlaySFX(closeShaveSFX, false, AudioDefs.SFX_V_CLOSE_SHAVE);
     }
 
     /// <summary>
