@@ -13,7 +13,7 @@ namespace Managers
 		protected static AudioSource _soundtrackSource;
 		protected static IEnumerator _soundtrackFade;
 		protected static List<AudioSource> _sfxSources = new List<AudioSource>();
-		protected static string[] _audioStringsToIgnorPitch;
+		protected static string[] _audioStringsToIgnorePitch;
 
 		public static bool IsSoundTrack
 		{
@@ -148,7 +148,7 @@ namespace Managers
 
 		public static void SetAudioStringsToIgnorPitch(string[] clipNames)
 		{
-			_audioStringsToIgnorPitch = clipNames;
+			_audioStringsToIgnorePitch = clipNames;
 		}
 
 		public static void PitchAllAudio(float pitch)
@@ -161,8 +161,8 @@ namespace Managers
 
 		protected static bool IsPitchIgnored(AudioClip clip)
 		{
-			if (_audioStringsToIgnorPitch == null || clip == null) return false;
-			return System.Array.IndexOf(_audioStringsToIgnorPitch, clip.name) >= 0;
+			if (_audioStringsToIgnorePitch == null || clip == null) return false;
+			return System.Array.IndexOf(_audioStringsToIgnorePitch, clip.name) >= 0;
 		}
 
 		protected static IEnumerator Fade(AudioSource source, float toVolume, float time, bool stopAtEnd)
