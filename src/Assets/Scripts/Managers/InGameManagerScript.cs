@@ -130,9 +130,9 @@ public class InGameManagerScript : MonoBehaviour
 
         int totalBoostsSelected = BoostDefs.GetTheTotalBoostsSelected();
 
-        Hashtable anaylytics = new Hashtable();
-        anaylytics.Add(AppDefs.ANAYLYTICS_EVENT_GAME_PLAYED_WITH_BOOSTS_PARAM_NAME, totalBoostsSelected.ToString());
-        ELLERAFlurry.LogEventWithParams(AppDefs.ANAYLYTICS_EVENT_GAME_PLAYED_WITH_BOOSTS, anaylytics);
+        Hashtable analytics = new Hashtable();
+        analytics.Add(AppDefs.ANAYLYTICS_EVENT_GAME_PLAYED_WITH_BOOSTS_PARAM_NAME, totalBoostsSelected.ToString());
+        ELLERAFlurry.LogEventWithParams(AppDefs.ANAYLYTICS_EVENT_GAME_PLAYED_WITH_BOOSTS, analytics);
 
         for(int i = 0; i < BoostDefs.BoostTypeCount; ++i)
         {
@@ -141,9 +141,9 @@ public class InGameManagerScript : MonoBehaviour
             
             if(ability == true)
             {
-                anaylytics = new Hashtable();
-                anaylytics.Add(AppDefs.ANAYLYTICS_EVENT_BOOST_USED_PARAM_NAME, data.BoostType.ToString());
-                ELLERAFlurry.LogEventWithParams(AppDefs.ANAYLYTICS_EVENT_BOOST_USED, anaylytics);
+                analytics = new Hashtable();
+                analytics.Add(AppDefs.ANAYLYTICS_EVENT_BOOST_USED_PARAM_NAME, data.BoostType.ToString());
+                ELLERAFlurry.LogEventWithParams(AppDefs.ANAYLYTICS_EVENT_BOOST_USED, analytics);
             }
         }
     }
