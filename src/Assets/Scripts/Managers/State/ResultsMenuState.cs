@@ -65,8 +65,8 @@ public class ResultsMenuState : BaseStateClass
      */	
 	private void CreateResultsMenu()
 	{
-		GameObject mainMenuObj = NGUICustomTools.LoadResourceToAnchor(ResourceDefs.RESULTS_MENU_UI + "ResultsMenuPrefab", GameObject.FindWithTag("NGUIAnchor"), Vector3.zero);
-		_resultsMenuScript = mainMenuObj.GetComponent<ResultsMenuScript>();
+		GameObject resultsMenuObj = NGUICustomTools.LoadResourceToAnchor(ResourceDefs.RESULTS_MENU_UI + "ResultsMenuPrefab", GameObject.FindWithTag("NGUIAnchor"), Vector3.zero);
+		_resultsMenuScript = resultsMenuObj.GetComponent<ResultsMenuScript>();
 		_resultsMenuScript.NavigateHomeEvent += ResultsMenuNavigateHomeHandler;
 		_resultsMenuScript.NavigateRetryEvent += ResultsMenuNavigateRetryHandler;
 	}
