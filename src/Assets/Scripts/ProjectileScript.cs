@@ -46,7 +46,7 @@ public class ProjectileScript : MonoBehaviour
     protected bool _disableComboCount = false;
     protected Vector3 _velocityVector;
     protected bool _bounced;
-    protected bool _projectileFinsihed;
+    protected bool _projectileFinished;
 	protected GameObject _trailObj = null;
 	protected bool _subscribedToRepool = false;
 
@@ -80,7 +80,7 @@ public class ProjectileScript : MonoBehaviour
         _launched = false;
         _disableComboCount = false;
         _bounced = false;
-        _projectileFinsihed = false;
+        _projectileFinished = false;
         _itemsHit = new List<KeyValuePair<GameDefs.eItemType, Vector3>>();
         _itemsCloseShaved = new List<KeyValuePair<GameDefs.eItemType, Vector3>>();
         _startPos = transform.position;
@@ -244,7 +244,7 @@ public class ProjectileScript : MonoBehaviour
 
     protected void CheckForProjectileFinished()
     {
-        if (_projectileFinsihed)
+        if (_projectileFinished)
         {
             return;
         }
@@ -258,13 +258,13 @@ public class ProjectileScript : MonoBehaviour
             {
                 ProjectileFinishedEvent(new ProjectileFinishedEventArgs(gameObject, _itemsHit, _itemsCloseShaved));
             }
-            _projectileFinsihed = true;
+            _projectileFinished = true;
         }
     }
 
     protected void CheckForRemoval()
     {
-        if (!_projectileFinsihed)
+        if (!_projectileFinished)
         {
             return;
         }
