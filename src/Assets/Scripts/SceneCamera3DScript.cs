@@ -21,7 +21,7 @@ public class SceneCamera3DScript : MonoBehaviour
 	protected float _startFOV;
 
 	protected Vector3 _parentStartPosition;
-	protected Quaternion _parentStartQuarternion;
+	protected Quaternion _parentStartQuaternion;
 
 	//
 	// Start
@@ -35,7 +35,7 @@ public class SceneCamera3DScript : MonoBehaviour
 		_startPosition = transform.position;
 		_startFOV = camera.fieldOfView;
 		_parentStartPosition = transform.parent.transform.position;
-		_parentStartQuarternion = transform.parent.transform.rotation;
+		_parentStartQuaternion = transform.parent.transform.rotation;
 
 		if (_waveMgrScript)
 		{

@@ -16,7 +16,7 @@ public class InGameMainCamera3DScript: MonoBehaviour
     protected float             _startFOV;
 
     protected Vector3     _parentStartPosition;
-    protected Quaternion      _parentStartQuarternion;
+    protected Quaternion      _parentStartQuaternion;
 
     protected static float _MAX_CAMERA_LOOK_Y = 5f;
 
@@ -33,7 +33,7 @@ public class InGameMainCamera3DScript: MonoBehaviour
         _zoomedIn = false;
 
         _parentStartPosition = transform.parent.transform.position;
-        _parentStartQuarternion = transform.parent.transform.rotation;
+        _parentStartQuaternion = transform.parent.transform.rotation;
 		
         if (_waveMgrScript)
         {
@@ -99,7 +99,7 @@ public class InGameMainCamera3DScript: MonoBehaviour
         yield return new WaitForEndOfFrame();
 
         transform.parent.gameObject.transform.position = _parentStartPosition;
-        transform.parent.gameObject.transform.rotation = _parentStartQuarternion;
+        transform.parent.gameObject.transform.rotation = _parentStartQuaternion;
         SetFieldOfView(_startFOV);
 
         Destroy(this);
