@@ -47,7 +47,7 @@ public class GameScript : MonoBehaviour
 
     void Awake()
     {
-        _tutorialNumber = GetTutorialNumberToBeInitalized();
+        _tutorialNumber = GetTutorialNumberToBeInitialized();
 
         if (_tutorialNumber > -1)
         {
@@ -237,7 +237,7 @@ public class GameScript : MonoBehaviour
         _pebbleSparkParticleMgrObj.transform.parent = this.gameObject.transform;
     }
 
-    protected int GetTutorialNumberToBeInitalized()
+    protected int GetTutorialNumberToBeInitialized()
     {
         if (Managers.ApplicationManager.SavedData.TutorialNumberCompleted == 0) return 1;
 
