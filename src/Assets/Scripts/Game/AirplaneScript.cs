@@ -57,7 +57,7 @@ public class AirplaneScript : MonoBehaviour
 		int selectDirection = Mathf.RoundToInt(randomFloat);
 		float verticalMovement = Random.Range( 0.0f, -80.0f );
 		float horizontalMovement = ( -verticalMovement * 4);
-		float travalTimeAdjustment = Random.Range(0,10.0f);
+		float travelTimeAdjustment = Random.Range(0,10.0f);
 		
 		switch(selectDirection)
 		{
@@ -72,19 +72,19 @@ public class AirplaneScript : MonoBehaviour
 			transform.position = new Vector3(_startPosition2.x, _startPosition2.y + verticalMovement, _startPosition2.z + horizontalMovement);
 			transform.localRotation = Quaternion.Euler(_rotation2);
 			transform.localScale = new Vector3 (_scale2.x, _scale2.y, _scale2.z);
-			iTween.MoveTo(gameObject, iTween.Hash("x", _endPosition2.x, "time", 70.0f + travalTimeAdjustment, "oncomplete", "SetJetMovement", "easetype", "linear"));
+			iTween.MoveTo(gameObject, iTween.Hash("x", _endPosition2.x, "time", 70.0f + travelTimeAdjustment, "oncomplete", "SetJetMovement", "easetype", "linear"));
 			break;
 		case 3:
 		case 4:
 		default:
 			verticalMovement = Random.Range( 0.0f, -80.0f );
 			horizontalMovement = ( -verticalMovement * 5);
-			travalTimeAdjustment = Random.Range(0,10.0f);
+			travelTimeAdjustment = Random.Range(0,10.0f);
 
 			transform.position = new Vector3(_startPosition3.x, _startPosition3.y + verticalMovement, _startPosition3.z + horizontalMovement);
 			transform.localRotation = Quaternion.Euler(_rotation3);
 			transform.localScale = new Vector3 (_scale3.x, _scale3.y, _scale3.z);
-			iTween.MoveTo(gameObject, iTween.Hash("x", _endPosition3.x, "time", 70.0f + travalTimeAdjustment, "oncomplete", "SetJetMovement", "easetype", "linear"));
+			iTween.MoveTo(gameObject, iTween.Hash("x", _endPosition3.x, "time", 70.0f + travelTimeAdjustment, "oncomplete", "SetJetMovement", "easetype", "linear"));
 			break;	
 		}
 		
