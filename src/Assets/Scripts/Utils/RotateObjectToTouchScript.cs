@@ -12,7 +12,7 @@ public class RotateObjectToTouchScript : MonoBehaviour
 		private float distance;
 		private float angle;
 		
-		private bool isInitailTouchInTouchArea;
+		private bool isInitialTouchInTouchArea;
 		
 		
 		void Start()
@@ -20,7 +20,7 @@ public class RotateObjectToTouchScript : MonoBehaviour
 			lastTouchPos1 = Vector3.zero;
 			currentTouchPos1 = Vector3.zero;
 			
-			isInitailTouchInTouchArea = false;
+			isInitialTouchInTouchArea = false;
 		}
 		
 		void Update()
@@ -38,7 +38,7 @@ public class RotateObjectToTouchScript : MonoBehaviour
 					
 					if(TouchArea.Contains(currentTouchPos1 * (480f / Screen.height))  || TouchArea == new Rect())
 					{
-						isInitailTouchInTouchArea = true;
+						isInitialTouchInTouchArea = true;
 					}
 				}
 				else if(GetTouchPhase(0) == TouchPhase.Ended)
@@ -46,7 +46,7 @@ public class RotateObjectToTouchScript : MonoBehaviour
 					lastTouchPos1 = GetTouchPos(0);
 					currentTouchPos1 = GetTouchPos(0);
 					
-					isInitailTouchInTouchArea = false;
+					isInitialTouchInTouchArea = false;
 				}
 				else if(GetTouchPhase(0) == TouchPhase.Moved)
 				{
@@ -71,11 +71,11 @@ public class RotateObjectToTouchScript : MonoBehaviour
 			{
 				lastTouchPos1 = GetTouchPos(0);
 				
-				isInitailTouchInTouchArea = false;
+				isInitialTouchInTouchArea = false;
 			}
 			
 			
-			if(!isInitailTouchInTouchArea)
+			if(!isInitialTouchInTouchArea)
 				return;
 			
 			float y2 = -distance * Mathf.Cos(angle);
