@@ -52,15 +52,15 @@ public class RotateObjectToTouchScript : MonoBehaviour
 				{
 					currentTouchPos1 = GetTouchPos(0);
 					
-					float okX = lastTouchPos1.x;
-					float okY = currentTouchPos1.x;
+					float lastX = lastTouchPos1.x;
+					float currentX = currentTouchPos1.x;
 					
-					float nowX = lastTouchPos1.y;
-					float nowY = currentTouchPos1.y;
+					float lastY = lastTouchPos1.y;
+					float currentY = currentTouchPos1.y;
 					
-					angle = Mathf.Atan2(nowY - nowX, okY - okX);
+					angle = Mathf.Atan2(currentY - lastY, currentX - lastX);
 					distance = 
-						Mathf.Sqrt((okX - okY) * (okX - okY) + (nowX - nowY) * (nowX - nowY));
+						Mathf.Sqrt((lastX - currentX) * (lastX - currentX) + (lastY - currentY) * (lastY - currentY));
 					
 					distance *= 0.75f;
 					
