@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class CloudScript : MonoBehaviour 
 {
-	//1|Constants
 	public const float kFarRightAngle = (0.0174532924f);
 	public const float kFarLeftAngle = (2.18166161f);
 	
@@ -12,7 +11,6 @@ public class CloudScript : MonoBehaviour
 	public const float kMinDistToCamera = 250.0f;
 	public const float kMaxDistToCamera = 1100.0f;
 	
-	//2|Private vars
 	protected float _distToCamera;
 	protected float _moveSpeed;
 	

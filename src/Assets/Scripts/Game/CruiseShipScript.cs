@@ -2,7 +2,6 @@ using UnityEngine;
 
 public class CruiseShipScript : MonoBehaviour 
 {
-	//1|Constants
 	protected const float kFarRightAngle = (0.0174532924f);
 	protected const float kFarLeftAngle = (3.12413931f);
 	
@@ -13,7 +12,6 @@ public class CruiseShipScript : MonoBehaviour
 	
 	protected const float kAudioTriggerAngle = ( Mathf.PI / 2.0f );
 	
-	//2|Private vars
 	protected Vector3 _cameraCenter;
 	protected float _distToCamera;
 	protected int _moveDir;

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 
 public class GameOverlayAndPopupManagerScript : MonoBehaviour 
 {
-	//1|Constants
 	protected const float _SPECIAL_POPUP_Z = 3.0f;
 	protected const float _BORDER_POS_Z = 100.0f;
 	protected const float _BORDER_ON_SCREEN_SCALE_X = 10.39f;
@@ -12,8 +11,6 @@ public class GameOverlayAndPopupManagerScript : MonoBehaviour
 	protected const float _BORDER_OFF_SCREEN_SCALE_X = 21.0f;
 	protected const float _BORDER_OFF_SCREEN_SCALE_Y = 18.0f;
 	
-	//2|Private vars
-
 	protected GameObject _gameTextPopupPanelObj;
 	protected GameObject _doublePointsPopup;
 	protected GameObject _rapidFirePopup;
