@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CloudScript : MonoBehaviour 
 {
-	public const float kFarRightAngle = (0.0174532924f);
+	public const float kFarRightAngle = (Mathf.Deg2Rad);
 	public const float kFarLeftAngle = (2.18166161f);
 	
 	public const float kMinSpeed = 300.0f;

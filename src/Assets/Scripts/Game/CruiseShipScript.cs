@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class CruiseShipScript : MonoBehaviour 
 {
-	protected const float kFarRightAngle = (0.0174532924f);
+	protected const float kFarRightAngle = (Mathf.Deg2Rad);
 	protected const float kFarLeftAngle = (3.12413931f);
 	
 	protected const float kMinSpeed = 100.0f;
