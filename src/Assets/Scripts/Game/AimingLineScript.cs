@@ -27,7 +27,7 @@ public class AimingLineScript : MonoBehaviour
 	
 	protected bool _activateAfterDelayExpires = false;
 	
-	protected float _minTouchYForShot = (float)Screen.height / (float)480.0f * (float)GameDefs.MIN_TOUCH_Y_FOR_FIRE;
+	protected float _minTouchYForShot = (float)Screen.height / 480.0f * GameDefs.MIN_TOUCH_Y_FOR_FIRE;
 	
 	protected Vector3 resolutionOffset = new Vector3(0,0,0);
 	
