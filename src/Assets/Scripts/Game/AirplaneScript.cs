@@ -47,7 +47,7 @@ public class AirplaneScript : MonoBehaviour
 	
 	protected void SetJetMovement()
 	{
-		if((bool)jetAudioSource)
+		if(jetAudioSource)
 		{
 			Managers.AudioManager.StopSFX(jetAudioSource, 0.0f, true);
 		}
