@@ -23,8 +23,7 @@ public class CloudScript : MonoBehaviour
 	{
 		_cameraCenter = Vector3.zero;
 		if(todaysWindDirection == 0){
-			float num = Random.Range(0,2);
-			todaysWindDirection = (Mathf.RoundToInt(num)+1);
+			todaysWindDirection = (Mathf.RoundToInt(Random.Range(0,2))+1);
 		}
 		InitCloudDistToCamera();
 		InitCloudPosition(true); 
