@@ -144,20 +144,16 @@ public class SwarmParticleScript : MonoBehaviour
     //	EaseOutQuad - starts fast, ends slower
     protected float EaseOutQuad(float t, float b, float c, float d)
     {
-        float temp = -c;
-
         t /= d;
 
-        return temp * t * (t - 2) + b;
+        return -c * t * (t - 2) + b;
     }
 
     //	EaseInQuad - starts slow, ends fast
     protected float EaseInQuad(float t, float b, float c, float d)
     {
-        float temp = c;
-
         t /= d;
 
-        return temp * t * t + b;
+        return c * t * t + b;
     }
 }
