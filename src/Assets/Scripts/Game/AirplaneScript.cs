@@ -53,8 +53,7 @@ public class AirplaneScript : MonoBehaviour
 		}
         
         iTween.Stop(gameObject);
-        float randomFloat = (float)Random.Range(0,5);
-		int selectDirection = Mathf.RoundToInt(randomFloat);
+		int selectDirection = Mathf.RoundToInt(Random.Range(0,5));
 		float verticalMovement = Random.Range( 0.0f, -80.0f );
 		float horizontalMovement = ( -verticalMovement * 4);
 		float travelTimeAdjustment = Random.Range(0,10.0f);
