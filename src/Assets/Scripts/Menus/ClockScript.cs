@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class ClockScript : MonoBehaviour
 {
+	protected GameObject _hourHandObj;
 	protected GameObject _minuteHandObj;
-	protected GameObject _secondHandObj;
 	
 	protected GameObject _countDownLabelObj;
 	protected UILabel _countDownLabelScript;
@@ -12,8 +12,8 @@ public class ClockScript : MonoBehaviour
 	
 	private void Awake()
 	{
-		_minuteHandObj = transform.Find("HourHandSprite").gameObject;
-		_secondHandObj = transform.Find("MinuteHandSprite").gameObject;
+		_hourHandObj = transform.Find("HourHandSprite").gameObject;
+		_minuteHandObj = transform.Find("MinuteHandSprite").gameObject;
 		_countDownLabelObj = transform.Find("CountDownLabel").gameObject;
 		_countDownLabelScript = _countDownLabelObj.GetComponent<UILabel>();
 		_countDownLabelStartScale = _countDownLabelObj.transform.localScale;
@@ -23,13 +23,13 @@ public class ClockScript : MonoBehaviour
 	{
 		int divisor = IsHourAndMinutes ? 12 : 60;
 		float zVal = (360 / divisor) * count;
-		_minuteHandObj.transform.rotation = Quaternion.Euler(new Vector3(0,0,zVal));
+		_hourHandObj.transform.rotation = Quaternion.Euler(new Vector3(0,0,zVal));
 	}
 	
 	public void SetBigHandTo(float count)
 	{
 		float zVal = 6 * count;
-		_secondHandObj.transform.rotation = Quaternion.Euler(new Vector3(0,0,zVal));
+		_minuteHandObj.transform.rotation = Quaternion.Euler(new Vector3(0,0,zVal));
 	}
 	
 	public void SetCountDownLabelEnabled(bool flag)
