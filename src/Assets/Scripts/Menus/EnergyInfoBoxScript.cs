@@ -15,11 +15,11 @@ public class EnergyInfoBoxScript : MonoBehaviour
 	
 	private void Update()
 	{
-		if(Managers.ApplicationManager.SavedData.CurrentEnergyCount < 5 && !_timerLabelObj.activeSelf)
+		if(Managers.ApplicationManager.SavedData.CurrentEnergyCount < EnergyDefs.kEnergyRegenerationCap && !_timerLabelObj.activeSelf)
 		{
 			_timerLabelObj.SetActive(true);
 		}
-		else if(Managers.ApplicationManager.SavedData.CurrentEnergyCount >= 5 && _timerLabelObj.activeSelf)
+		else if(Managers.ApplicationManager.SavedData.CurrentEnergyCount >= EnergyDefs.kEnergyRegenerationCap && _timerLabelObj.activeSelf)
 		{
 			_timerLabelObj.SetActive(false);
 		}
@@ -39,7 +39,7 @@ public class EnergyInfoBoxScript : MonoBehaviour
 		float minF = totalF/60;
 		float hoursF = minF/60;
 		
-		int hours = Mathf.Max((int)Mathf.FloorToInt(hoursF), 0);
+		int hours = Mathf.Max(Mathf.FloorToInt(hoursF), 0);
 		int mins = Mathf.Max((Mathf.FloorToInt(minF - 60*hours)), 0);
 		int secs = Mathf.Max(((int)totalF - 60*(int)minF), 0);
 
@@ -55,9 +55,9 @@ public class EnergyInfoBoxScript : MonoBehaviour
 	
 	public void setCountLabel(int count)
 	{
-		if(count < 5)
+		if(count < EnergyDefs.kEnergyRegenerationCap)
 		{
-			_countLabelScript.text = string.Format("{0}/{1}", count, 5);
+			_countLabelScript.text = string.Format("{0}/{1}", count, EnergyDefs.kEnergyRegenerationCap);
 		}
 		else
 		{
