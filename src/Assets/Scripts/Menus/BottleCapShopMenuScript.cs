@@ -135,7 +135,7 @@ public class BottleCapShopMenuScript : MonoBehaviour
 
     private void CreateShopItems()
     {
-        _itemsList = (IList)new List<BottleCapShopMenuItemScript>();
+        _itemsList = new List<BottleCapShopMenuItemScript>();
 
         // Only projectiles for now
         ShopItemData[] allShopItemDatas = ShopDefs.GetAllItemDatasForCategory(ShopDefs.eShopCategoryType.SHOP_CATEGORY_PROJECTILE, false);
@@ -337,8 +337,8 @@ public class BottleCapShopMenuScript : MonoBehaviour
             if (item.transform == hittedObj)
             {
                 // Play click sound
-                AudioClip seletAudioClip = Resources.Load(AudioDefs.SFX_BUTTON) as AudioClip;
-                AudioManager.PlaySFX(seletAudioClip, false, AudioDefs.SFX_V_BUTTON);
+                AudioClip selectAudioClip = Resources.Load(AudioDefs.SFX_BUTTON) as AudioClip;
+                AudioManager.PlaySFX(selectAudioClip, false, AudioDefs.SFX_V_BUTTON);
             }
         }
     }
