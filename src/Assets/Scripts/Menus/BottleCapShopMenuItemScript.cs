@@ -235,8 +235,8 @@ public class BottleCapShopMenuItemScript : MonoBehaviour
 
         if (withAnimation)
         {
-            AudioClip biteClip = Resources.Load(AudioDefs.SFX_ICE_CUBE_SMASH) as AudioClip;
-            AudioManager.PlaySFX(biteClip, false, 1.0f);
+            AudioClip smashClip = Resources.Load(AudioDefs.SFX_ICE_CUBE_SMASH) as AudioClip;
+            AudioManager.PlaySFX(smashClip, false, 1.0f);
 
             // Get the correct relative location  from the GUICamera
             Camera NGUICamera = GameObject.FindWithTag("NGUICamera").camera;
