@@ -79,7 +79,7 @@ public class DailyChallengeDescriptionBoxScript : MonoBehaviour {
         _descriptionScript.transform.localPosition = _descriptionNormalPos;
         
         if(!info.IsSingleSession && Managers.ApplicationManager.SavedData.DailyChallengeValue1 > 0 && !ChallengeManager.DailyChallengeHasTodaysBeenCompleted()) {
-            float remainder = (float)info.TargetValue1 - (float)Managers.ApplicationManager.SavedData.DailyChallengeValue1;
+            float remainder = info.TargetValue1 - Managers.ApplicationManager.SavedData.DailyChallengeValue1;
             _descriptionScript.text += string.Format(" {0} left to go.", Mathf.Floor(remainder));
         }
         
@@ -105,7 +105,7 @@ public class DailyChallengeDescriptionBoxScript : MonoBehaviour {
             _timeLabelObj.transform.localPosition = _timeLabelPosition;
             _timeTitleLabelScript.text = TextDefs.TXT_CHALLENGE_DESCRIPTION_TIME_TITLE_2;
             
-            float percent = (100.0f/(float)info.TargetValue1)*(float)Managers.ApplicationManager.SavedData.DailyChallengeValue1;
+            float percent = (100.0f/info.TargetValue1)*Managers.ApplicationManager.SavedData.DailyChallengeValue1;
             _completionBarScript.SetBarPercentage(percent);
         }
         
