@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class DailyChallengeRewardsScript : MonoBehaviour {
     
-    private DailyChallengeRewardBoxScript[] _rewardBoxesArray = new DailyChallengeRewardBoxScript[4];
+    private DailyChallengeRewardBoxScript[] _rewardBoxesArray = new DailyChallengeRewardBoxScript[kRewardBoxesCount];
     
     protected const int kRewardBoxesCount = 4;
     
