@@ -45,7 +45,7 @@ public class LevelUpBarScript : MonoBehaviour
 		
 		AnimateFillToAmountComplete(null);
 		
-		SetXpToAmount((int) val);
+		SetXpToAmount(val);
 	}
 	
 	public void SetXpToAmount(float val)
