@@ -29,7 +29,7 @@ public class ResultsHighscoreItemScript : MonoBehaviour
 	
 	protected void CreateUserImage()
 	{
-		_userImageObj = (GameObject)NGUICustomTools.LoadResourceToAnchor(ResourceDefs.SHARED_COMPONENTS_UI + "UserImagePrefab", gameObject, userImagePosition);
+		_userImageObj = NGUICustomTools.LoadResourceToAnchor(ResourceDefs.SHARED_COMPONENTS_UI + "UserImagePrefab", gameObject, userImagePosition);
 		
 		_userImageScript = _userImageObj.GetComponent<UserImageScript>();
 	}
@@ -44,7 +44,7 @@ public class ResultsHighscoreItemScript : MonoBehaviour
 		
 		_userScoreLabel.text = _scoreInfo.formattedScore;
 		
-		if(scoreInfo.socialProfile != null && ((Texture)scoreInfo.socialProfile.image).height != 76)
+		if(scoreInfo.socialProfile != null && scoreInfo.socialProfile.image.height != 76)
 		{
 			_userImageScript.SetImageFromTexture(scoreInfo.socialProfile.image, kUserImageScale.x, kUserImageScale.y);
 		}
