@@ -63,16 +63,16 @@ public class ResultsMenuEarnedBonusPanelScript : MonoBehaviour
 			return;
 		}
 		
-		GameObject _itemObj = Instantiate(
+		GameObject itemObj = Instantiate(
 			Resources.Load(ResourceDefs.RESULTS_MENU_UI + "BonusItemPanelPrefab")) as GameObject;
-		_itemObj.transform.parent = gameObject.transform;
-		_itemObj.transform.localScale = new Vector3(1, 1, 1);
+		itemObj.transform.parent = gameObject.transform;
+		itemObj.transform.localScale = new Vector3(1, 1, 1);
 		
-		ResultsBonusItemScript bonusScript = _itemObj.GetComponent<ResultsBonusItemScript>();
+		ResultsBonusItemScript bonusScript = itemObj.GetComponent<ResultsBonusItemScript>();
 			
-		BonusEventArgs _bonusEventArgs = this._bonusEventArgs[_lastBonusAdded];
+		BonusEventArgs bonusEventArgs = this._bonusEventArgs[_lastBonusAdded];
 			
-		bonusScript.SetValuesFromEventArgs(_bonusEventArgs);
+		bonusScript.SetValuesFromEventArgs(bonusEventArgs);
 			
 		_itemList.Add(bonusScript);
 			
@@ -91,7 +91,7 @@ public class ResultsMenuEarnedBonusPanelScript : MonoBehaviour
 		
 		if(OnItemAddedCompleteEvent != null)
 		{
-			OnItemAddedCompleteEvent(_bonusEventArgs);
+			OnItemAddedCompleteEvent(bonusEventArgs);
 		}
 	}
 	
