@@ -112,7 +112,7 @@ public class ResultsMenuHighscoreListPanelScript : MonoBehaviour
 		Managers.ApplicationManager.SocialManager.LoadScores(boardId);
 	}
 	
-	protected void RefreashLeaderboardDisplay(List<ELLERASocialScoreInfo> scoreList)
+	protected void RefreshLeaderboardDisplay(List<ELLERASocialScoreInfo> scoreList)
 	{
 		// Make all of the labels inactive
 		_msgLabelScript.gameObject.SetActive(false);
@@ -124,13 +124,13 @@ public class ResultsMenuHighscoreListPanelScript : MonoBehaviour
 		{
 			ELLERASocialScoreInfo scoreInfo = scoreList[i];
 			
-			GameObject _itemObj = Instantiate(Resources.Load(ResourceDefs.RESULTS_MENU_UI + "HighscoreItemPrefab")) as GameObject;
-			_itemObj.transform.parent = itemScrollPanelObject.transform;
-			_itemObj.transform.localScale = new Vector3(1, 1, 1);
+			GameObject itemObj = Instantiate(Resources.Load(ResourceDefs.RESULTS_MENU_UI + "HighscoreItemPrefab")) as GameObject;
+			itemObj.transform.parent = itemScrollPanelObject.transform;
+			itemObj.transform.localScale = new Vector3(1, 1, 1);
 			
-			_itemObj.transform.localPosition = new Vector3(_itemStartPosition.x, _itemStartPosition.y - (_itemHeight * i), _itemStartPosition.z);
+			itemObj.transform.localPosition = new Vector3(_itemStartPosition.x, _itemStartPosition.y - (_itemHeight * i), _itemStartPosition.z);
 			
-			ResultsHighscoreItemScript itemScript = _itemObj.GetComponent<ResultsHighscoreItemScript>();
+			ResultsHighscoreItemScript itemScript = itemObj.GetComponent<ResultsHighscoreItemScript>();
 			
 			itemScript.SetTheItemForData(scoreInfo);
 			
@@ -175,7 +175,7 @@ public class ResultsMenuHighscoreListPanelScript : MonoBehaviour
 	{
 		_isLoadingScores = false;
 		
-		RefreashLeaderboardDisplay(scoreList);
+		RefreshLeaderboardDisplay(scoreList);
 	}
 	protected void RefreshLeaderboardDataFailed(List<ELLERASocialScoreInfo> scoresList)
 	{
