@@ -33,7 +33,7 @@ public class ResultsMenuChallengeCompletePanelScript : MonoBehaviour
 	private void CreateConsecutiveRewardBox()
 	{
 		GameObject consecutiveRewardBarObj = 
-			(GameObject)NGUICustomTools.LoadResourceToAnchor(ResourceDefs.SHARED_COMPONENTS_UI + "CoinBarPrefab", 
+			NGUICustomTools.LoadResourceToAnchor(ResourceDefs.SHARED_COMPONENTS_UI + "CoinBarPrefab", 
 				gameObject, _consecutiveRewardBarPosition);
 		
 		_consecutiveRewardBarScript = consecutiveRewardBarObj.GetComponent<CurrencyBarScript>();

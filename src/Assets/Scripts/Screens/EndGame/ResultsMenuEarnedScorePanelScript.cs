@@ -30,7 +30,7 @@ public class ResultsMenuEarnedScorePanelScript : MonoBehaviour
 	
 	private void CreateXpBarObj()
 	{
-		_earnedXpBarObj = (GameObject)NGUICustomTools.LoadResourceToAnchor(ResourceDefs.RESULTS_MENU_UI + "EarnedXpBarPrefab", 
+		_earnedXpBarObj = NGUICustomTools.LoadResourceToAnchor(ResourceDefs.RESULTS_MENU_UI + "EarnedXpBarPrefab", 
 			gameObject, _earnedXpBarObjPosition);
 		
 		_earnedXpBarScript = _earnedXpBarObj.GetComponent<XpBarScript>();
@@ -38,7 +38,7 @@ public class ResultsMenuEarnedScorePanelScript : MonoBehaviour
 	
 	private void CreateCoinBarObj()
 	{
-		_earnedCoinBarObj = (GameObject)NGUICustomTools.LoadResourceToAnchor(ResourceDefs.RESULTS_MENU_UI + "EarnedCoinBarPrefab", 
+		_earnedCoinBarObj = NGUICustomTools.LoadResourceToAnchor(ResourceDefs.RESULTS_MENU_UI + "EarnedCoinBarPrefab", 
 			gameObject, _earnedCoinBarObjPosition);
 		
 		_earnedCoinBarScript = _earnedCoinBarObj.GetComponent<CurrencyBarScript>();

@@ -71,7 +71,7 @@ public class ResultsMenuHighscoreListPanelScript : MonoBehaviour
 	protected void CreateLoginButton()
 	{
 		_loginBtnObj = 
-			(GameObject)NGUICustomTools.LoadResourceToAnchor(ResourceDefs.SHARED_BUTTONS_UI + 
+			NGUICustomTools.LoadResourceToAnchor(ResourceDefs.SHARED_BUTTONS_UI + 
 				"LoginBtnPrefab", gameObject, _loginBtnPosition);
 		
 		_loginBtnScript = _loginBtnObj.GetComponent<UIImageButton>();
