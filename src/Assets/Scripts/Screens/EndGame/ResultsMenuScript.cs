@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class ResultsMenuScript : MonoBehaviour
 {
-	protected const float delayTillEverplayStopsRecording = 0.5f;
+	protected const float delayTillEveryplayStopsRecording = 0.5f;
 	
 	public enum eResultsMenuState
 	{
@@ -175,7 +175,7 @@ public class ResultsMenuScript : MonoBehaviour
 		CreateButtons();
 		
 		CreateCharacter();
-		CreateParticalManagers();
+		CreateParticleManagers();
 		
 		CacheChartboostInterstitial();
 		
@@ -374,7 +374,7 @@ public class ResultsMenuScript : MonoBehaviour
 		_shareBtnObj.GetComponent<UIButtonMessage>().functionName = "ShareButtonPressed";
 	}
 	
-	private void CreateParticalManagers()
+	private void CreateParticleManagers()
 	{
 		_starParticleCameraObj = Instantiate(Resources.Load(ResourceDefs.MENU_PARTICLES_UI+"OrthographicParticleCameraPrefab")) as GameObject;
 		GameObject starExplodeParticleManagerObj = NGUICustomTools.LoadResourceToAnchor(ResourceDefs.MENU_PARTICLES_UI+"StarExplodeParticleManager", gameObject, new Vector3(0f, 0f, 0f));
@@ -669,7 +669,7 @@ public class ResultsMenuScript : MonoBehaviour
 				SetStateToSlidingOnChallengeCompletePanel();
 				break;
 		case eResultsMenuState.ADDING_CHALLENGE_COMPLETE_REWARD_VALUES:
-				SetStateToAddingChallengeCompelteRewardValues();
+				SetStateToAddingChallengeCompleteRewardValues();
 				break;
 		case eResultsMenuState.SLIDING_OFF_CHALLENGE_COMPLETE_PANEL:
 				SetStateToSlidingOffChallengeCompletePanel();
@@ -843,7 +843,7 @@ public class ResultsMenuScript : MonoBehaviour
 		AnimateChallengeCompletePanelObjOn();
 	}
 	
-	protected void SetStateToAddingChallengeCompelteRewardValues()
+	protected void SetStateToAddingChallengeCompleteRewardValues()
 	{
 		int coins = ChallengeManager.DailyChallengeGetTodaysRewardValue();
 		Vector3 coinRewardStartObjPos = _challengeCompletePanelScript.transform.localPosition + _coinRewardChallengeCompleteStartOffsetPos;
@@ -1116,7 +1116,7 @@ public class ResultsMenuScript : MonoBehaviour
 	
 	protected IEnumerator EveryplayStopRecordingAfterDelay()
 	{
-		yield return new WaitForSeconds(delayTillEverplayStopsRecording);
+		yield return new WaitForSeconds(delayTillEveryplayStopsRecording);
 		if(AppDefs.IsEveryplayEnabled() && Everyplay.SharedInstance.IsRecording())
 		{
 			Everyplay.SharedInstance.StopRecording();
