@@ -786,8 +786,8 @@ public class ResultsMenuScript : MonoBehaviour
 	
 	protected void SetStateToAddingLevelUpRewardValues()
 	{
-		PlayerDefs.Reward level = PlayerDefs.GetRewardForLevel(_toLevelUpFrom+1);
-		if(level.type == PlayerDefs.eRewardType.REWARD_COINS)
+		PlayerDefs.Reward reward = PlayerDefs.GetRewardForLevel(_toLevelUpFrom+1);
+		if(reward.type == PlayerDefs.eRewardType.REWARD_COINS)
 		{
 			Vector3 coinRewardStartObjPos = _levelUpPanelScript.transform.localPosition + _coinRewardLevelUpStartOffsetPos;
 			Vector3 coinRewardEndObjPos = _coinBarScript.transform.localPosition + _coinRewardLevelUpEndOffsetPos;
@@ -796,14 +796,14 @@ public class ResultsMenuScript : MonoBehaviour
 			ResultsMenuCoinRewardScript coinRewardScript = coinRewardObj.GetComponent<ResultsMenuCoinRewardScript>();
 			coinRewardScript.OnAnimCompleteEvent += LevelUpCoinsRewardAnimComplete;
 			
-			coinRewardScript.SetCounterTo(level.val);
+			coinRewardScript.SetCounterTo(reward.val);
 			coinRewardScript.AnimateToAndFadeOut(coinRewardEndObjPos, _coinRewardLevelUpAnimationDuration);
-			_coinCountDisplay += level.val;
-			PlayerDefs.IncrementPlayerCoins(level.val);
+			_coinCountDisplay += reward.val;
+			PlayerDefs.IncrementPlayerCoins(reward.val);
 		}
-		else if(level.type == PlayerDefs.eRewardType.REWARD_SCORE_BONUS)
+		else if(reward.type == PlayerDefs.eRewardType.REWARD_SCORE_BONUS)
 		{
-			PlayerDefs.IncrementPlayerPercentScoreBonus(level.val);
+			PlayerDefs.IncrementPlayerPercentScoreBonus(reward.val);
 		}
 		AnimateButtonsOnScreen(false, false, true, false);
 	}
