@@ -199,8 +199,8 @@ public class PlayerDefs : ScriptableObject
 
 				// log it apparently
 				Hashtable eventArgs = new Hashtable();
-				eventArgs.Add(AppDefs.ANAYLYTICS_EVENT_NEW_LEVEL_REACHED_PARAM_NAME, currentLevel.ToString());
-				ELLERAFlurry.LogEventWithParams(AppDefs.ANAYLYTICS_EVENT_NEW_LEVEL_REACHED, eventArgs);
+				eventArgs.Add(AppDefs.ANALYTICS_EVENT_NEW_LEVEL_REACHED_PARAM_NAME, currentLevel.ToString());
+				ELLERAFlurry.LogEventWithParams(AppDefs.ANALYTICS_EVENT_NEW_LEVEL_REACHED, eventArgs);
 			}
 			else
 			{
@@ -464,8 +464,8 @@ public class PlayerDefs : ScriptableObject
 
 			// log it!
 			Hashtable eventArgs = new Hashtable();
-			eventArgs.Add(AppDefs.ANAYLYTICS_EVENT_ITEM_UNLOCKED_PARAM_NAME, type.ToString());
-			ELLERAFlurry.LogEventWithParams(AppDefs.ANAYLYTICS_EVENT_ITEM_UNLOCKED, eventArgs);
+			eventArgs.Add(AppDefs.ANALYTICS_EVENT_ITEM_UNLOCKED_PARAM_NAME, type.ToString());
+			ELLERAFlurry.LogEventWithParams(AppDefs.ANALYTICS_EVENT_ITEM_UNLOCKED, eventArgs);
 
 			return true;
 		}

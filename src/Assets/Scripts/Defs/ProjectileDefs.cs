@@ -15,8 +15,8 @@ public class ProjectileDefs : ScriptableObject {
 		
 		// log the projectile set!
 		Hashtable eventArgs = new Hashtable();
-		eventArgs.Add(AppDefs.ANAYLYTICS_EVENT_BOTTLE_CAP_EQUIPPED_PARAM_NAME, type.ToString());
-		ELLERAFlurry.LogEventWithParams(AppDefs.ANAYLYTICS_EVENT_BOTTLE_CAP_EQUIPPED, eventArgs);
+		eventArgs.Add(AppDefs.ANALYTICS_EVENT_BOTTLE_CAP_EQUIPPED_PARAM_NAME, type.ToString());
+		ELLERAFlurry.LogEventWithParams(AppDefs.ANALYTICS_EVENT_BOTTLE_CAP_EQUIPPED, eventArgs);
 	}
 	
 	public static ShopDefs.eShopItemType GetCurrentProjectile()	

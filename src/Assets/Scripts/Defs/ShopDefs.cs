@@ -360,12 +360,12 @@ public class ShopDefs : ScriptableObject
 		switch(data.ShopCategoryType)
 		{
 		case eShopCategoryType.SHOP_CATEGORY_PROJECTILE:
-			eventName = AppDefs.ANAYLYTICS_EVENT_BOTTLE_CAP_UNLOCKED;
-			eventParamName = AppDefs.ANAYLYTICS_EVENT_BOTTLE_CAP_UNLOCKED_PARAM_NAME;
+			eventName = AppDefs.ANALYTICS_EVENT_BOTTLE_CAP_UNLOCKED;
+			eventParamName = AppDefs.ANALYTICS_EVENT_BOTTLE_CAP_UNLOCKED_PARAM_NAME;
 			break;
 		case eShopCategoryType.SHOP_CATEGORY_COIN_PACK:
-			eventName = AppDefs.ANAYLYTICS_EVENT_COIN_PACK_PURCHASED;
-			eventParamName = AppDefs.ANAYLYTICS_EVENT_COIN_PACK_PURCHASED_PARAM_NAME;
+			eventName = AppDefs.ANALYTICS_EVENT_COIN_PACK_PURCHASED;
+			eventParamName = AppDefs.ANALYTICS_EVENT_COIN_PACK_PURCHASED_PARAM_NAME;
 			break;
 		}
 		

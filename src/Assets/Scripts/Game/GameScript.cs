@@ -250,7 +250,7 @@ public class GameScript : MonoBehaviour
 
         if (tutorialNumber == 1)
         {
-            ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_TUT_1_COMPLETE);
+            ELLERAFlurry.LogEvent(AppDefs.ANALYTICS_EVENT_TUT_1_COMPLETE);
         }
 
         Managers.ApplicationManager.SavedData.TutorialNumberCompleted = _tutorialNumber;

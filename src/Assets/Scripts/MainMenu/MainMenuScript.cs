@@ -537,21 +537,21 @@ public class MainMenuScript : MonoBehaviour
 
     protected void ShopButtonPressed()
     {
-        ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_STORE_BTN_PRESSED);
+        ELLERAFlurry.LogEvent(AppDefs.ANALYTICS_EVENT_STORE_BTN_PRESSED);
         if (NavigateShopEvent != null)
             NavigateShopEvent();
     }
 
     protected void HighscoresButtonPressed()
     {
-        ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_LEADERBOARD_BTN_PRESSED);
+        ELLERAFlurry.LogEvent(AppDefs.ANALYTICS_EVENT_LEADERBOARD_BTN_PRESSED);
         if (NavigateHighscoresEvent != null)
             NavigateHighscoresEvent();
     }
 
     protected void AchievementsButtonPressed()
     {
-        ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_ACHIEVEMENTS_BTN_PRESSED);
+        ELLERAFlurry.LogEvent(AppDefs.ANALYTICS_EVENT_ACHIEVEMENTS_BTN_PRESSED);
         if (NavigateAchievementsEvent != null)
             NavigateAchievementsEvent();
     }

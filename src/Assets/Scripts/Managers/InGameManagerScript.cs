@@ -131,8 +131,8 @@ public class InGameManagerScript : MonoBehaviour
         int totalBoostsSelected = BoostDefs.GetTheTotalBoostsSelected();
 
         Hashtable analytics = new Hashtable();
-        analytics.Add(AppDefs.ANAYLYTICS_EVENT_GAME_PLAYED_WITH_BOOSTS_PARAM_NAME, totalBoostsSelected.ToString());
-        ELLERAFlurry.LogEventWithParams(AppDefs.ANAYLYTICS_EVENT_GAME_PLAYED_WITH_BOOSTS, analytics);
+        analytics.Add(AppDefs.ANALYTICS_EVENT_GAME_PLAYED_WITH_BOOSTS_PARAM_NAME, totalBoostsSelected.ToString());
+        ELLERAFlurry.LogEventWithParams(AppDefs.ANALYTICS_EVENT_GAME_PLAYED_WITH_BOOSTS, analytics);
 
         for(int i = 0; i < BoostDefs.BoostTypeCount; ++i)
         {
@@ -142,8 +142,8 @@ public class InGameManagerScript : MonoBehaviour
             if(ability == true)
             {
                 analytics = new Hashtable();
-                analytics.Add(AppDefs.ANAYLYTICS_EVENT_BOOST_USED_PARAM_NAME, data.BoostType.ToString());
-                ELLERAFlurry.LogEventWithParams(AppDefs.ANAYLYTICS_EVENT_BOOST_USED, analytics);
+                analytics.Add(AppDefs.ANALYTICS_EVENT_BOOST_USED_PARAM_NAME, data.BoostType.ToString());
+                ELLERAFlurry.LogEventWithParams(AppDefs.ANALYTICS_EVENT_BOOST_USED, analytics);
             }
         }
     }

@@ -372,7 +372,7 @@ public class BoostShopScript : MonoBehaviour
 		_notEnoughCoinsPopupScript.OkBtnPressedEventHandler += NotEnoughCoinsPopupOkBtnPressed;
 		_notEnoughCoinsPopupScript.GetMoreBtnPressedEventHandler += NotEnoughCoinsPopupGetMoreBtnPressed;
 		_notEnoughCoinsPopupScript.AnimateOn();
-		ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_NOT_ENOUGH_COINS_BOOST_STORE_DISPLAYED);
+		ELLERAFlurry.LogEvent(AppDefs.ANALYTICS_EVENT_NOT_ENOUGH_COINS_BOOST_STORE_DISPLAYED);
 		_currentOnScreenPopup = _notEnoughCoinsPopupScript;
 	}
 	
@@ -541,7 +541,7 @@ public class BoostShopScript : MonoBehaviour
 		}
 		else if(_currentShopMenuState == BoostShopState.BoostShopMenu)
 		{
-			ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_COIN_BTN_BOOST_STORE_PRESSED);
+			ELLERAFlurry.LogEvent(AppDefs.ANALYTICS_EVENT_COIN_BTN_BOOST_STORE_PRESSED);
 			SetBoostShopState(BoostShopState.CoinMenu);
 		}
 	}
@@ -566,12 +566,12 @@ public class BoostShopScript : MonoBehaviour
 		{
 			_hasVungleCoinsBeenRewardedSinceVideoLaunch = false;
 			ELLERAVungle.PlayInsentivisedAd(null, false);
-			ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_BOOSTSHOP_VIDEO_AD_PRESSED_AVAIL);
+			ELLERAFlurry.LogEvent(AppDefs.ANALYTICS_EVENT_BOOSTSHOP_VIDEO_AD_PRESSED_AVAIL);
 		}
 		else
 		{
 			NoMoreOffersAvailableHandler(0);
-			ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_BOOSTSHOP_VIDEO_AD_PRESSED_NOT_AVAIL);
+			ELLERAFlurry.LogEvent(AppDefs.ANALYTICS_EVENT_BOOSTSHOP_VIDEO_AD_PRESSED_NOT_AVAIL);
 		}
 	}
 	
@@ -669,7 +669,7 @@ public class BoostShopScript : MonoBehaviour
 		
 		int amount = ShopDefs.kVideoAddValue;
 		PlayerDefs.IncrementPlayerCoins(amount);
-		ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_SHOP_VIDEO_AD_COINS_AWARDED);
+		ELLERAFlurry.LogEvent(AppDefs.ANALYTICS_EVENT_SHOP_VIDEO_AD_COINS_AWARDED);
 		FreeCoinsRewardedHandler(amount);
 		
 		_hasVungleCoinsBeenRewardedSinceVideoLaunch = true;

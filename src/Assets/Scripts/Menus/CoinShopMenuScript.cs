@@ -178,8 +178,8 @@ public class CoinShopMenuScript : MonoBehaviour
 	protected void CoinItemPressedHandler( ShopDefs.eShopItemType type )
 	{
 		Hashtable parameters = new Hashtable();
-		parameters.Add( AppDefs.ANAYLYTICS_EVENT_COIN_PACK_BUY_PRESSED_PARAM_NAME, type.ToString() );
-		ELLERAFlurry.LogEventWithParams( AppDefs.ANAYLYTICS_EVENT_COIN_PACK_BUY_PRESSED, parameters );
+		parameters.Add( AppDefs.ANALYTICS_EVENT_COIN_PACK_BUY_PRESSED_PARAM_NAME, type.ToString() );
+		ELLERAFlurry.LogEventWithParams( AppDefs.ANALYTICS_EVENT_COIN_PACK_BUY_PRESSED, parameters );
 		
 		ShopItemData itemData = ShopDefs.GetDataForShopItem( type );
 		
@@ -199,7 +199,7 @@ public class CoinShopMenuScript : MonoBehaviour
 				_hasVungleCoinsBeenRewardedSinceVideoLaunch = false;
 				ELLERAVungle.PlayInsentivisedAd(null, false);
 				
-				ELLERAFlurry.LogEvent( AppDefs.ANAYLYTICS_EVENT_SHOP_VIDEO_AD_PRESSED_AVAIL );
+				ELLERAFlurry.LogEvent( AppDefs.ANALYTICS_EVENT_SHOP_VIDEO_AD_PRESSED_AVAIL );
 			}
 			else
 			{
@@ -208,7 +208,7 @@ public class CoinShopMenuScript : MonoBehaviour
 					NoOffersAvailableEvent( 0 );
 				}
 				
-				ELLERAFlurry.LogEvent( AppDefs.ANAYLYTICS_EVENT_SHOP_VIDEO_AD_PRESSED_NOT_AVAIL );
+				ELLERAFlurry.LogEvent( AppDefs.ANALYTICS_EVENT_SHOP_VIDEO_AD_PRESSED_NOT_AVAIL );
 			}	
 		}
 		else
@@ -232,7 +232,7 @@ public class CoinShopMenuScript : MonoBehaviour
 						Application.OpenURL( "http://www.facebook.com/ExampleGamePage" );		
 					}
 					
-					ELLERAFlurry.LogEvent( AppDefs.ANAYLYTICS_EVENT_SHOP_FACEBOOK_LIKE_PRESSED );
+					ELLERAFlurry.LogEvent( AppDefs.ANALYTICS_EVENT_SHOP_FACEBOOK_LIKE_PRESSED );
 					
 					ResetScrollList();
 				}
@@ -251,7 +251,7 @@ public class CoinShopMenuScript : MonoBehaviour
 						Application.OpenURL( "http://twitter.com/ExampleStudio" );					
 					}
 					
-					ELLERAFlurry.LogEvent( AppDefs.ANAYLYTICS_EVENT_SHOP_TWITTER_FOLLOW_PRESSED );
+					ELLERAFlurry.LogEvent( AppDefs.ANALYTICS_EVENT_SHOP_TWITTER_FOLLOW_PRESSED );
 					
 					ResetScrollList();
 				}
@@ -298,8 +298,8 @@ public class CoinShopMenuScript : MonoBehaviour
 		if( itemData != null )
 		{
 			Hashtable parameters = new Hashtable();
-			parameters.Add( AppDefs.ANAYLYTICS_EVENT_COIN_PACK_FAILED_PARAM_NAME, itemData.ShopItemType.ToString() );
-			ELLERAFlurry.LogEventWithParams( AppDefs.ANAYLYTICS_EVENT_COIN_PACK_FAILED, parameters );
+			parameters.Add( AppDefs.ANALYTICS_EVENT_COIN_PACK_FAILED_PARAM_NAME, itemData.ShopItemType.ToString() );
+			ELLERAFlurry.LogEventWithParams( AppDefs.ANALYTICS_EVENT_COIN_PACK_FAILED, parameters );
 		}
 		
 		if( PurchaseItemFailedEvent != null )
@@ -315,8 +315,8 @@ public class CoinShopMenuScript : MonoBehaviour
 		if( itemData != null )
 		{
 			Hashtable parameters = new Hashtable();
-			parameters.Add( AppDefs.ANAYLYTICS_EVENT_COIN_PACK_CANCELLED_PARAM_NAME, itemData.ShopItemType.ToString() );
-			ELLERAFlurry.LogEventWithParams( AppDefs.ANAYLYTICS_EVENT_COIN_PACK_CANCELLED, parameters );
+			parameters.Add( AppDefs.ANALYTICS_EVENT_COIN_PACK_CANCELLED_PARAM_NAME, itemData.ShopItemType.ToString() );
+			ELLERAFlurry.LogEventWithParams( AppDefs.ANALYTICS_EVENT_COIN_PACK_CANCELLED, parameters );
 		}
 		
 		if( PurchaseItemFailedEvent != null )
@@ -376,7 +376,7 @@ public class CoinShopMenuScript : MonoBehaviour
 		
 		PlayerDefs.IncrementPlayerCoins( coinCount );
 		
-		ELLERAFlurry.LogEvent( AppDefs.ANAYLYTICS_EVENT_SHOP_VIDEO_AD_COINS_AWARDED );
+		ELLERAFlurry.LogEvent( AppDefs.ANALYTICS_EVENT_SHOP_VIDEO_AD_COINS_AWARDED );
 			
 		if( FreeCoinsRewardedEvent != null )
 		{

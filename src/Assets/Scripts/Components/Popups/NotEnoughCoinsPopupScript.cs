@@ -38,7 +38,7 @@ public class NotEnoughCoinsPopupScript : PopupBaseScript
 
     protected void OkBtnPressed()
     {
-        ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_NOT_ENOUGH_COIN_CANCEL_BTN_PRESSED);
+        ELLERAFlurry.LogEvent(AppDefs.ANALYTICS_EVENT_NOT_ENOUGH_COIN_CANCEL_BTN_PRESSED);
 
         if (OkBtnPressedEventHandler != null)
         {
@@ -48,7 +48,7 @@ public class NotEnoughCoinsPopupScript : PopupBaseScript
 
     protected void GetMoreBtnPressed()
     {
-        ELLERAFlurry.LogEvent(AppDefs.ANAYLYTICS_EVENT_NOT_ENOUGH_COIN_GET_MORE_BTN_PRESSED);
+        ELLERAFlurry.LogEvent(AppDefs.ANALYTICS_EVENT_NOT_ENOUGH_COIN_GET_MORE_BTN_PRESSED);
 
         if (GetMoreBtnPressedEventHandler != null)
         {
