@@ -165,7 +165,7 @@ namespace BottleCapBlitz.Tests
 			int score = Stats.PointsEarned;
 			Assert.Equal(chainUnlocked ? "2" : "0", Label("ComboChainCountLabel"));
 			Play.Run(GameDefs.COMBO_CHAIN_TIME);
-			Assert.Equal(score + (chainUnlocked ? PointDefs.GetPointsForComobChain(2) : 0), Stats.PointsEarned);
+			Assert.Equal(score + (chainUnlocked ? PointDefs.GetPointsForComboChain(2) : 0), Stats.PointsEarned);
 		}
 
 		[Fact]

@@ -73,7 +73,7 @@ public static int GetPointsForCombo(int comboCount) {
 		return rVal;
 	}
 
-	public static int GetPointsForComobChain(int chainCount)
+	public static int GetPointsForComboChain(int chainCount)
 	{
 		return Mathf.FloorToInt(((chainCount/2f)*chainCount + (chainCount+1))/2f)*2;
 	}

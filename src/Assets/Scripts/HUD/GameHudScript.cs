@@ -517,7 +517,7 @@ public class GameHudScript : MonoBehaviour
             }
 
             _comboChainCountLabel.text = eventArgs.ComboChainCount.ToString();
-            _comboChainPointsLabel.text = "+" + PointDefs.GetPointsForComobChain(eventArgs.ComboChainCount);
+            _comboChainPointsLabel.text = "+" + PointDefs.GetPointsForComboChain(eventArgs.ComboChainCount);
             
             SetComboLights(eventArgs.ComboChainCount);
 

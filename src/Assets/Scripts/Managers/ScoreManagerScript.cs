@@ -137,7 +137,7 @@ public class ScoreManagerScript : MonoBehaviour
     {
         _comboChainTimerCount = 0.0f;
 
-        AddToScore(PointDefs.GetPointsForComobChain(_comboChainCount), true);
+        AddToScore(PointDefs.GetPointsForComboChain(_comboChainCount), true);
 
         _comboChainCount = 0;
 
