@@ -150,7 +150,7 @@ public class PlayerDefs : ScriptableObject
 		return rVal;
 	}
 
-	public static int GetRequierdXpBetweenLevels(int start, int finish)
+	public static int GetRequiredXpBetweenLevels(int start, int finish)
 	{
 		int result = 0;
 		if (start < 2 || finish < 2) {
