@@ -52,7 +52,7 @@ public class BoostDefs : ScriptableObject
 	/// <summary>
 	/// This holds the total number of boosts that can be selected at once
 	/// </summary>
-	public const int kMaxBoostsSeletedAtOnce = 3;
+	public const int kMaxBoostsSelectedAtOnce = 3;
 	
 	/// <summary>
 	/// This function sets the selected boost in the given slot

@@ -17,7 +17,7 @@ public class BoostShopMenuScript : MonoBehaviour
 
 
 	
-	protected BoostShopMenuSelectedItemScript[] _selectedBoostItemsArray = new BoostShopMenuSelectedItemScript[BoostDefs.kMaxBoostsSeletedAtOnce];
+	protected BoostShopMenuSelectedItemScript[] _selectedBoostItemsArray = new BoostShopMenuSelectedItemScript[BoostDefs.kMaxBoostsSelectedAtOnce];
 	protected BoostShopMenuItemScript[] _boostItemsArray = new BoostShopMenuItemScript[BoostDefs.BoostTypeCount];
 	
 	protected Vector3 _boostsPosition = new Vector3(-70, -49, -1);
@@ -85,7 +85,7 @@ public class BoostShopMenuScript : MonoBehaviour
 	
 	protected void CreateSelectedBoostItems()
 	{
-		for(int i = 0; i < BoostDefs.kMaxBoostsSeletedAtOnce; i++)
+		for(int i = 0; i < BoostDefs.kMaxBoostsSelectedAtOnce; i++)
 		{
 			Vector3 pos = _selectedBoostsPosition + _selectedBoostsOffsetPosition * (float)i;
 			

@@ -260,7 +260,7 @@ public class GameSavedData : GameSavedDataBase
 		currentSelectedProjectile = (int)ShopDefs.eShopItemType.SHOP_ITEM_BOTTLE_CAP_1;
 
 		unlocksEarnedArray = new bool[PlayerDefs.UNLOCK_TYPE_COUNT];
-		currentSelectedBoostsArray = new int[BoostDefs.kMaxBoostsSeletedAtOnce];
+		currentSelectedBoostsArray = new int[BoostDefs.kMaxBoostsSelectedAtOnce];
 		haveBoostsBeenRepurchased = false;
 		itemsSmashedArray = new int[GameDefs.ITEM_TYPE_COUNT];
 		pebblesHitInRapidFireCount = 0;
