@@ -924,7 +924,7 @@ public class WaveManager : MonoBehaviour {
 		Time.fixedDeltaTime = _defaultFixedDeltaTime;
 		
 		// reset audio pitch
-		Managers.AudioManager.SetAudioStringsToIgnorPitch(null);
+		Managers.AudioManager.SetAudioStringsToIgnorePitch(null);
 		Managers.AudioManager.PitchAllAudio(1);
 		
 		// set sfx

@@ -146,7 +146,7 @@ namespace Managers
 			}
 		}
 
-		public static void SetAudioStringsToIgnorPitch(string[] clipNames)
+		public static void SetAudioStringsToIgnorePitch(string[] clipNames)
 		{
 			_audioStringsToIgnorePitch = clipNames;
 		}
