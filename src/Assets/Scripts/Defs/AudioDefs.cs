@@ -138,7 +138,7 @@ public class AudioDefs : ScriptableObject
 	public static float SFX_V_GO = 0.4f;
 
 	// Exclusion list
-	public static string[] ignorArrayForBulletTime = new string[] { 
+	public static string[] ignoreArrayForBulletTime = new string[] { 
 		SFX_BULLET_TIME_ENTER_NAME, 	
 		SFX_BULLET_TIME_EXIT_NAME, 	
 		SFX_COMBO_NAME + "1",

@@ -271,7 +271,7 @@ public class GameOverlayAndPopupManagerScript : MonoBehaviour
 	}
 	
 	protected void BulletTimeInAnimFinshed ()
-	{	Managers.AudioManager.SetAudioStringsToIgnorePitch( AudioDefs.ignorArrayForBulletTime );
+	{	Managers.AudioManager.SetAudioStringsToIgnorePitch( AudioDefs.ignoreArrayForBulletTime );
 		Managers.AudioManager.PitchAllAudio(0.5f);
 	}
 	
