@@ -6,7 +6,7 @@ public class BombBlastScript : MonoBehaviour
 {
 	
 	public delegate void BombBlastFinishedEventHandler( BombBlastEventArgs eventArgs );
-	public event BombBlastFinishedEventHandler BombBlastFinsihedEvent;
+	public event BombBlastFinishedEventHandler BombBlastFinishedEvent;
 	
 	public delegate void ItemHitEventHandler( BombBlastEventArgs eventArgs );
 	public ItemHitEventHandler ItemHitEvent;
@@ -77,9 +77,9 @@ public class BombBlastScript : MonoBehaviour
 	protected IEnumerator WaitForAnimComplete ()
 	{
 		yield return new WaitForSeconds ( animation.clip.length );
-		if (BombBlastFinsihedEvent != null)
+		if (BombBlastFinishedEvent != null)
 		{
-			BombBlastFinsihedEvent( new BombBlastEventArgs( gameObject, _itemsHit ) );
+			BombBlastFinishedEvent( new BombBlastEventArgs( gameObject, _itemsHit ) );
 		}
 		
 		GetComponent<PooledObjectScript>().Repool(0.0f);

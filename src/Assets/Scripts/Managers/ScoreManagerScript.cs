@@ -359,7 +359,7 @@ public class ScoreManagerScript : MonoBehaviour
         if (ComboEvent != null)
             ComboEvent(new ComboEventArgs(0, 0, _comboChainCount, Vector3.zero));
 
-        blastObj.GetComponent<BombBlastScript>().BombBlastFinsihedEvent += BombBlastFinishedHandler;
+        blastObj.GetComponent<BombBlastScript>().BombBlastFinishedEvent += BombBlastFinishedHandler;
         blastObj.GetComponent<BombBlastScript>().ItemHitEvent += BombHitItemHandler;
     }
 
@@ -381,7 +381,7 @@ public class ScoreManagerScript : MonoBehaviour
     protected void BombBlastFinishedHandler(BombBlastEventArgs eventArgs)
     {
         //Unsubscribe
-        eventArgs.BlastObj.GetComponent<BombBlastScript>().BombBlastFinsihedEvent -= BombBlastFinishedHandler;
+        eventArgs.BlastObj.GetComponent<BombBlastScript>().BombBlastFinishedEvent -= BombBlastFinishedHandler;
         eventArgs.BlastObj.GetComponent<BombBlastScript>().ItemHitEvent -= BombHitItemHandler;
 
         int pointsEarned = PointDefs.GetPointsForBombCombo(eventArgs.ItemsHit.Count);
