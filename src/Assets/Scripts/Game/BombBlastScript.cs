@@ -60,7 +60,7 @@ public class BombBlastScript : MonoBehaviour
 		}
 	}
 	
-	public void SetBombOBj ( GameObject bombObj )
+	public void SetBombObj ( GameObject bombObj )
 	{
 		ItemHit( bombObj );
 	}

@@ -1133,7 +1133,7 @@ public class WaveManager : MonoBehaviour {
 		
 		
 		
-		bombBlastObj.GetComponent<BombBlastScript>().SetBombOBj(bombObj);
+		bombBlastObj.GetComponent<BombBlastScript>().SetBombObj(bombObj);
 
 		if (SpecialStartEvent != null) {
 			SpecialStartEvent(new SpecialEventArgs(GameDefs.eSpecialType.SPECIAL_BOMB, bombObj.transform.position, false));
