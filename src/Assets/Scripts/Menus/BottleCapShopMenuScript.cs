@@ -180,7 +180,7 @@ public class BottleCapShopMenuScript : MonoBehaviour
         }
     }
 
-    public void SetItemAsEquiped(ShopDefs.eShopItemType type)
+    public void SetItemAsEquipped(ShopDefs.eShopItemType type)
     {
         // Deactivate all items
         for (int i = 0; i < _itemsList.Count; i++)

@@ -635,7 +635,7 @@ public class ShopMenuScript : MonoBehaviour
 	protected void BottleCapShopEquipItemHandler(ShopDefs.eShopItemType type)
 	{
 		ProjectileDefs.SetCurrentProjectile(type);
-		_bottleCapShopMenuScript.SetItemAsEquiped(type);
+		_bottleCapShopMenuScript.SetItemAsEquipped(type);
 	}
 	
 	protected void ConfirmPurchasePopupBuyBtnPressed(ShopDefs.eShopItemType type)
