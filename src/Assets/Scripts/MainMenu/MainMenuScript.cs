@@ -198,7 +198,7 @@ public class MainMenuScript : MonoBehaviour
     {
         _characterObj = NGUICustomTools.LoadResourceToAnchor(ResourceDefs.SHARED_COMPONENTS_UI + "CharacterPrefab", gameObject, _characterOnScreenPosition);
         _characterScript = _characterObj.GetComponent<CharacterScript>();
-        _characterScript.SetCharaterStateToNormal();
+        _characterScript.SetCharacterStateToNormal();
     }
 
     private void CreatePlayButton()

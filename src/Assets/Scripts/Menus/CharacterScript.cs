@@ -24,14 +24,14 @@ public class CharacterScript : MonoBehaviour
 		_sparkleScript = _sparkleObj.GetComponent<SparkleScript>();
 	}	
 	
-	public void SetCharaterStateToNormal()
+	public void SetCharacterStateToNormal()
 	{
 		_characterSpriteScript.spriteName = "char_normal";
 		_characterSpriteScript.MakePixelPerfect();
 		_sparkleObj.SetActive(false);
 	}
 	
-	public void SetCharaterStateToHappy(bool toothShineAnimation)
+	public void SetCharacterStateToHappy(bool toothShineAnimation)
 	{
 		_characterSpriteScript.spriteName = "char_happy";
 		_characterSpriteScript.MakePixelPerfect();

@@ -915,7 +915,7 @@ public class ResultsMenuScript : MonoBehaviour
 			_characterObj.transform.localPosition = _characterOffScreenRightPos;
 			endPos = _characterOnScreenRightPos;
 		}
-		_characterScript.SetCharaterStateToHappy(false);
+		_characterScript.SetCharacterStateToHappy(false);
 		
 		iTween.MoveTo(_characterObj, iTween.Hash("islocal", true, "position", endPos, "delay", _characterAnimationStartDelay, "time", _characterAnimationOnDuration,
 				"easetype", _ANIM_ON_EASE_TYPE, "oncompletetarget", gameObject, "oncomplete", "AnimateTheHappyCharacterOnComplete"));
@@ -923,7 +923,7 @@ public class ResultsMenuScript : MonoBehaviour
 	
 	protected void AnimateTheHappyCharacterOnComplete()
 	{
-		_characterScript.SetCharaterStateToHappy(true);
+		_characterScript.SetCharacterStateToHappy(true);
 		AnimateTheCharacterOff(_characterAnimationOffDelay);
 	}
 	
