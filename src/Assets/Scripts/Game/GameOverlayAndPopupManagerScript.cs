@@ -228,7 +228,7 @@ public class GameOverlayAndPopupManagerScript : MonoBehaviour
 																"y" , _BORDER_ON_SCREEN_SCALE_Y,
 																"time",0.6f, 
 																"easetype" , iTween.EaseType.easeOutSine,
-																"oncomplete", "BulletTimeInAnimFinshed",
+																"oncomplete", "BulletTimeInAnimFinished",
 																"oncompletetarget", gameObject
 															   )
 							  );
@@ -255,13 +255,13 @@ public class GameOverlayAndPopupManagerScript : MonoBehaviour
 			if ( !_inBulletTime )
 			{
 				if ( instantly ){
-					BulletTimeOutAnimFinshed();
+					BulletTimeOutAnimFinished();
 				}else{
 					iTween.ScaleTo( _bulletTimeBorder, iTween.Hash( "x" , _BORDER_OFF_SCREEN_SCALE_X, 
 																	"y" , _BORDER_OFF_SCREEN_SCALE_Y,
 																	"time",1.0f, 
 																	"easetype" , iTween.EaseType.easeInQuad,
-																	"oncomplete", "BulletTimeOutAnimFinshed",
+																	"oncomplete", "BulletTimeOutAnimFinished",
 																	"oncompletetarget", gameObject
 																   )
 								  );
@@ -270,12 +270,12 @@ public class GameOverlayAndPopupManagerScript : MonoBehaviour
 		}
 	}
 	
-	protected void BulletTimeInAnimFinshed ()
+	protected void BulletTimeInAnimFinished ()
 	{	Managers.AudioManager.SetAudioStringsToIgnorePitch( AudioDefs.ignoreArrayForBulletTime );
 		Managers.AudioManager.PitchAllAudio(0.5f);
 	}
 	
-	protected void BulletTimeOutAnimFinshed ()
+	protected void BulletTimeOutAnimFinished ()
 	{
 		_bulletTimeBorder.transform.localScale = new Vector3( _BORDER_OFF_SCREEN_SCALE_X, _BORDER_OFF_SCREEN_SCALE_Y, 1.0f );
 		_bulletTimeBorder.SetActive(false);
@@ -323,13 +323,13 @@ public class GameOverlayAndPopupManagerScript : MonoBehaviour
 			if ( !_inFreeze )
 			{
 				if ( instantly ){
-					FreezeOutAnimFinshed();
+					FreezeOutAnimFinished();
 				}else{
 					iTween.ScaleTo( _freezeBorder, iTween.Hash( "x" , _BORDER_OFF_SCREEN_SCALE_X, 
 																"y" , _BORDER_OFF_SCREEN_SCALE_Y,
 																"time", GameDefs.SPECIAL_FREEZE_OUT_DURATION,
 																"easetype" , iTween.EaseType.easeInQuad,
-																"oncomplete", "FreezeOutAnimFinshed",
+																"oncomplete", "FreezeOutAnimFinished",
 																"oncompletetarget", gameObject
 															   )
 								  );
@@ -338,7 +338,7 @@ public class GameOverlayAndPopupManagerScript : MonoBehaviour
 		}
 	}
 	
-	protected void FreezeOutAnimFinshed ()
+	protected void FreezeOutAnimFinished ()
 	{
 		_freezeBorder.transform.localScale = new Vector3( _BORDER_OFF_SCREEN_SCALE_X, _BORDER_OFF_SCREEN_SCALE_Y, 1.0f );
 		_freezeBorder.SetActive(false);
