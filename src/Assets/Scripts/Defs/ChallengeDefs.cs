@@ -60,7 +60,7 @@ public class ChallengeDefs : ScriptableObject
 	
 	#endregion
 
-	#region SENTANCE_TERMINATING
+	#region SENTENCE_TERMINATING
 
 	protected const string kSentenceTerminateExtension = ".";
 	protected const string kInASingleSessionExtension = " in a single game";
